@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Closes the booster purchase window with a click sound.
+/// </summary>
+public class BuyBoosterWindowClose : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    void OnClick()
+    {
+        MusicManager.GetInstance().PlayButtonClickSound();
+
+        MessageWindow.GetInstance().ClosePurchaseBooster();
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class ContinueGameButton : MonoBehaviour {
+
+  // Use this for initialization
+  void Start() {
+  
+  }
+  
+  // Update is called once per frame
+  void Update() {
+  
+  }
+
+  /// <summary>
+  /// Click handler has no body.
+  /// </summary>
+  void OnClick() {
+	}
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class HealScript : MonoBehaviour {
+
+	private bool _moving;
+	private const int FRAME_COUNT = 30;
+	private const int FRAME_COUNT_LAG = 15;
+	private float _speedX;
+	private float _speedY;
+	private int frameLag;
+	
+	private float endX;
+	private float endY;
+	
+	private int _heal;
+	private int _healIndex;
+	private bool _aiFlag;
+	// Use this for initialization
+	void Start () {
+		frameLag = 0;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(_moving){
+			if(Mathf.Abs(endX-transform.localPosition.x)<=Mathf.Abs(_speedX) && Mathf.Abs(endY-transform.localPosition.y)<=Mathf.Abs(_speedY)){
+				_moving = false;
+			}else{
+				transform.localPosition = new Vector3(transform.localPosition.x+_speedX,transform.localPosition.y+_speedY,-1.5f);
+			}
+		}else{
+			frameLag ++;
+			if(frameLag>FRAME_COUNT_LAG){
+				InvokeHealEffect();
+				Destroy(gameObject);
+			}
+		}
+	}
+
+	public void InvokeHealEffect(){
+		GameObject objEffect = null;
+		objEffect = Instantiate(GameEngine.GetInstance().woodHealEffectPrefab) as GameObject;
+		objEffect.transform.position = new Vector3(transform.position.x, transform.position.y - 0.12f, -0.26f);
+	}
+	
+	public void SetStartPosition(float startx, float starty, float endx, float endy, int index){
+		_moving = true;
+		transform.localPosition = new Vector3(startx,starty, -1.5f);
+		_speedX = (endx-startx)/FRAME_COUNT;
+		_speedY = (endy-starty)/FRAME_COUNT;
+		endX = endx;
+		endY = endy;
+		_healIndex = index;
+	}
+	
+	public void SetAttackData(int heal, bool ai){
+		_heal = heal;
+		_aiFlag = ai;
+	}
+}

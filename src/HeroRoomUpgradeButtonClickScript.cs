@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class HeroRoomUpgradeButtonClickScript : MonoBehaviour {
+	
+	public HeroRoomWindow heroWindow;
+	
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	/// <summary>
+	/// Charges UpgradeCost, the value cached by the last refresh, then upgrades. When the hero is
+	/// locked that value is the unlock cost.
+	/// </summary>
+	void OnClick ()
+	{
+		MusicManager.GetInstance().PlayButtonClickSound();
+		
+		// A fully upgraded hero is neither charged nor changed.
+		if(CDPlayerHeroManager.GetInstance().IsHeroFullUpgraded(heroWindow.SelectedHeroId) == true)
+		{
+			return;
+		}
+
+		if(UserManager.GetInstance().Diamonds < heroWindow.UpgradeCost)
+		{
+			MessageWindow.GetInstance().PurchaseDiamonds();
+			return;
+		}
+
+		// Diamonds are spent before the upgrade is applied; the refresh then recaches the cost for
+		// the next level.
+		UserManager.GetInstance().UseDiamonds(heroWindow.UpgradeCost);
+		CDPlayerHeroManager.GetInstance().NotifyHeroUpgrade(heroWindow.SelectedHeroId);
+		heroWindow.UpdateDataStatus();	
+	}
+}

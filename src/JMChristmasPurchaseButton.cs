@@ -1,0 +1,20 @@
+using UnityEngine;
+/// <summary>
+/// Opens the Christmas purchase window.
+/// </summary>
+public class JMChristmasPurchaseButton : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+
+	private void OnClick()
+	{
+		MusicManager.GetInstance().PlayButtonClickSound();
+		MessageWindow.GetInstance().ShowChristmasPurchaseWindow();
+	}
+
+	private void Update()
+	{
+	}
+}

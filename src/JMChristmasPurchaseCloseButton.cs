@@ -1,0 +1,16 @@
+using UnityEngine;
+/// <summary>
+/// Closes the Christmas purchase window.
+/// </summary>
+public class JMChristmasPurchaseCloseButton : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+
+	private void OnClick()
+	{
+		MusicManager.GetInstance().PlayButtonClickSound();
+		MessageWindow.GetInstance().CloseChristmasPurchaseWindow();
+	}
+}

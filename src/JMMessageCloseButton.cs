@@ -1,0 +1,16 @@
+using UnityEngine;
+/// <summary>
+/// Closes the Facebook message window.
+/// </summary>
+public class JMMessageCloseButton : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+
+	private void OnClick()
+	{
+		MusicManager.GetInstance().PlayButtonClickSound();
+		MessageWindow.GetInstance().CloseFacebookMessageWindow();
+	}
+}

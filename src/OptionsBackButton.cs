@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Click handler that does nothing.
+/// </summary>
+public class OptionsBackButton : MonoBehaviour 
+{
+    void OnClick()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class OptionsButton : MonoBehaviour {
+
+  /// <summary>
+  /// Click handler has no body.
+  /// </summary>
+  void OnClick() {
+  }
+}

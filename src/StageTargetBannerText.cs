@@ -1,0 +1,99 @@
+using UnityEngine;
+
+// Summary: Shows the target of the current stage on a label.
+public class StageTargetBannerText : MonoBehaviour
+{
+    private UILabel _label;
+
+    public StageTargetBannerText()
+    {
+    }
+    
+
+    // Use this for initialization
+    void Start()
+    {
+        // The label must sit on this same object; without it, Update fails on the first frame.
+        _label = this.GetComponent(typeof(UILabel)) as UILabel;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // The banner is rebuilt every frame from StageManager, so it follows mid-stage changes to
+        // the target or the remaining moves without any event wiring.
+        switch(StageManager.GetInstance().StageMode){
+            case GameConstants.StageMode.TARGET_BY_SCORE:
+                _label.text = "Reach " + StageManager.GetInstance().TargetScore + " score.";
+                // A move count of zero or less means the stage has no line limit, so the second
+                // line is left off.
+                if(StageManager.GetInstance().StageMoves > 0){
+                    _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
+                }
+                break;
+            // Each mode sets the whole text before appending, so a text left over from another
+            // mode never lingers.
+            case GameConstants.StageMode.SWIM_WITH_MUD:
+                _label.text = "Clear all the mud";
+                if(StageManager.GetInstance().StageMoves > 0){
+                    _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
+                }
+                break;
+            case GameConstants.StageMode.FRUIT_CHECK:
+                _label.text = "Gather required fruits";
+                if(StageManager.GetInstance().StageMoves > 0){
+                    _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
+                }
+                break;
+            // A mode not listed here leaves the label showing whatever it held last.
+            case GameConstants.StageMode.TARGET_BY_DIAMOND_NUM:
+                _label.text = "Collet " + StageManager.GetInstance().TargetDiamondNum + " MagicBeans";
+                if(StageManager.GetInstance().StageMoves > 0){
+                    _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
+                }
+                break;
+            case GameConstants.StageMode.CLEAR_MUSHROOM:
+                _label.text = "Clear all mushrooms";
+                if(StageManager.GetInstance().StageMoves > 0){
+                    _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
+                }
+                break;
+            case GameConstants.StageMode.CLEAR_MONSTER:
+                _label.text = "Clear all monsters";
+                if(StageManager.GetInstance().StageMoves > 0){
+                    _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
+                }
+                break;
+            case GameConstants.StageMode.COLLECT_BIRD:
+                _label.text = "Collect birds";
+                if(StageManager.GetInstance().StageMoves > 0){
+                    _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
+                }
+                break;
+            case GameConstants.StageMode.COLLECT_FLOWER:
+                _label.text = "Collect flowers";
+                if(StageManager.GetInstance().StageMoves > 0){
+                    _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
+                }
+                break;
+            case GameConstants.StageMode.RESCUE_FRUIT:
+                _label.text = "Rescue trapped fruits";
+                if(StageManager.GetInstance().StageMoves > 0){
+                    _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
+                }
+                break;
+            case GameConstants.StageMode.MUDDY_HARVEST:
+                _label.text = "Rescue muddy fruits";
+                if(StageManager.GetInstance().StageMoves > 0){
+                    _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
+                }
+                break;
+            case GameConstants.StageMode.COLORED_FRUIT:
+                _label.text = "Fullfill colored fruits!";
+                if(StageManager.GetInstance().StageMoves > 0){
+                    _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
+                }
+                break;
+        }
+    }
+}

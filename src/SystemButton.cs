@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Pause button; clicks are ignored while the game is pending its end.
+/// </summary>
+public class SystemButton : MonoBehaviour {
+
+  void OnClick() {
+    if (GameEngine.GetInstance().GamePendingEnd()) {
+      //Pending
+      return;
+    }
+    // Window is shown before the engine pauses.
+    PauseWindow.GetInstance().Show();
+    GameEngine.GetInstance().GamePause();
+  }
+}
