@@ -183,13 +183,13 @@ public class ExpManager
     {
 	int reward = 0;
         switch(stageMode){
-            case GameConstants.GameMode.NORMAL:
+            case StageManager.STAGE_NORMAL:
                 reward = LEVEL_REWARD_NORMAL_BASE + (realStage - 1) * LEVEL_REWARD_NORMAL_INCREASE;;
                 break;
-            case GameConstants.GameMode.HARD:
+            case StageManager.STAGE_HARD:
                 reward = LEVEL_REWARD_HARD_BASE + (realStage - 1) * LEVEL_REWARD_HARD_INCREASE;;
                 break;
-            case GameConstants.GameMode.HELL:
+            case StageManager.STAGE_HELL:
                 reward = LEVEL_REWARD_HELL_BASE + (realStage - 1) * LEVEL_REWARD_HELL_INCREASE;;
                 break;
             default:

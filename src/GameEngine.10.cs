@@ -71,7 +71,7 @@ public partial class GameEngine : MonoBehaviour {
 			if( debug ) Debug.Log("CheckIfCanSwitch  !GameTimePlaying");
             return true;
         }
-        if (destroyingCubesFlag)
+        if (DestroyingCubes)
         {
 			if( debug ) Debug.Log("CheckIfCanSwitch  DestroyingCubes");
             return true;
@@ -319,7 +319,7 @@ public partial class GameEngine : MonoBehaviour {
             PrintDebugMessage("GameEngine NotifyCubeDragged ViewWindow moving");
             return;
         }
-        if (_pendingGameLose || _pendingGameVictory||_gamePendingV)
+        if (_pendingGameLose || _pendingGameVictory||!_gamePlaying)
         {
             PrintDebugMessage("GameEngine NotifyCubeDragged _pendingGameVictory");
             return;

@@ -126,6 +126,59 @@ public partial class GameEngine:MonoBehaviour{
 	}
 	
 	/// <summary>
+	/// Started by InvokeFishPower4At (GameEngine_CUBE_SPAWN) with the four cells of the run in
+	/// fpx1..4/fpy1..4: one burst on each cell, then bubbles and lines gather on the first one.
+	/// </summary>
+	private IEnumerator InvokeFishPower4AtCo() 
+	{
+		int x1 = fpx1;
+		int x2 = fpx2;
+		int x3 = fpx3;
+		int x4 = fpx4;
+		int y1 = fpy1;
+		int y2 = fpy2;
+		int y3 = fpy3;
+		int y4 = fpy4;
+		fishPowerDisplayCount ++;
+		
+		GameObject powerParticle = Instantiate(fishPowerPrefab_4_1) as GameObject;
+		powerParticle.transform.parent = _powerPanel.transform;
+		powerParticle.transform.localPosition = GetCubePosition(x1,y1);
+		
+		powerParticle = Instantiate(fishPowerPrefab_4_1) as GameObject;
+		powerParticle.transform.parent = _powerPanel.transform;
+		powerParticle.transform.localPosition = GetCubePosition(x2,y2);
+		
+		powerParticle = Instantiate(fishPowerPrefab_4_1) as GameObject;
+		powerParticle.transform.parent = _powerPanel.transform;
+		powerParticle.transform.localPosition = GetCubePosition(x3,y3);
+		
+		powerParticle = Instantiate(fishPowerPrefab_4_1) as GameObject;
+		powerParticle.transform.parent = _powerPanel.transform;
+		powerParticle.transform.localPosition = GetCubePosition(x4,y4);
+		
+		yield return new WaitForSeconds(SPEED_FACTOR_ACC);
+		
+		for(int i= 0;i<5;i++){
+			powerParticle = Instantiate(fishPowerPrefab_4_2_2) as GameObject;
+			powerParticle.transform.parent = _powerPanel.transform;
+			FishPower_4_2_2 bubbleScript = powerParticle.GetComponent(typeof(FishPower_4_2_2)) as FishPower_4_2_2;
+			bubbleScript.SetTarget(GetCubePosition(x1,y1));
+		}
+		
+		for(int i= 0;i<5;i++){
+			powerParticle = Instantiate(fishPowerPrefab_4_2_1) as GameObject;
+			powerParticle.transform.parent = _powerPanel.transform;
+			FishPower_4_2_1 lineScript = powerParticle.GetComponent(typeof(FishPower_4_2_1)) as FishPower_4_2_1;
+			lineScript.SetTarget(GetCubePosition(x1,y1));
+		}
+		
+		yield return new WaitForSeconds(SPEED_FACTOR_ACC);
+		
+		fishPowerDisplayCount --;
+	}
+	
+	/// <summary>
 	/// tt is the tile type to hit; it is stored in disType before the coroutine starts, because the
 	/// coroutine reads it from the field, not a parameter.
 	/// </summary>

@@ -633,7 +633,6 @@ public partial class GameEngine : MonoBehaviour
 			MessageWindow.GetInstance().CloseOutMovesWindow();			
 			_pendingFrameCount=0;
 			this._pendingGameVictory=true;
-			this._gamePendingV=true;
 			return ;
 		}
 		if(_pendingGameLose || _pendingGameVictory){
@@ -642,7 +641,6 @@ public partial class GameEngine : MonoBehaviour
 		MessageWindow.GetInstance().CloseOutMovesWindow();
 		_pendingFrameCount=0;
 		this._pendingGameVictory=true;
-		this._gamePendingV=true;
 		DateTime endTime=DateTime.Now;
 		double timeSpanTotalMillion=endTime.Subtract(_gameStartTime).TotalMilliseconds;
 		// The time bonus is the seconds remaining. For example, timeLimit 120 with 95.4 s elapsed

@@ -226,7 +226,7 @@ public partial class GameEngine : MonoBehaviour
 		_gamePause = false;
 		_pendingGameLose = false;
 		_gamePlaying = true;
-		_gamePendingV = false;
+		_pendingGameVictory = false;
 		
 		_cubeTypeCount = StageManager.GetInstance().CubeTypeCount;
 		

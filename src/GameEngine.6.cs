@@ -136,7 +136,7 @@ public partial class GameEngine : MonoBehaviour
                             go1.transform.Rotate(new Vector3(0, 0, 1), Mathf.Atan(dist.y / dist.x) * 180 / 3.1415927f-180);
                         }
 
-                        KingBoosterPowerPieceScript script1 = go1.GetComponent<KingBoosterPowerPieceScript>() as KingBoosterPowerPieceScript;
+                        SuperPowerScript script1 = go1.GetComponent<SuperPowerScript>() as SuperPowerScript;
                         script1.TargetPos = GetCubePosition(i, j);
                         script1.PowerFlag = 5;
                         script1.CubeObj = _cubeData[i, j];
@@ -1050,9 +1050,8 @@ public partial class GameEngine : MonoBehaviour
             return;
         }
 
-        // Only cells with a background block are tinted, and _backgroundShadowBlock must hold an
-        // entry wherever _backgroundBlock does.
-        if (_backgroundBlock[xCo, yCo] != null)
+        // Only cells that hold a shadow sprite are tinted.
+        if (_backgroundShadowBlock[xCo, yCo] != null)
         {
             _backgroundShadowBlock[xCo, yCo].color = new Color(0, 0.5f, 0.1f, 0.75f);
         }

@@ -862,7 +862,7 @@ public partial class GameEngine : MonoBehaviour {
     /// mid-switch does not count. Only visible rows are scanned.
     /// </summary>
     public bool HavePigs() {
-        if (StageManager.GetInstance().StageMode == StageConfig.STAGE_TYPE_12)
+        if (StageManager.GetInstance().StageMode == StageManager.STAGE_MODE_PIG)
         {
 			if(DestroyingCubes)
 				return false;	// fix pig switch bug during switch time
@@ -885,7 +885,7 @@ public partial class GameEngine : MonoBehaviour {
     }
 
     public void DestoryAllPigs() {
-        if (StageManager.GetInstance().StageMode == StageConfig.STAGE_TYPE_12)
+        if (StageManager.GetInstance().StageMode == StageManager.STAGE_MODE_PIG)
         {
             for (int i = _currentWindowStartRow; i < row; i++)
             {
@@ -904,7 +904,7 @@ public partial class GameEngine : MonoBehaviour {
     /// random fruits become pigs, never more than are still missing from PigTarget.
     /// </summary>
     public void CheckPigDuplicate() {
-		if (StageManager.GetInstance().StageMode == StageConfig.STAGE_TYPE_12) {
+		if (StageManager.GetInstance().StageMode == StageManager.STAGE_MODE_PIG) {
 			if(HavePigs())
 				return;
 			int dupCount = 0;

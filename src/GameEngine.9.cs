@@ -13,7 +13,7 @@ public partial class GameEngine : MonoBehaviour
 		int Row,Col,i,j;
 		GameObject savedFruitCube;
 		Vector3 dir;
-		KingBoosterPowerPieceScript  kingBossKBPPScript;
+		SuperPowerScript  kingBossKBPPScript;
 		
 		for(Row=0;Row<row;Row++)
 		{
@@ -57,7 +57,7 @@ public partial class GameEngine : MonoBehaviour
 	
 								 //移动到目标点
 
-								 kingBossKBPPScript = savedFruitCube.GetComponent(typeof(KingBoosterPowerPieceScript)) as KingBoosterPowerPieceScript;
+								 kingBossKBPPScript = savedFruitCube.GetComponent(typeof(SuperPowerScript)) as SuperPowerScript;
 
 								 kingBossKBPPScript.TargetPos = GetCubePosition(i,j);
 								
@@ -598,6 +598,7 @@ public partial class GameEngine : MonoBehaviour
 					   ResetCubesOutputNums();
 
 					   StageManager.GetInstance().StageMoves -= 1;
+					   GameTopBannerView.GetInstance().UpdateMoves();
 
 					   _checkFruitsMovingFlag = true;
 					}
@@ -613,6 +614,7 @@ public partial class GameEngine : MonoBehaviour
 					   _userDragFlag = false;
 					   ResetCubesOutputNums();
 					   StageManager.GetInstance().StageMoves -= 1;
+					   GameTopBannerView.GetInstance().UpdateMoves();
 					   _checkFruitsMovingFlag = true;
 				   }
 				
@@ -822,6 +824,7 @@ public partial class GameEngine : MonoBehaviour
 							 ResetCubesOutputNums();
 
 							 StageManager.GetInstance().StageMoves -= 1;
+							 GameTopBannerView.GetInstance().UpdateMoves();
 
 							 _checkFruitsMovingFlag = true;
 						 }

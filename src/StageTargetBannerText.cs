@@ -23,7 +23,7 @@ public class StageTargetBannerText : MonoBehaviour
         // The banner is rebuilt every frame from StageManager, so it follows mid-stage changes to
         // the target or the remaining moves without any event wiring.
         switch(StageManager.GetInstance().StageMode){
-            case GameConstants.StageMode.TARGET_BY_SCORE:
+            case StageManager.STAGE_MODE_SCORE:
                 _label.text = "Reach " + StageManager.GetInstance().TargetScore + " score.";
                 // A move count of zero or less means the stage has no line limit, so the second
                 // line is left off.
@@ -33,62 +33,62 @@ public class StageTargetBannerText : MonoBehaviour
                 break;
             // Each mode sets the whole text before appending, so a text left over from another
             // mode never lingers.
-            case GameConstants.StageMode.SWIM_WITH_MUD:
+            case StageManager.STAGE_MODE_MUD_CLEAR:
                 _label.text = "Clear all the mud";
                 if(StageManager.GetInstance().StageMoves > 0){
                     _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
                 }
                 break;
-            case GameConstants.StageMode.FRUIT_CHECK:
+            case StageManager.STAGE_MODE_GATHER:
                 _label.text = "Gather required fruits";
                 if(StageManager.GetInstance().StageMoves > 0){
                     _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
                 }
                 break;
             // A mode not listed here leaves the label showing whatever it held last.
-            case GameConstants.StageMode.TARGET_BY_DIAMOND_NUM:
+            case StageManager.STAGE_MODE_DIAMOND:
                 _label.text = "Collet " + StageManager.GetInstance().TargetDiamondNum + " MagicBeans";
                 if(StageManager.GetInstance().StageMoves > 0){
                     _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
                 }
                 break;
-            case GameConstants.StageMode.CLEAR_MUSHROOM:
+            case StageManager.STAGE_MODE_MUSHROOM:
                 _label.text = "Clear all mushrooms";
                 if(StageManager.GetInstance().StageMoves > 0){
                     _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
                 }
                 break;
-            case GameConstants.StageMode.CLEAR_MONSTER:
+            case StageManager.STAGE_MODE_ENEMY:
                 _label.text = "Clear all monsters";
                 if(StageManager.GetInstance().StageMoves > 0){
                     _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
                 }
                 break;
-            case GameConstants.StageMode.COLLECT_BIRD:
+            case StageManager.STAGE_MODE_EGG:
                 _label.text = "Collect birds";
                 if(StageManager.GetInstance().StageMoves > 0){
                     _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
                 }
                 break;
-            case GameConstants.StageMode.COLLECT_FLOWER:
+            case StageManager.STAGE_MODE_FLOWER:
                 _label.text = "Collect flowers";
                 if(StageManager.GetInstance().StageMoves > 0){
                     _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
                 }
                 break;
-            case GameConstants.StageMode.RESCUE_FRUIT:
+            case StageManager.STAGE_MODE_RESCUE:
                 _label.text = "Rescue trapped fruits";
                 if(StageManager.GetInstance().StageMoves > 0){
                     _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
                 }
                 break;
-            case GameConstants.StageMode.MUDDY_HARVEST:
+            case StageManager.STAGE_MODE_RESCUE_FROM_MUD:
                 _label.text = "Rescue muddy fruits";
                 if(StageManager.GetInstance().StageMoves > 0){
                     _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
                 }
                 break;
-            case GameConstants.StageMode.COLORED_FRUIT:
+            case StageManager.STAGE_MODE_COLOR_SQE:
                 _label.text = "Fullfill colored fruits!";
                 if(StageManager.GetInstance().StageMoves > 0){
                     _label.text += "\nYou can draw " + StageManager.GetInstance().StageMoves + " lines";
