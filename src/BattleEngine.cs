@@ -839,8 +839,8 @@ public class BattleEngine : MonoBehaviour {
 			if (u.Hero8Flag) continue;
             // The row test accepts enemies within 20 units vertically of pos.
             if (Mathf.Abs(pos.y - u.transform.localPosition.y) <= 20) {
-                if (pos.x - base.transform.localPosition.y > 0) {
-                    if (pos.x - base.transform.localPosition.y < 100) {
+                if (pos.x - u.transform.localPosition.x > 0) {
+                    if (pos.x - u.transform.localPosition.x < 100) {
                         return u;
                     }
                 }

@@ -2164,7 +2164,7 @@ public class CDEnemyUnit : CDMovableUnit
 		}
 		
 		// 困难模式时，怪物播放速度*0.75
-		if (UserManager.GetInstance().StageMode == CDMap.MAP_DIFFCULTY_MODE_HARD)
+		if (UserManager.GetInstance().StageMode == StageManager.STAGE_HARD)
 		{
 			// Frame speed counts ticks per image, so a smaller value plays the animation faster.
 			// Hard mode casts to int: 8 becomes 6 and 5 becomes 3. The result must stay ≥ 1,
@@ -2175,7 +2175,7 @@ public class CDEnemyUnit : CDMovableUnit
 		}
 		
 		// 地狱模式时，怪物播放速度*0.5
-		if (UserManager.GetInstance().StageMode == CDMap.MAP_DIFFCULTY_MODE_HELL)
+		if (UserManager.GetInstance().StageMode == StageManager.STAGE_HELL)
 		{
 			// Hell halves the frame speed with truncation, for example 5 becomes 2 and 9 becomes
 			// 4. A base value of 1 would become 0 and the divisions by it in Update would throw.
@@ -2203,7 +2203,7 @@ public class CDEnemyUnit : CDMovableUnit
 	private void InitParams(int _hp, DefenseType _defenseType, AttackType _attackType, int _attackableY, int _attackableWidth, float _speed, int _attackMin, int _attackMax, float _attackTimegap, float _attackRange, int _enemyType, bool _flyUnitFlag = false)
 	{
 		// 困难模式时，怪物血量*1.4
-		if (UserManager.GetInstance().StageMode == CDMap.MAP_DIFFCULTY_MODE_HARD)
+		if (UserManager.GetInstance().StageMode == StageManager.STAGE_HARD)
 		{
 			_hp = (int)(_hp * HARD_MODE_HP_FACTOR);
 			// The hard-mode HP factor (1.4) also multiplies move speed here. So on hard a base
@@ -2216,7 +2216,7 @@ public class CDEnemyUnit : CDMovableUnit
 			_attackTimegap *= HARD_MODE_ATTACK_SPEED_FACTOR;
 		}
 		// 地狱模式时，怪物血量*1.8
-		else if (UserManager.GetInstance().StageMode == CDMap.MAP_DIFFCULTY_MODE_HELL)
+		else if (UserManager.GetInstance().StageMode == StageManager.STAGE_HELL)
 		{
 			_hp = (int)(_hp * HELL_MODE_HP_FACTOR);
 			// On hell, speed is multiplied by the HP factor 1.8. For example, 12 becomes 21.6.

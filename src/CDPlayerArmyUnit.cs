@@ -117,12 +117,21 @@ public class CDPlayerArmyUnit : CDMovableUnit
 	public const int ARMY_UNIT_TYPE_12_LEVEL_1  = 12; //圣灵祭师
 
 	public const int ARMY_UNIT_TYPE_13_LEVEL_1  = 13; //侍从
+
+	// Army action states, used in the same switches as the inherited ACTION_STATE_IDLE/ATTACK/
+	// DYING, so they follow CDMovableUnit's 1-10. DIE is the fade after the DYING fall.
+	public const int ACTION_STATE_MOV_TO_ANCHOR = 11;
+	public const int ACTION_STATE_CHANGE_TARGET = 12;
+	public const int ACTION_STATE_DIE = 13;
+	// z = y/10 + these, as the hero's and enemy's sprites and HP bars use.
+	public const float SPRITE_Z = -20f;
+	public const float HP_BAR_BG_Z = -20f;
 	
 	private UISprite sprite;
 	private int xOffsetFromAnchor;
 	private int yOffsetFromAnchor;
 	
-	private int headDirection = GameEngine.HEAD_DIRECTION_RIGHT;
+	private int headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
 	
 	public CDPlayerArmyUnit()
 	{
@@ -374,16 +383,16 @@ public class CDPlayerArmyUnit : CDMovableUnit
 					
 					// Rotating the sprite 180° about Y mirrors it. headDirection records the
 					// current facing so each flip happens only once per change of direction.
-					if(nextAnchorPos.x<this.transform.localPosition.x && headDirection==GameEngine.HEAD_DIRECTION_RIGHT)
+					if(nextAnchorPos.x<this.transform.localPosition.x && headDirection==CDUnit.HEAD_DIRECTION_RIGHT)
 					{
 						sprite.transform.Rotate(new Vector3( 0,1,0),180);
-						headDirection = GameEngine.HEAD_DIRECTION_LEFT;
+						headDirection = CDUnit.HEAD_DIRECTION_LEFT;
 					}
 					
-					if(nextAnchorPos.x>this.transform.localPosition.x && headDirection==GameEngine.HEAD_DIRECTION_LEFT)
+					if(nextAnchorPos.x>this.transform.localPosition.x && headDirection==CDUnit.HEAD_DIRECTION_LEFT)
 					{
 						sprite.transform.Rotate(new Vector3( 0,1,0),-180);
-						headDirection = GameEngine.HEAD_DIRECTION_RIGHT;
+						headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
 					}
 					Vector3 delVec = nextAnchorPos - this.transform.localPosition;
 					
@@ -407,7 +416,7 @@ public class CDPlayerArmyUnit : CDMovableUnit
 					
 					// Z follows Y (y/10 + SPRITE_Z) so units lower on screen sort in front. Both
 					// branches set the same value.
-					if(headDirection == GameEngine.HEAD_DIRECTION_LEFT)
+					if(headDirection == CDUnit.HEAD_DIRECTION_LEFT)
 						sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x,
 							sprite.transform.localPosition.y,this.transform.localPosition.y/10+SPRITE_Z);
 					else
@@ -443,16 +452,16 @@ public class CDPlayerArmyUnit : CDMovableUnit
 				}
 			}
 			
-			if(this.attackTarget.transform.localPosition.x<this.transform.localPosition.x && headDirection==GameEngine.HEAD_DIRECTION_RIGHT)
+			if(this.attackTarget.transform.localPosition.x<this.transform.localPosition.x && headDirection==CDUnit.HEAD_DIRECTION_RIGHT)
 			{
 				sprite.transform.Rotate(new Vector3( 0,1,0),180);
-				headDirection = GameEngine.HEAD_DIRECTION_LEFT;
+				headDirection = CDUnit.HEAD_DIRECTION_LEFT;
 			}
 			
-			if(this.attackTarget.transform.localPosition.x>this.transform.localPosition.x && headDirection==GameEngine.HEAD_DIRECTION_LEFT)
+			if(this.attackTarget.transform.localPosition.x>this.transform.localPosition.x && headDirection==CDUnit.HEAD_DIRECTION_LEFT)
 			{
 				sprite.transform.Rotate(new Vector3( 0,1,0),-180);
-				headDirection = GameEngine.HEAD_DIRECTION_RIGHT;
+				headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
 			}
 			
 			
@@ -540,16 +549,16 @@ public class CDPlayerArmyUnit : CDMovableUnit
 				                                    this.attackTarget.transform.localPosition.y,0);
 		  	}
 		  
-		  	if(targetPos.x<this.transform.localPosition.x && headDirection==GameEngine.HEAD_DIRECTION_RIGHT)
+		  	if(targetPos.x<this.transform.localPosition.x && headDirection==CDUnit.HEAD_DIRECTION_RIGHT)
 			{
 				sprite.transform.Rotate(new Vector3( 0,1,0),180);
-				headDirection = GameEngine.HEAD_DIRECTION_LEFT;
+				headDirection = CDUnit.HEAD_DIRECTION_LEFT;
 			}
 	
-			if(targetPos.x>this.transform.localPosition.x && headDirection==GameEngine.HEAD_DIRECTION_LEFT)
+			if(targetPos.x>this.transform.localPosition.x && headDirection==CDUnit.HEAD_DIRECTION_LEFT)
 			{
 				sprite.transform.Rotate(new Vector3( 0,1,0),-180);
-				headDirection = GameEngine.HEAD_DIRECTION_RIGHT;
+				headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
 			}
 		  	
 		  	Vector3 delVec1 = targetPos - this.transform.localPosition;
@@ -567,7 +576,7 @@ public class CDPlayerArmyUnit : CDMovableUnit
 				delVec1*=(Speed*Time.deltaTime);
 				this.transform.localPosition += delVec1;
 				
-				if(headDirection == GameEngine.HEAD_DIRECTION_LEFT)
+				if(headDirection == CDUnit.HEAD_DIRECTION_LEFT)
 					sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x,
 				                                   sprite.transform.localPosition.y,this.transform.localPosition.y/10+SPRITE_Z);
 				else
@@ -598,7 +607,7 @@ public class CDPlayerArmyUnit : CDMovableUnit
 			sprite.transform.localPosition = new Vector3(0,0,sprite.transform.localPosition.z);			
 			break;
 		case ACTION_STATE_ATTACK:
-			if(headDirection == GameEngine.HEAD_DIRECTION_RIGHT)
+			if(headDirection == CDUnit.HEAD_DIRECTION_RIGHT)
 				sprite.transform.localPosition = new Vector3(attackSpriteFixX,attackSpriteFixY,
 				                                             this.transform.localPosition.y/10+SPRITE_Z);
 			else
@@ -607,7 +616,7 @@ public class CDPlayerArmyUnit : CDMovableUnit
 			break;
 		case ACTION_STATE_DYING:
 		case ACTION_STATE_DIE:
-			if(headDirection == GameEngine.HEAD_DIRECTION_RIGHT)
+			if(headDirection == CDUnit.HEAD_DIRECTION_RIGHT)
 				sprite.transform.localPosition = new Vector3(fallSpriteFixX,fallSpriteFixY,sprite.transform.localPosition.z);
 			else
 				sprite.transform.localPosition = new Vector3(-fallSpriteFixX,fallSpriteFixY,sprite.transform.localPosition.z);

@@ -16,6 +16,15 @@ public class CDPlayerHero : CDMovableUnit
 
     public const int HERO_7_OFFSET_Y = 16;
 
+    // Hero action states, used in the same switches as the inherited ACTION_STATE_IDLE/DYING, so
+    // they follow CDMovableUnit's 1-10.
+    public const int ACTION_STATE_WALKING = 11;
+    public const int ACTION_STATE_ATTACK_IDLE = 12;
+    public const int ACTION_STATE_ATTACK_FLYING = 13;
+    public const int ACTION_STATE_FIRE_IDLE = 14;
+    public const int ACTION_STATE_FIRE_FALLING = 15;
+    public const int ACTION_STATE_FIRE_DYING = 16;
+
 #region Preparation For _heroData
     public const int TOTOAL_HERO_UNITS = 12;
     public const int HERO_UNIT_HERO_1 = 1;   

@@ -90,7 +90,7 @@ public class CDPlayerHeroBullet : MonoBehaviour {
 		if (8 == heroId) {
 			CDMovableUnit u = BattleEngine.GetInstance().GetHero8CrashEnemy(transform.localPosition);
 			if (u != null) {
-				int a = UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(IConst.HERO_8), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(IConst.HERO_8));
+				int a = UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_8), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_8));
 				u.ApplyHeroAttack(a);
 				Debug.Log("Enemy  attacked by hero 8 with a=" + a);
 				Destroy(gameObject);
@@ -108,7 +108,7 @@ public class CDPlayerHeroBullet : MonoBehaviour {
 			Destroy(gameObject);
 			
 			if (usePostionFlag == true) {
-				if (heroId == IConst.HERO_10) {
+				if (heroId == CDPlayerHero.HERO_UNIT_HERO_10) {
 					BattleEngine.GetInstance().BirthAZombie(targetPosition, 
 															CDPlayerHeroManager.GetInstance().GetHero10SummonNum(),
 															CDPlayerHeroManager.GetInstance().GetHero10SummonSkeletonLevel());
@@ -118,53 +118,53 @@ public class CDPlayerHeroBullet : MonoBehaviour {
 				}
 			} else {
 				switch (heroId) {
-					case IConst.HERO_1:
-						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(IConst.HERO_1), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(IConst.HERO_1)));
+					case CDPlayerHero.HERO_UNIT_HERO_1:
+						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_1), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_1)));
 						targetUnit.AttackWithEffect(1);
 						MusicManager.GetInstance().PlaySE(122, 100, 4);
 						break;
-					case IConst.HERO_2:						
-						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(IConst.HERO_2), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(IConst.HERO_2)));
+					case CDPlayerHero.HERO_UNIT_HERO_2:						
+						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_2), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_2)));
 						targetUnit.AttackWithEffect(2);
 						MusicManager.GetInstance().PlaySE(124, 100, 4);
 						break;
-					case IConst.HERO_3:
-						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(IConst.HERO_3), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(IConst.HERO_3)));
+					case CDPlayerHero.HERO_UNIT_HERO_3:
+						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_3), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_3)));
 						// The slow percent arrives as a whole number and is turned into a
 						// fraction, e.g. 30 becomes 0.3.
 						targetUnit.AttackWithStateEffect(5, CDPlayerHeroManager.GetInstance().GetHero3SlowLastTime(), CDPlayerHeroManager.GetInstance().GetHero3SlowPercent() * 1.0f / 100.0f);
 						MusicManager.GetInstance().PlaySE(126, 100, 4);
 						break;
-					case IConst.HERO_4:
-						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(IConst.HERO_4), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(IConst.HERO_4)));
+					case CDPlayerHero.HERO_UNIT_HERO_4:
+						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_4), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_4)));
 						targetUnit.AttackWithStateEffect(4, CDPlayerHeroManager.GetInstance().GetHero4FreezeLastTime(), 0.4f);
 						MusicManager.GetInstance().PlaySE(128, 100, 4);
 						break;
-					case IConst.HERO_5:
-						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(IConst.HERO_5), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(IConst.HERO_5)));
+					case CDPlayerHero.HERO_UNIT_HERO_5:
+						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_5), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_5)));
 						targetUnit.AttackWithStateEffect(3, CDPlayerHeroManager.GetInstance().GetHero5WindingLastTime(), 0.4f);
 						MusicManager.GetInstance().PlaySE(130, 100, 4);
 						break;
-					case IConst.HERO_6:
-						targetUnit.ApplyStateEffect(6, CDPlayerHeroManager.GetInstance().GetHero6HealLastTime(), UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(IConst.HERO_6), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(IConst.HERO_6)));
+					case CDPlayerHero.HERO_UNIT_HERO_6:
+						targetUnit.ApplyStateEffect(6, CDPlayerHeroManager.GetInstance().GetHero6HealLastTime(), UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_6), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_6)));
 						MusicManager.GetInstance().PlaySE(132, 100, 4);
 						break;
-					case IConst.HERO_9:
+					case CDPlayerHero.HERO_UNIT_HERO_9:
 						targetUnit.ApplyPercentAttack(CDPlayerHeroManager.GetInstance().GetHero9AttackHPPercent() * 1.0f / 100.0f);
 						MusicManager.GetInstance().PlaySE(138, 100, 4);
 						break;
-					case IConst.HERO_11:
+					case CDPlayerHero.HERO_UNIT_HERO_11:
 						// Range with ints excludes the upper bound, so the roll is 1 to 99 and a
 						// ratio of 99 or more always kills.
 						if (UnityEngine.Random.Range(1, 100) <= CDPlayerHeroManager.GetInstance().GetHero11ShootRatio()) {
 							targetUnit.ApplyKillEnemy();		
 						} else {
-							targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(IConst.HERO_11), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(IConst.HERO_11)));	
+							targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_11), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_11)));	
 						}
 						
 						MusicManager.GetInstance().PlaySE(142, 100, 4);
 						break;
-					case IConst.HERO_12:
+					case CDPlayerHero.HERO_UNIT_HERO_12:
 						targetUnit.ApplyStateEffect(8, CDPlayerHeroManager.GetInstance().GetHero12ViolentLastTime(), 2.0f);
 						MusicManager.GetInstance().PlaySE(144, 100, 4);
 						break;
@@ -184,9 +184,9 @@ public class CDPlayerHeroBullet : MonoBehaviour {
 			// absolute heading rather than accumulating.
 			transform.localRotation = origRotation;
 		
-			if (heroId == IConst.HERO_10) {
+			if (heroId == CDPlayerHero.HERO_UNIT_HERO_10) {
 				transform.Rotate(new Vector3(0, 0, 1), 270);
-			} else if (heroId == IConst.HERO_7) {
+			} else if (heroId == CDPlayerHero.HERO_UNIT_HERO_7) {
 				transform.Rotate(new Vector3(0, 0, 1), 270);
 			} else if (direction.x >= 0){
 				transform.Rotate(new Vector3(0, 0, 1), (Mathf.Atan(direction.y / direction.x) * 180 / 3.1415926f));

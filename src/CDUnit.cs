@@ -4,6 +4,16 @@ using System.Collections;
 public class CDUnit : MonoBehaviour {
 	public const int HEAD_DIRECTION_LEFT = 1;
 	public const int HEAD_DIRECTION_RIGHT = 2;
+	// Enemy action states. They take the values of the matching CDMovableUnit.ACTION_STATE_*, so
+	// IsDied holds for a falling (DIE) or fading (DIYING) enemy.
+	public const int ACTION_IDLE = 1;
+	public const int ACTION_RUN = 2;
+	public const int ACTION_FIGHT = 3;
+	public const int ACTION_DIE = 4;
+	public const int ACTION_DIYING = 5;
+	public const int ACTION_WALK = 6;
+	public const int ACTION_ATTACK = 9;
+	public const int ACTION_WALK_ATTACK = 10;
 	public const int HP_BAR_BASE_LENGTH = 28;
 	public const int HP_BAR_BASE_DEV_FACTOR = 50;
 	public const int HP_BAR_BASE_HEIGHT = 4;
