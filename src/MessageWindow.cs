@@ -1042,7 +1042,7 @@ public class MessageWindow : MonoBehaviour
         UILabel messageLabel = _stageTargetBanner.transform.FindChild("Label").GetComponent(typeof(UILabel)) as UILabel;
         
         switch (StageManager.GetInstance().StageMode) {
-            case StageManager.STAGE_MODE_BEST_SCORE:
+            case StageManager.STAGE_MODE_SCORE:
                 // For a target of 5000 with 20 moves, this gives "Reach 5000 score.\nYou have 20
                 // moves".
                 messageLabel.text = "Reach " + StageManager.GetInstance().TargetScore + " score.";
@@ -1050,70 +1050,70 @@ public class MessageWindow : MonoBehaviour
                     messageLabel.text += "\nYou have " + StageManager.GetInstance().StageMoves + " moves";
                 }
                 break;
-            case StageManager.STAGE_MODE_BEST_CLEAR_MUD:
+            case StageManager.STAGE_MODE_MUD_CLEAR:
                 messageLabel.text = "Clear all the mud";
                 if (StageManager.GetInstance().StageMoves > 0) {
                     messageLabel.text += "\nYou have " + StageManager.GetInstance().StageMoves + " moves";
                 }
                 break;
-            case StageManager.STAGE_MODE_COLLECT_SPECIS:
+            case StageManager.STAGE_MODE_GATHER:
                 messageLabel.text = "Gather required puddings";
                 if (StageManager.GetInstance().StageMoves > 0) {
                     messageLabel.text += "\nYou have " + StageManager.GetInstance().StageMoves + " moves";
                 }
                 break;                  
-            case StageManager.STAGE_MODE_BEST_BOSS:
+            case StageManager.STAGE_MODE_BOSS:
                 messageLabel.text = "Beat the boss!";
                 break;
-            case StageManager.STAGE_MODE_COLLECT_MAGIC_BEANS:
+            case StageManager.STAGE_MODE_DIAMOND:
                 messageLabel.text = "Bring " + StageManager.GetInstance().TargetDiamondNum + " MagicBeans to the bottom.";
                 if (StageManager.GetInstance().StageMoves > 0) {
                     messageLabel.text += "\nYou have " + StageManager.GetInstance().StageMoves + " moves";
                 }
                 break;                  
-            case StageManager.STAGE_MODE_BEST_CLEAR_MUSHROOM:
+            case StageManager.STAGE_MODE_MUSHROOM:
                 messageLabel.text = "Clear all mushrooms";
                 if (StageManager.GetInstance().StageMoves > 0) {
                     messageLabel.text += "\nYou have " + StageManager.GetInstance().StageMoves + " moves";
                 }
                 break;
-            case StageManager.STAGE_MODE_BEST_CLEAR_QUILL:
+            case StageManager.STAGE_MODE_ENEMY:
                 messageLabel.text = "Clear all monsters";
                 if (StageManager.GetInstance().StageMoves > 0) {
                     messageLabel.text += "\nYou have " + StageManager.GetInstance().StageMoves + " moves";
                 }
                 break;
-            case StageManager.STAGE_MODE_COLLECT_BIRDS:
+            case StageManager.STAGE_MODE_EGG:
                 messageLabel.text = "Collect birds";
                 if (StageManager.GetInstance().StageMoves > 0) {
                     messageLabel.text += "\nYou have " + StageManager.GetInstance().StageMoves + " moves";
                 }
                 break;
-            case StageManager.STAGE_MODE_BEST_BEST_CONCH:
+            case StageManager.STAGE_MODE_FLOWER:
                 messageLabel.text = "Grow your conch";
                 if (StageManager.GetInstance().StageMoves > 0) {
                     messageLabel.text += "\nYou have " + StageManager.GetInstance().StageMoves + " moves";
                 }
                 break;
-            case StageManager.STAGE_MODE_BEST_PIG:
+            case StageManager.STAGE_MODE_PIG:
                 messageLabel.text = "Catch pigs which eat your puddings";
                 if (StageManager.GetInstance().StageMoves > 0) {
                     messageLabel.text += "\nYou have " + StageManager.GetInstance().StageMoves + " moves";
                 }
                 break;
-            case StageManager.STAGE_MODE_COLLECT_CAGE:
+            case StageManager.STAGE_MODE_RESCUE:
                 messageLabel.text = "Rescue trapped puddings!";
                 if (StageManager.GetInstance().StageMoves > 0) {
                     messageLabel.text += "\nYou have " + StageManager.GetInstance().StageMoves + " moves";
                 }
                 break;
-            case StageManager.STAGE_MODE_COLLECT_MUD:
+            case StageManager.STAGE_MODE_RESCUE_FROM_MUD:
                 messageLabel.text = "Rescue muddy puddings!";
                 if (StageManager.GetInstance().StageMoves > 0) {
                     messageLabel.text += "\nYou have " + StageManager.GetInstance().StageMoves + " moves";
                 }
                 break;
-            case StageManager.STAGE_MODE_COLLECT_TARGETS:
+            case StageManager.STAGE_MODE_COLOR_SQE:
                 messageLabel.text = "Fullfill colored puddings!";
                 if (StageManager.GetInstance().StageMoves > 0) {
                     messageLabel.text += "\nYou have " + StageManager.GetInstance().StageMoves + " moves";

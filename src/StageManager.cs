@@ -602,7 +602,7 @@ public class StageManager
 		// Once every enabled goal is met, the result is raw collected over raw target, which can
 		// go above 100 when players overshoot. Example: 50 gathered against a total of 40 gives
 		// 125.
-		if (isTargetAllReached)
+		if (isTargetAllReached && total > 0)
 		{
 			return total2*100/total;
 		}
@@ -746,7 +746,7 @@ public class StageManager
 		int sum = 0;
 		for( int i = 1; i <= MapPanel.TOTAL_STAGE_NUM; i ++ )
 		{
-			sum += PlayerPrefs.GetInt(STAR_RECORD_PREFIX + i.ToString(), 0 );
+			sum += StageStars( i, STAGE_NORMAL ) + StageStars( i, STAGE_HARD ) + StageStars( i, STAGE_HELL );
 		}
 		
 		return sum;

@@ -1,0 +1,85 @@
+using UnityEngine;
+
+// Summary: The booster bar below the board: how many of each booster (1 to 5) the player has, kept
+// in PlayerPrefs. Booster 1 is the fishing net bought on the stage panel.
+public class GameBottomBannerView : MonoBehaviour
+{
+	public const int BOOST_NUM = 5;
+	
+	private const string BOOST_NUM_RECORD_PREFIX = "BoostNumRecord";
+	
+	public UILabel _boost1NumLabel;
+	public UILabel _boost2NumLabel;
+	public UILabel _boost3NumLabel;
+	public UILabel _boost4NumLabel;
+	public UILabel _boost5NumLabel;
+	
+	// Shown over the boosters at the start of a stage when the player has fishing nets to use.
+	public GameObject boostHintObj;
+	
+	private static GameBottomBannerView _instance;
+	
+	public static GameBottomBannerView GetInstance()
+	{
+		return _instance;
+	}
+	
+	// Use this for initialization
+	void Start()
+	{
+		_instance = this;
+		ResetAllBoosters();
+	}
+	
+	private int GetBoostNum(int boostIndex)
+	{
+		return PlayerPrefs.GetInt(BOOST_NUM_RECORD_PREFIX + boostIndex, 0);
+	}
+	
+	private void SetBoostNum(int boostIndex, int num)
+	{
+		PlayerPrefs.SetInt(BOOST_NUM_RECORD_PREFIX + boostIndex, num);
+		PlayerPrefs.Save();
+		ResetAllBoosters();
+	}
+	
+	public int Boost1Num
+	{
+		get { return GetBoostNum(1); }
+	}
+	
+	public void UseBoost(int boostIndex)
+	{
+		SetBoostNum(boostIndex, GetBoostNum(boostIndex) - 1);
+	}
+	
+	public void AddBoostByNumberEx(int boostIndex, int num)
+	{
+		SetBoostNum(boostIndex, GetBoostNum(boostIndex) + num);
+	}
+	
+	// Puts every booster of the bar back to its idle look, showing how many are left.
+	public void ResetAllBoosters()
+	{
+		UILabel[] labels = new UILabel[]{ _boost1NumLabel, _boost2NumLabel, _boost3NumLabel, _boost4NumLabel, _boost5NumLabel };
+		for(int i = 1; i <= BOOST_NUM; i++)
+		{
+			labels[i - 1].text = GetBoostNum(i).ToString();
+		}
+	}
+	
+	public void ResetBoostData()
+	{
+		for(int i = 1; i <= BOOST_NUM; i++)
+		{
+			PlayerPrefs.SetInt(BOOST_NUM_RECORD_PREFIX + i, 0);
+		}
+		PlayerPrefs.Save();
+		ResetAllBoosters();
+	}
+	
+	public void CheckBoostHint()
+	{
+		boostHintObj.SetActive(Boost1Num > 0);
+	}
+}
