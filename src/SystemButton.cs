@@ -10,8 +10,8 @@ public class SystemButton : MonoBehaviour {
       //Pending
       return;
     }
-    // Window is shown before the engine pauses.
-    PauseWindow.GetInstance().Show();
+    // Window is shown before the engine pauses; it is MessageWindow's, which its buttons close.
+    MessageWindow.GetInstance().ShowPauseWindow();
     GameEngine.GetInstance().GamePause();
   }
 }
