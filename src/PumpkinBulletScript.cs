@@ -22,9 +22,15 @@ public class PumpkinBulletScript : MonoBehaviour
 		_bulletType = t;
 	}
 	
-	public void SetTargetCube(GameCube cube)
+	public virtual void SetTargetCube(GameCube cube)
 	{
 		_targetCube = cube;
+	}
+	
+	// The bean is taken off the count of beans in flight.
+	protected virtual void Landed()
+	{
+		GameEngine.GetInstance().FlyingBeansNum--;
 	}
 
 	// Update is called once per frame
@@ -38,7 +44,7 @@ public class PumpkinBulletScript : MonoBehaviour
 		if(_frames < FLY_FRAMES)
 			return;
 		
-		GameEngine.GetInstance().FlyingBeansNum--;
+		Landed();
 		if(_targetCube != null && !_targetCube.IsDestroying())
 		{
 			_targetCube.ChangeCubeType(_bulletType);
