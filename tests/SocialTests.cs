@@ -1,0 +1,366 @@
+// Jobs F1-F8 (Facebook, friend requests, the friends' board over Parse, profile pictures, Game Center,
+// cross-promotion and store links), driven through the host's scene and commands.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Parse;
+using UnityEngine;
+using Xunit;
+
+public class SocialTests
+{
+	// ---- helpers ----
+
+	static void Click(string name)
+	{
+		Assert.True(Play.Find(name) != null, "no active object " + name);
+		Play.Do("click " + name);
+	}
+
+	static void ToMap()
+	{
+		StageManager.GetInstance().DisableFirstLaunch();
+		Click("PlayButton");
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+	}
+
+	static string Output(Action action)
+	{
+		TextWriter old = Console.Out;
+		StringWriter sw = new StringWriter();
+		Console.SetOut(TextWriter.Synchronized(sw));
+		try { action(); }
+		finally { Console.SetOut(old); }
+		return sw.ToString();
+	}
+
+	/// Runs the body with the Facebook stand-in's user (and friends) set, starting logged out; clears both after.
+	static void AsFacebookUser(string user, string friends, Action body)
+	{
+		FB.Logout();
+		Environment.SetEnvironmentVariable("FB_STANDIN_USER", user);
+		Environment.SetEnvironmentVariable("FB_STANDIN_FRIENDS", friends);
+		try { body(); }
+		finally
+		{
+			Environment.SetEnvironmentVariable("FB_STANDIN_USER", null);
+			Environment.SetEnvironmentVariable("FB_STANDIN_FRIENDS", null);
+			FB.Logout();
+		}
+	}
+
+	/// Parse continuations run on the thread pool and only raise ParseConnection's flags: run frames until done.
+	static void FramesUntil(Func<bool> done)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!done() && clock.ElapsedMilliseconds < 5000)
+		{
+			Thread.Sleep(5);
+			Play.Fast(1);
+		}
+		Assert.True(done(), "timed out waiting for ParseConnection");
+	}
+
+	static string LastRequest()
+	{
+		Assert.NotEmpty(FB.SentAppRequests);
+		return FB.SentAppRequests[FB.SentAppRequests.Count - 1];
+	}
+
+	static List<string[]> Rows(string gridPath, string nameChild, string scoreChild)
+	{
+		List<string[]> rows = new List<string[]>();
+		foreach (Transform row in Play.Find(gridPath).transform)
+		{
+			UILabel name = row.Find(nameChild).GetComponent(typeof(UILabel)) as UILabel;
+			UILabel score = scoreChild == null ? null : row.Find(scoreChild).GetComponent(typeof(UILabel)) as UILabel;
+			rows.Add(new[] { name.text, score == null ? null : score.text });
+		}
+		return rows;
+	}
+
+	// ---- F1. Facebook login / logout ----
+
+	[Fact]
+	public void F1_TheSettingsConnectButtonLogsInAndOutAndTheNameLabelFollows()
+	{
+		Play.Launch();
+		AsFacebookUser("1001:Alice", "", () =>
+		{
+			// The setting window's opener is outside src.
+			MessageWindow.GetInstance().ShowSettingWindow();
+			Play.Fast(15);
+			Assert.Equal("Guest", Play.Label("SettingWindow(Clone)/FacebookName"));
+			Assert.Equal("Connect", Play.Label("FacebookButton/_textLabel"));
+			Click("SettingWindow(Clone)/FacebookButton");
+			Play.Fast(1);
+			Assert.True(FB.IsLoggedIn);
+			Assert.Equal("Facebook ID: \n1001", Play.Label("SettingWindow(Clone)/FacebookName"));
+			Assert.Equal("Disconnect", Play.Label("FacebookButton/_textLabel"));
+			Click("SettingWindow(Clone)/FacebookButton");
+			Play.Fast(1);
+			Assert.False(FB.IsLoggedIn);
+			Assert.Equal("Guest", Play.Label("SettingWindow(Clone)/FacebookName"));
+			Assert.Equal("Connect", Play.Label("FacebookButton/_textLabel"));
+			Play.NoErrors();
+		});
+	}
+
+	[Fact]
+	public void F1_PlayAsFacebookLogsInFirstAndThenOpensTheMapAndAFailedLoginStaysOnTheSplash()
+	{
+		Play.Launch();
+		AsFacebookUser(null, null, () =>
+		{
+			Click("PlayAsFacebookButton");
+			Assert.False(FB.IsLoggedIn);
+			Assert.Equal(0, UIManager.GetInstance().CurrentView());
+		});
+		AsFacebookUser("1001:Alice", "2002:Bob", () =>
+		{
+			Click("PlayAsFacebookButton");
+			Assert.True(FB.IsLoggedIn);
+			Assert.Equal("Alice", FacebookLeaderboardPannel.GetInstance().MyName);
+			Assert.Equal(0, UIManager.GetInstance().CurrentView());
+			Click("PlayAsFacebookButton");
+			Assert.Equal(1, UIManager.GetInstance().CurrentView());
+			Play.Fast(10);
+			Play.NoErrors();
+		});
+	}
+
+	// ---- F2. Invite friends ----
+
+	[Fact]
+	public void F2_InviteLogsInWhenLoggedOutThenSendsTheInvite()
+	{
+		Play.Launch();
+		ToMap();
+		AsFacebookUser("1001:Alice", "2002:Bob", () =>
+		{
+			Play.Fast(1);
+			Assert.Equal("FacebookConnectRewardButton", Play.Sprite("InviteButton"));
+			int sent = FB.SentAppRequests.Count;
+			Click("InviteButton");
+			Assert.True(FB.IsLoggedIn);
+			Assert.Equal(sent, FB.SentAppRequests.Count);
+			Play.Fast(1);
+			Assert.Equal("FacebookConnectInviteButton", Play.Sprite("InviteButton"));
+			Click("InviteButton");
+			Assert.Equal(sent + 1, FB.SentAppRequests.Count);
+			Assert.Contains("\"title\":\"Invite friends\"", LastRequest());
+			Assert.Contains("app_non_users", LastRequest());
+			Play.NoErrors();
+		});
+	}
+
+	// ---- F3. Ask friends for lives / friend requests ----
+
+	[Fact]
+	public void F3_AskingFriendsForALifeSendsALifeRequestToThem()
+	{
+		Play.Launch();
+		AsFacebookUser("1001:Alice", "2002:Bob,2003:Carol", () =>
+		{
+			Click("PlayAsFacebookButton");
+			Click("PlayAsFacebookButton");
+			Click("LifeButton");
+			Play.Fast(15);
+			Click("LifeWindow(Clone)/AskFriendButton");
+			string request = LastRequest();
+			Assert.Contains("\"data\":\"ConfirmFriendLifeRequest:1001\"", request);
+			Assert.Contains("\"to\":[\"2002\",\"2003\"]", request);
+			Play.NoErrors();
+		});
+	}
+
+	[Fact]
+	public void F3_AFriendsLifeRequestShowsTheRequestWindowAndConfirmingSendsALife()
+	{
+		Play.Launch();
+		AsFacebookUser("1001:Alice", "100000000000002:Demo Friend", () =>
+		{
+			Click("PlayAsFacebookButton");
+			Click("PlayAsFacebookButton");
+			Click("FacebookRequestButton");
+			Play.Fast(15);
+			Assert.Equal("Demo Friend", Play.Label("FriendRequestWindow(Clone)/FriendName-Label"));
+			Assert.Equal("Have fun and play with me!", Play.Label("FriendRequestWindow(Clone)/Message-Label"));
+			// The window's confirm and close are called from outside src.
+			MessageWindow.GetInstance().ConfirmFriendAppRequest();
+			string gift = LastRequest();
+			Assert.Contains("\"to\":[\"100000000000002\"]", gift);
+			Assert.Contains("\"data\":\"GiveFriendLife:1001\"", gift);
+			MessageWindow.GetInstance().CloseFriendAppRequest();
+			Play.Fast(1);
+			Assert.Null(Play.Find("FriendRequestWindow(Clone)"));
+
+			Click("MessageButton");
+			Play.Fast(15);
+			Assert.NotNull(Play.Find("FacebookMessageWindow(Clone)"));
+			Click("FacebookMessageWindow(Clone)/CloseButton");
+			Play.Fast(1);
+			Assert.Null(Play.Find("FacebookMessageWindow(Clone)"));
+			Play.NoErrors();
+		});
+	}
+
+	// ---- F4. Friends' board and score sync through Parse ----
+
+	static void SaveFriendRow(string id, string name, int level1)
+	{
+		ParseObject row = new ParseObject("ClansDefenseScores");
+		row["facebookId"] = id;
+		row["fName"] = name;
+		row["level1"] = level1;
+		row["level2"] = 0;
+		row.SaveAsync().Wait();
+	}
+
+	[Fact]
+	public void F4_LoginUploadsMyScoresAndTheStagePanelListsFriendsBestFirst()
+	{
+		Play.Launch();
+		ParseStore.Clear();
+		SaveFriendRow("2002", "Bob", 80);
+		SaveFriendRow("2003", "Carol", 95);
+		SaveFriendRow("2009", "Stranger", 99);
+		StageManager.SetStageScore(1, 60);
+		AsFacebookUser("1001:Alice", "2002:Bob,2003:Carol", () =>
+		{
+			Click("PlayAsFacebookButton");
+			FramesUntil(() => PlayerPrefs.GetString("ParseObjectIdRecord", "") != ""
+				&& PlayerPrefs.GetString("LocalScoresRecord", "") != "");
+			Play.Fast(1);
+
+			// My row was created on the server with my name and scores.
+			ParseObject mine = ParseObject.GetQuery("ClansDefenseScores").WhereEqualTo("facebookId", "1001").FirstAsync().Result;
+			Assert.Equal(PlayerPrefs.GetString("ParseObjectIdRecord", ""), mine.ObjectId);
+			Assert.Equal("Alice", mine.Get<string>("fName"));
+			Assert.Equal(60, mine.Get<int>("level1"));
+			DateTime uploaded = DateTime.Parse(PlayerPrefs.GetString("ParseLastUpdateDatetimeRecord", ""));
+			Assert.True((DateTime.Now - uploaded).TotalMinutes < 1);
+
+			Click("PlayAsFacebookButton");
+			Click("Stage1");
+			Play.Fast(20);
+			List<string[]> rows = Rows("FriendsBoard/grid", "Name-Label", "Score-Label");
+			Assert.Equal(3, rows.Count);
+			Assert.Equal(new[] { "Carol", "95%" }, rows[0]);
+			Assert.Equal(new[] { "Bob", "80%" }, rows[1]);
+			Assert.Equal(new[] { "Alice", "60%" }, rows[2]);
+
+			// A better score shows at once; the upload waits out its ten minutes.
+			string log = Output(() => StageManager.SetStageScore(1, 90));
+			Assert.Contains("UpdateLocalScoreToServer   declined by time control", log);
+			Play.Fast(1);
+			rows = Rows("FriendsBoard/grid", "Name-Label", "Score-Label");
+			Assert.Equal(new[] { "Carol", "95%" }, rows[0]);
+			Assert.Equal(new[] { "Alice", "90%" }, rows[1]);
+			Assert.Equal(60, ParseObject.GetQuery("ClansDefenseScores").WhereEqualTo("facebookId", "1001").FirstAsync().Result.Get<int>("level1"));
+			Play.NoErrors();
+		});
+		ParseStore.Clear();
+	}
+
+	// ---- F5. Friend profile pictures ----
+
+	[Fact]
+	public void F5_AFriendsPictureIsKeptAndShownInTheRequestWindow()
+	{
+		Play.Launch();
+		string png = Path.Combine(Path.GetTempPath(), "profile-" + Guid.NewGuid().ToString("N") + ".png");
+		File.WriteAllBytes(png, new Texture2D(3, 5).EncodeToPNG());
+		try
+		{
+			// Requested by a caller outside src; the picture comes from a local file (no network here).
+			UserProfileImageManager.GetInstance().RequestProfileByURL("2002", new Uri(png).AbsoluteUri);
+			Play.Fast(5);
+			Assert.NotEqual("", PlayerPrefs.GetString("UserProfileImageRecordPre-2002", ""));
+			Assert.Equal(3, PlayerPrefs.GetInt("UserProfileImageWidthPre-2002", 0));
+			Assert.Equal(5, PlayerPrefs.GetInt("UserProfileImageHeightPre-2002", 0));
+
+			MessageWindow.GetInstance().ShowFriendAppRequest("2002", "Bob", "Please send me a life!", MessageWindow.FRIEND_APP_REQUEST_TYPE_LIFE);
+			Play.Fast(15);
+			UITexture picture = Play.Find("FriendRequestWindow(Clone)/FriendProfile-Texture").GetComponent(typeof(UITexture)) as UITexture;
+			Assert.Equal(3, picture.material.mainTexture.width);
+			Assert.Equal(5, picture.material.mainTexture.height);
+			Assert.Equal("Bob", Play.Label("FriendRequestWindow(Clone)/FriendName-Label"));
+			Play.NoErrors();
+		}
+		finally
+		{
+			File.Delete(png);
+		}
+	}
+
+	// ---- F6. Game Center ----
+
+	[Fact]
+	public void F6_GameCenterIsNotSignedInAndItsButtonDoesNothing()
+	{
+		string start = Output(() => Play.Launch());
+		Assert.Contains("*** HandleAuthenticated: success = False", start);
+		ToMap();
+		string click = Output(() => Click("GameCenterButton"));
+		Assert.DoesNotContain("Social.", click);
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+		Play.NoErrors();
+	}
+
+	// ---- F7. "Global leaderboard" (cross-promotion) ----
+
+	[Fact]
+	public void F7_TheGlobalBoardListsSevenRowsAndAnAppRowOpensItsStorePage()
+	{
+		Play.Launch();
+		ToMap();
+		Click("GlobalScoresButton");
+		Assert.Equal(9, UIManager.GetInstance().CurrentView());
+		List<string[]> rows = Rows("GlobalBoard/grid", "Name-Label", "Price-Label");
+		Assert.Equal(7, rows.Count);
+		Assert.Equal("LOADING... LEADBOARD...", rows[0][0]);
+		Assert.Equal(new[] { "Hex Maze", "[FREE]" }, rows[1]);
+		Assert.Equal(new[] { "JewelsQuest!", "[$0.99]" }, rows[6]);
+
+		string open = Output(() => Click("AppRow(Clone)#2"));
+		Assert.Contains("OpenURL: itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=HEX_MAZE_APP_ID", open);
+		// The loading row has no app.
+		Assert.DoesNotContain("OpenURL", Output(() => Click("AppRow(Clone)#1")));
+
+		Click("BoardBackButton");
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+		Click("GlobalScoresButton");
+		Play.Fast(1);
+		Assert.Equal(7, Rows("GlobalBoard/grid", "Name-Label", null).Count);
+		Play.NoErrors();
+	}
+
+	// ---- F8. More apps and rating ----
+
+	[Fact]
+	public void F8_MoreAppsRateAndReviewOpenTheirStoreLinksAndAnEmptyAppIdIsIgnored()
+	{
+		Play.Launch();
+		ToMap();
+		Click("MoreAppButton");
+		Assert.Equal(10, UIManager.GetInstance().CurrentView());
+		Assert.DoesNotContain("OpenURL", Output(() => Click("App")));
+		// The app id is an inspector value.
+		(Play.Find("App").GetComponent(typeof(MoreAppItemClick)) as MoreAppItemClick).appId = "123456";
+		Assert.Contains("OpenURL: itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=123456", Output(() => Click("App")));
+		Click("AppsBackButton");
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+
+		Assert.Contains("OpenURL: market://details?id=com.example.game", Output(() => Click("RateButton")));
+
+		// A review prompt (Type 6) is put up by a caller outside src.
+		MessageWindow.GetInstance().ShowMessage("Rate", "Do you like the game?", MessageWindow.MESSAGE_WINDOW_CUSTOMER_REVIEW);
+		Assert.Contains("OpenURL: itms-apps://ax.itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?type=Purple+Software&id=616727645",
+			Output(() => Click("MessageBox(Clone)/OKButton")));
+		Assert.Null(Play.Find("MessageBox(Clone)"));
+		Play.NoErrors();
+	}
+}

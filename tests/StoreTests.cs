@@ -1,0 +1,571 @@
+// Jobs E1-E11 (store, currency, lives, boosters, ads), driven through the host's scene and commands.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StoreTests
+{
+	// ---- helpers ----
+
+	/// A returning player's Play: the splash opens the map (view 1).
+	static void ToMap()
+	{
+		StageManager.GetInstance().DisableFirstLaunch();
+		Click("PlayButton");
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+	}
+
+	static void Click(string name)
+	{
+		Assert.True(Play.Find(name) != null, "no active object " + name);
+		Play.Do("click " + name);
+	}
+
+	static string Warning()
+	{
+		return Play.Label("WarningBox(Clone)/Message-Label");
+	}
+
+	/// What the scripts print while the action runs (Application.OpenURL and the ads/Tapjoy stand-ins print a line).
+	static string Output(Action action)
+	{
+		TextWriter old = Console.Out;
+		StringWriter sw = new StringWriter();
+		Console.SetOut(TextWriter.Synchronized(sw));
+		try { action(); }
+		finally { Console.SetOut(old); }
+		return sw.ToString();
+	}
+
+	static int Diamonds { get { return UserManager.GetInstance().Diamonds; } }
+
+	// ---- E1. Buy a diamond pack ----
+
+	[Fact]
+	public void E1_DiamondPackBoughtWithoutAStoreFailsAndLeavesDiamondsAsTheyWere()
+	{
+		Play.Launch();
+		ToMap();
+		Click("DiamondButton");
+		Play.Fast(15);
+		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
+		Click("DiamondShop(Clone)/PurchaseItem7/Item");
+		Click("DiamondShop(Clone)/BuyButton");
+		Assert.True(IAPConnection.GetInstance().Purchasing);
+		Play.Fast(40);	// the store's answer comes a second later
+		Assert.Equal("Purchase failed! Try it later!", Warning());
+		Assert.False(IAPConnection.GetInstance().Purchasing);
+		Assert.Equal(1000, Diamonds);
+		Assert.Equal(0, PlayerPrefs.GetInt("AdDisableRecord", 0));
+		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
+		Click("DiamondShop(Clone)/CloseButton");
+		Play.Fast(1);
+		Assert.Null(Play.Find("DiamondShop(Clone)"));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void E1_BuyWithNothingSelectedOrASecondTapDuringAPurchaseOnlyWarns()
+	{
+		Play.Launch();
+		ToMap();
+		Click("DiamondButton");
+		Play.Fast(15);
+		Click("DiamondShop(Clone)/BuyButton");
+		Assert.Equal("Select an item to buy!", Warning());
+		Assert.False(IAPConnection.GetInstance().Purchasing);
+
+		Click("DiamondShop(Clone)/PurchaseItem2/Item");
+		Click("DiamondShop(Clone)/BuyButton");
+		Click("DiamondShop(Clone)/BuyButton");
+		Assert.Equal("Processing the last purchase request. Please wait.", Warning());
+		Play.Fast(40);
+		Assert.Equal("Purchase failed! Try it later!", Warning());
+		Assert.Equal(1000, Diamonds);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void E1_APaidDiamondPackFromTheShopViewAddsDiamondsAndTurnsAdsOff()
+	{
+		Play.Launch();
+		ToMap();
+		Click("ShopButton");
+		Assert.Equal(5, UIManager.GetInstance().CurrentView());
+		StoreBilling.AnswerPaidForTests(true);
+		try
+		{
+			Click("Ruby1");
+			Play.Fast(40);
+		}
+		finally
+		{
+			StoreBilling.AnswerPaidForTests(false);
+		}
+		Assert.Equal(4200, Diamonds);
+		Assert.Equal("Purchase succeed. Have fun!!", Warning());
+		Assert.Equal(1, PlayerPrefs.GetInt("AdDisableRecord", 0));
+		Assert.False(IAPConnection.GetInstance().Purchasing);
+		Assert.Equal(1, GameEngine.GetInstance().PurchaseTotalTimes);
+		Play.NoErrors();
+	}
+
+	// ---- E2. First-purchase and Christmas offers ----
+
+	[Fact]
+	public void E2_OfferWindowsOpenAndCloseAndBuyLeavesTheDiamondShopOpen()
+	{
+		Play.Launch();
+		ToMap();
+		Click("ChristmasButton");
+		Play.Fast(15);
+		Assert.NotNull(Play.Find("ChristmasPurchaseWindow(Clone)"));
+		Click("ChristmasPurchaseWindow(Clone)/CloseButton");
+		Play.Fast(1);
+		Assert.Null(Play.Find("ChristmasPurchaseWindow(Clone)"));
+
+		Click("FirstPurchaseButton");
+		Play.Fast(15);
+		Assert.NotNull(Play.Find("FirstPurchaseWindow(Clone)"));
+		Click("FirstPurchaseWindow(Clone)/BuyButton");
+		Play.Fast(15);
+		Assert.Null(Play.Find("FirstPurchaseWindow(Clone)"));
+		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
+
+		// The "+amt" splash is shown by a caller outside src.
+		MessageWindow.GetInstance().ShowChristmasPurchaseSplashWindow(3200);
+		Play.Fast(15);
+		Assert.Equal("+3200", Play.Label("ChristmasPurchaseFlash(Clone)/AmtLabel"));
+		Click("ChristmasPurchaseFlash(Clone)/CloseButton");
+		Play.Fast(1);
+		Assert.Null(Play.Find("ChristmasPurchaseFlash(Clone)"));
+		Play.NoErrors();
+	}
+
+	// ---- E3. The life package ----
+
+	[Fact]
+	public void E3_APaidLifePackageRaisesMaxLivesByFiveAndClosesTheLivesWindow()
+	{
+		Play.Launch();
+		ToMap();
+		Click("LifeButton");
+		Play.Fast(15);
+		StoreBilling.AnswerPaidForTests(true);
+		try
+		{
+			Click("LifeWindow(Clone)/MaxLivesButton");
+			Play.Fast(40);
+		}
+		finally
+		{
+			StoreBilling.AnswerPaidForTests(false);
+		}
+		Assert.Equal(10, LifeManager.GetInstance().MaxLives);
+		Assert.Null(Play.Find("LifeWindow(Clone)"));
+		Assert.Equal("Purchase succeed. Have fun!!", Warning());
+		Assert.Equal(1, PlayerPrefs.GetInt("AdDisableRecord", 0));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void E3_ASecondTapDuringTheLifePackagePurchaseWarnsAndAFailedOneKeepsMaxLives()
+	{
+		Play.Launch();
+		ToMap();
+		Click("LifeButton");
+		Play.Fast(15);
+		Click("LifeWindow(Clone)/MaxLivesButton");
+		Click("LifeWindow(Clone)/MaxLivesButton");
+		Assert.Equal("Processing previous request. Please wait!", Warning());
+		Play.Fast(40);
+		Assert.Equal("Purchase failed! Try it later!", Warning());
+		Assert.Equal(5, LifeManager.GetInstance().MaxLives);
+		Assert.False(IAPConnection.GetInstance().Purchasing);
+		Play.NoErrors();
+	}
+
+	// ---- E4. Lives window: refill ----
+
+	[Fact]
+	public void E4_RefillSpends2000DiamondsAndFillsTheLives()
+	{
+		Play.Launch();
+		ToMap();
+		LifeManager.GetInstance().UseLife(3);
+		UserManager.GetInstance().AddDiamonds(1500);
+		Click("LifeButton");
+		Play.Fast(15);
+		Click("LifeWindow(Clone)/RefillButton");
+		Assert.Equal(500, Diamonds);
+		Assert.Equal(5, LifeManager.GetInstance().CurrentLives);
+		Play.Fast(1);
+		Assert.Null(Play.Find("LifeWindow(Clone)"));
+		Assert.Equal("Life refilled. Have fun!", Warning());
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void E4_RefillWithTooFewDiamondsOpensTheDiamondShopInstead()
+	{
+		Play.Launch();
+		ToMap();
+		LifeManager.GetInstance().UseLife(1);
+		Click("LifeButton");
+		Play.Fast(15);
+		Click("LifeWindow(Clone)/RefillButton");
+		Play.Fast(15);
+		Assert.Null(Play.Find("LifeWindow(Clone)"));
+		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
+		Assert.Equal(1000, Diamonds);
+		Assert.Equal(4, LifeManager.GetInstance().CurrentLives);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void E4_WithFullLivesTheRefillAndCoinsButtonsDoNothingAndTheCoinsPriceFollowsMissingLives()
+	{
+		Play.Launch();
+		ToMap();
+		Click("LifeButton");
+		Play.Fast(15);
+		Assert.Equal("0", Play.Label("LifeWindow(Clone)/CoinsButton/_priceLabel"));
+		UISprite coins = Play.Find("LifeWindow(Clone)/CoinsButton").GetComponent(typeof(UISprite)) as UISprite;
+		Assert.Equal(0.4f, coins.color.r, 3);
+		Click("LifeWindow(Clone)/RefillButton");
+		Play.Fast(2);
+		Assert.NotNull(Play.Find("LifeWindow(Clone)"));
+		Assert.Null(Play.Find("WarningBox(Clone)"));
+		Assert.Equal(1000, Diamonds);
+
+		LifeManager.GetInstance().UseLife(2);
+		Play.Fast(1);
+		Assert.Equal("100", Play.Label("LifeWindow(Clone)/CoinsButton/_priceLabel"));
+		Click("LifeWindow(Clone)/CoinsButton");
+		Assert.Equal(5, LifeManager.GetInstance().CurrentLives);
+		Play.Fast(1);
+		Assert.Equal("0", Play.Label("LifeWindow(Clone)/CoinsButton/_priceLabel"));
+		Play.NoErrors();
+	}
+
+	// ---- E5. Pre-stage boosters ----
+
+	/// The map's stage panel for stage 1 at sub-stage 3 (RealStage 3: booster 1 unlocked, 2-4 locked).
+	static void OpenStagePanelAtRealStage3()
+	{
+		ToMap();
+		Click("Stage1");
+		Play.Fast(15);
+		UserManager.GetInstance().SubStage = 3;
+		// Called from outside src when the panel's boosters are refreshed.
+		JMBoosterPanel.GetInstance().UpdateAllBoosterStatus();
+		Assert.Equal(3, UserManager.GetInstance().RealStage);
+	}
+
+	[Fact]
+	public void E5_AnUnlockedBoosterIsBoughtForEightDiamondsAndShowsItsTick()
+	{
+		Play.Launch();
+		OpenStagePanelAtRealStage3();
+		Assert.Equal("propsBoost1", Play.Sprite("booster1Script/background"));
+		Click("booster1Script");
+		Play.Fast(15);
+		Assert.Equal("8", Play.Label("BuyBoosterWindow(Clone)/_priceLabel"));
+		Click("BuyBoosterWindow(Clone)/BuyButton");
+		Play.Fast(1);
+		Assert.Null(Play.Find("BuyBoosterWindow(Clone)"));
+		Assert.Equal(992, Diamonds);
+		Assert.True(JMBoosterPanel.GetInstance().IsBoostEnable(1));
+		UISprite tick = Play.Find("booster1Script/duihao").GetComponent(typeof(UISprite)) as UISprite;
+		Assert.Equal(1f, tick.alpha);
+		// An enabled booster ignores taps.
+		Click("booster1Script");
+		Play.Fast(2);
+		Assert.Null(Play.Find("BuyBoosterWindow(Clone)"));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void E5_ALockedBoosterIgnoresTapsAndTooFewDiamondsOpenTheShopOverTheBuyWindow()
+	{
+		Play.Launch();
+		OpenStagePanelAtRealStage3();
+		Assert.Equal("propsLock", Play.Sprite("booster2Script/background"));
+		Click("booster2Script");
+		Play.Fast(2);
+		Assert.Null(Play.Find("BuyBoosterWindow(Clone)"));
+
+		UserManager.GetInstance().UseDiamonds(995);
+		Click("booster1Script");
+		Play.Fast(15);
+		Click("BuyBoosterWindow(Clone)/BuyButton");
+		Play.Fast(15);
+		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
+		Assert.NotNull(Play.Find("BuyBoosterWindow(Clone)"));
+		Assert.Equal(5, Diamonds);
+		Assert.False(JMBoosterPanel.GetInstance().IsBoostEnable(1));
+		Play.NoErrors();
+	}
+
+	// ---- E6. In-game booster purchase window ----
+
+	/// A first launch's Play: stage 1-1.
+	static void IntoFirstStage()
+	{
+		Click("PlayButton");
+		Assert.Equal(2, UIManager.GetInstance().CurrentView());
+		Play.Fast(30);	// the board's first fill ends (leaving during it is a fault of B11, see the report)
+	}
+
+	[Fact]
+	public void E6_BuyingAnInGameBoosterAddsThreeProps()
+	{
+		Play.Launch();
+		IntoFirstStage();
+		// Opened by a caller outside src.
+		MessageWindow.GetInstance().ShowPurchaseBooster(2);
+		Play.Fast(15);
+		Assert.Equal("Buy For 210", Play.Label("PurchaseBoosterWindow(Clone)/ButtonTextLabel"));
+		Click("PurchaseBoosterWindow(Clone)/BuyButton");
+		Play.Fast(1);
+		Assert.Null(Play.Find("PurchaseBoosterWindow(Clone)"));
+		Assert.Equal(3, PlayerPrefs.GetInt("PropNumRecord2", 0));
+		Assert.Equal("3", Play.Label("PropsPanel/_prop2NumLabel"));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void E6_AnInGameBoosterWithTooFewDiamondsOpensTheDiamondShop()
+	{
+		Play.Launch();
+		IntoFirstStage();
+		UserManager.GetInstance().UseDiamonds(900);
+		MessageWindow.GetInstance().ShowPurchaseBooster(2);
+		Play.Fast(15);
+		Click("PurchaseBoosterWindow(Clone)/BuyButton");
+		Play.Fast(15);
+		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
+		Assert.Equal(0, PlayerPrefs.GetInt("PropNumRecord2", 0));
+		Assert.Equal(100, Diamonds);
+		Play.NoErrors();
+	}
+
+	// ---- E7. "Buy coins" with diamonds ----
+
+	[Fact]
+	public void E7_BuyingCoinsSpendsTheSelectedItemsDiamonds()
+	{
+		Play.Launch();
+		ToMap();
+		Click("ShopButton");
+		Play.Fast(1);
+		Click("CoinsPanel/PurchaseItem3/Item");
+		UISprite item = Play.Find("CoinsPanel/PurchaseItem3/Item").GetComponent(typeof(UISprite)) as UISprite;
+		Assert.Equal(0.8f, item.color.g, 3);
+		Click("CoinsBuyButton");
+		Assert.Equal(900, Diamonds);
+		Assert.Equal("Buy coins succeed. Have fun!!", Warning());
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void E7_BuyingCoinsWithNothingSelectedWarnsAndWithTooFewDiamondsOpensTheShop()
+	{
+		Play.Launch();
+		ToMap();
+		Click("ShopButton");
+		Play.Fast(1);
+		Click("CoinsBuyButton");
+		Assert.Equal("Select an item to buy!", Warning());
+		Assert.Equal(1000, Diamonds);
+
+		UserManager.GetInstance().UseDiamonds(960);
+		Click("CoinsPanel/PurchaseItem4/Item");
+		Click("CoinsBuyButton");
+		Play.Fast(15);
+		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
+		Assert.Equal(40, Diamonds);
+		Play.NoErrors();
+	}
+
+	// ---- E8. Daily bonus ----
+
+	[Fact]
+	public void E8_TheFirstDayIsClaimedOnceAndTheNextDaysAreComing()
+	{
+		Play.Launch();
+		ToMap();
+		Click("DailyBonusButton");
+		Play.Fast(15);
+		Assert.Equal("Tap to Claim", Play.Label("Item1/tipsLabel"));
+		Assert.Equal("Coming...", Play.Label("Item2/tipsLabel"));
+		Assert.Equal("20", Play.Label("Item2/Amount-Label"));
+		Click("Item2");
+		Assert.Equal(1000, Diamonds);
+
+		Click("Item1");
+		Assert.Equal(1010, Diamonds);
+		Assert.Equal("Claimed!", Play.Label("Item1/tipsLabel"));
+		UISprite tick = Play.Find("Item1/duihao").GetComponent(typeof(UISprite)) as UISprite;
+		Assert.Equal(1f, tick.alpha);
+		Play.Fast(15);
+		Assert.Equal("+ 10", Play.Label("BonusFlashWindow(Clone)/bonusAmount"));
+		Click("BonusFlashWindow(Clone)/CloseButton");
+		Click("DailyBonusWindow(Clone)/CloseButton");
+		Play.Fast(1);
+		Assert.Null(Play.Find("DailyBonusWindow(Clone)"));
+
+		// Same day: the next item is not claimable yet.
+		Click("DailyBonusButton");
+		Play.Fast(15);
+		Assert.Equal("Claimed!", Play.Label("Item1/tipsLabel"));
+		Assert.Equal("Coming...", Play.Label("Item2/tipsLabel"));
+		Click("Item2");
+		Assert.Equal(1010, Diamonds);
+		Play.NoErrors();
+	}
+
+	// ---- E9. Shop view, offer wall, product info ----
+
+	[Fact]
+	public void E9_ShopViewReadsProductInfoAndTheOfferWallOpens()
+	{
+		Play.Launch();
+		ToMap();
+		Click("ChartButton");
+		Assert.Equal(5, UIManager.GetInstance().CurrentView());
+		string info = Output(() => Click("ObtainCornsButton"));
+		Assert.Contains("IAPConnection  ReadProductInfo  products=0", info);
+		Click("StoreBackButton");
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+		Click("ShopButton");
+		Assert.Equal(5, UIManager.GetInstance().CurrentView());
+		Click("StoreBackButton");
+		string wall = Output(() => Click("OfferWallButton"));
+		Assert.Contains("Tapjoy stand-in: offer wall", wall);
+		Play.NoErrors();
+	}
+
+	// ---- E10. Ads ----
+
+	static string LeaveTheFirstStageByPause()
+	{
+		IntoFirstStage();
+		Click("PauseButton");
+		Play.Fast(15);
+		string output = Output(() => Click("PauseMenu(Clone)/BackButton"));
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+		return output;
+	}
+
+	[Fact]
+	public void E10_LeavingAStageShowsAnInterstitial()
+	{
+		Play.Launch();
+		string output = LeaveTheFirstStageByPause();
+		Assert.Contains("Ads stand-in: interstitial", output);
+		Play.Fast(15);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void E10_AfterAPurchaseLeavingAStageShowsNoInterstitial()
+	{
+		Play.Launch();
+		// The IAP plug-in's callback, as jobs.md's check runs it (no Umeng call).
+		GameEngine.GetInstance().PurchaseCornsTest("dPack1");
+		Assert.Equal(1, PlayerPrefs.GetInt("AdDisableRecord", 0));
+		Click("WarningBox(Clone)/OKButton");
+		string output = LeaveTheFirstStageByPause();
+		Assert.DoesNotContain("Ads stand-in: interstitial", output);
+		Assert.Contains("ads disabled", output);
+		Play.Fast(15);
+		Play.NoErrors();
+	}
+
+	// ---- E11. Boost selection view ----
+
+	[Fact]
+	public void E11_SwitchesToggleAndTheTotalPriceFollows()
+	{
+		Play.Launch();
+		ToMap();
+		Click("BoostButton");
+		Assert.Equal(6, UIManager.GetInstance().CurrentView());
+		Assert.Equal("700", Play.Label("Boost/totalPriceLabel"));
+		Click("Switch1");
+		Assert.Equal("switchOff", Play.Sprite("Boost/switch1"));
+		Assert.Equal("500", Play.Label("Boost/totalPriceLabel"));
+		Click("Switch3");
+		Assert.Equal("350", Play.Label("Boost/totalPriceLabel"));
+		Click("Switch1");
+		Assert.Equal("switchOn", Play.Sprite("Boost/switch1"));
+		Assert.Equal("550", Play.Label("Boost/totalPriceLabel"));
+		Click("BoostBackButton");
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+		Play.NoErrors();
+	}
+
+	// ---- rules: the purchase answer, lives ----
+
+	[Theory]
+	[InlineData("dPack1", 3200, 0, "Purchase succeed. Have fun!!", true)]
+	[InlineData("dPack2", 29000, 0, "Purchase succeed. Have fun!!", true)]
+	[InlineData("dPack3", 72000, 0, "Purchase succeed. Have fun!!", true)]
+	[InlineData("dPack4", 210000, 0, "Purchase succeed. Have fun!!", true)]
+	[InlineData("dPack5", 470000, 0, "Purchase succeed. Have fun!!", true)]
+	[InlineData("dPack6", 910000, 0, "Purchase succeed. Have fun!!", true)]
+	[InlineData("lifePack", 0, 5, "Purchase succeed. Have fun!!", true)]
+	[InlineData("FAIL", 0, 0, "Purchase failed! Try it later!", false)]
+	[InlineData("RESTORE-F", 0, 0, "Restore failed! Try it later!", false)]
+	public void Rule_EachPurchaseAnswerTakesItsOwnBranch(string answer, int diamonds, int lives, string warning, bool paid)
+	{
+		Play.Launch();
+		ToMap();
+		bool life = answer == "lifePack";
+		if (life) Click("LifeButton"); else Click("DiamondButton");
+		Play.Fast(15);
+		IAPConnection.GetInstance().Purchasing = true;	// as a purchase request leaves it
+		GameEngine.GetInstance().gameObject.SendMessage("PurchaseCorns", answer);
+		Play.Fast(1);
+		Assert.Equal(1000 + diamonds, Diamonds);
+		Assert.Equal(5 + lives, LifeManager.GetInstance().MaxLives);
+		Assert.Equal(warning, Warning());
+		Assert.False(IAPConnection.GetInstance().Purchasing);
+		Assert.Equal(paid ? 1 : 0, PlayerPrefs.GetInt("AdDisableRecord", 0));
+		Assert.Equal(paid ? 1 : 0, GameEngine.GetInstance().PurchaseTotalTimes);
+		// A paid answer closes the window it was bought from; a failed one leaves it open.
+		Assert.Equal(paid, Play.Find(life ? "LifeWindow(Clone)" : "DiamondShop(Clone)") == null);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void Rule_LivesAreUsedRefilledAndRaisedAndKeptAcrossARestart()
+	{
+		Play.Launch();
+		LifeManager lives = LifeManager.GetInstance();
+		Assert.Equal(5, lives.CurrentLives);
+		Assert.True(lives.LifeFull);
+		lives.UseLife(2);
+		Assert.Equal(3, lives.CurrentLives);
+		Assert.False(lives.LifeFull);
+
+		Play.Restart();
+		lives = LifeManager.GetInstance();
+		Assert.Equal(3, lives.CurrentLives);
+		lives.RefillLives();
+		Assert.Equal(5, lives.CurrentLives);
+		lives.UseLife(4);
+		lives.AddLifeToFull();
+		Assert.Equal(5, lives.CurrentLives);
+		lives.IncreaseMaxLifeByN(5);
+		Assert.Equal(10, lives.MaxLives);
+		Assert.False(lives.LifeFull);
+
+		Play.Restart();
+		lives = LifeManager.GetInstance();
+		Assert.Equal(10, lives.MaxLives);
+		Assert.Equal(5, lives.CurrentLives);
+	}
+}
