@@ -101,10 +101,9 @@ public class CDPlayerHeroBullet : MonoBehaviour {
 			}
 		}
 		
-		// The check compares squared length against an unsquared step, so the arrival radius is
-		// sqrt(distance): with the 50 floor, a bullet lands once within about 7 units; at speed
-		// 800 and 0.1s frames, distance is 80 and the radius about 9.
-		if (direction.sqrMagnitude < distance) {
+		// A bullet lands once it is nearer than one step (at least 50 units), so it cannot step
+		// past its target and back again.
+		if (direction.magnitude < distance) {
 			Destroy(gameObject);
 			
 			if (usePostionFlag == true) {

@@ -95,6 +95,8 @@ public class UIManager : MonoBehaviour
 				MapPanel.GetInstance().GoStage(UserManager.GetInstance().Stage);
 				_tweenToNextStageFlag = false;
 			}
+			// The nodes skip their updates while the map is hidden, so a stage won meanwhile shows now.
+			MapPanel.GetInstance().UpdateAllStageStatus();
 			break;
 		case 2:
 			// The stage starts here. The player's stage is loaded first, for the board and for

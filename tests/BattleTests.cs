@@ -1,0 +1,396 @@
+// Battle jobs (jobs.md C1-C10) and the rules of victory and failure, driven through the host's scene.
+// The battle clock runs on DateTime.Now: only the first-wave test and the revive countdown wait in real
+// time; the others call the battle's own entry points the way the game does.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+	/// A second launch with map stages up to stage-sub unlocked, then the map's own path into the battle:
+	/// Play, the stage node, the sub-stage button and Play on the stage panel. Real stages from 3 on have
+	/// no training window, so the battle runs at once.
+	static void EnterBattle(int stage, int sub)
+	{
+		Play.Launch();
+		StageManager.GetInstance().DisableFirstLaunch();
+		for (int r = 1; r <= (stage - 1) * 3 + sub; r++) StageManager.SetStageLocked(r, false, StageManager.STAGE_NORMAL);
+		Play.Restart();
+		Play.Do("click PlayButton", "click Stage" + stage, "click btnButton" + sub, "click PlayGameButton");
+		Play.Fast(30);
+	}
+
+	static T[] All<T>() where T : Component
+	{
+		return Scene.ActiveObjects().Select(g => g.GetComponent(typeof(T)) as T).Where(c => c != null).ToArray();
+	}
+
+	static BattleEngine Battle { get { return BattleEngine.GetInstance(); } }
+
+	/// Lets the battle clock run one second a frame, so the waves come as they would in time.
+	static void FastForward(int seconds)
+	{
+		for (int i = 0; i < seconds; i++)
+		{
+			GameEngine.GetInstance()._gameStartTime = GameEngine.GetInstance()._gameStartTime.AddSeconds(-1);
+			Play.Fast(1);
+		}
+	}
+
+	/// Kills what is on the field (as a spell does) until the victory window opens.
+	static void KillAllUntilVictory()
+	{
+		for (int k = 0; k < 600 && Play.Find("StageVictoryWindow(Clone)") == null; k++)
+		{
+			foreach (CDEnemyUnit e in All<CDEnemyUnit>()) e.ApplyKillEnemy();
+			Play.Fast(1);
+		}
+		Play.Fast(1);	// the window's Start
+	}
+
+	/// Waits for the stars and the Next button, then taps it.
+	static void NextAfterTheStars()
+	{
+		for (int i = 0; i < 200 && Play.Find("NextButton") == null; i++) Play.Fast(1);
+		Play.Do("click NextButton");
+		Play.Fast(5);
+	}
+
+	/// The base is hit the way an enemy hits it, by enough to bring it to zero.
+	static void DestroyBase()
+	{
+		Battle.playerBase.ApplyAttackWithoutDefense(Battle.playerBase.HP);
+		Play.Fast(2);
+	}
+
+	// ---- jobs ----
+
+	[Fact]
+	public void C1_TheStagePanelsPlaySetsUpTheBattleForThatStage()
+	{
+		EnterBattle(2, 2);
+
+		Assert.Equal(2, UIManager.GetInstance().CurrentView());
+		Assert.Equal("BattleBgTheme1-2", Play.Sprite("_battleBgSprite"));
+		Assert.Equal("N:2-2", Play.Label("StageLabel"));
+		Assert.Equal("Wave:0/3", Play.Label("WaveLabel"));
+		for (int i = 1; i <= 6; i++) Assert.Equal("20", Play.Label("_resourceLabel" + i));
+		// Base HP from the player's level (1): 500, full.
+		Assert.Equal(500, Battle.playerBase.HP);
+		Assert.Equal(500, Battle.playerBase.CurrentHP);
+		// The six heroes of the stage panel stand at their flags.
+		CDPlayerHero[] heroes = All<CDPlayerHero>();
+		Assert.Equal(6, heroes.Length);
+		int r = BattleMapManager.GetInstance().GetHeroRandomRadis();
+		for (int i = 1; i <= 6; i++)
+		{
+			Vector3 p = heroes[i - 1].transform.localPosition;
+			Assert.True(Math.Abs(p.x - BattleMapManager.GetInstance().GetHeroFlagXByIndex(i)) <= r + 1, "hero " + i + " x " + p.x);
+			Assert.True(Math.Abs(p.y - BattleMapManager.GetInstance().GetHeroFlagYByIndex(i)) <= r + 1, "hero " + i + " y " + p.y);
+		}
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, heroes.Select(h => h.GetCubeType()).OrderBy(t => t).ToArray());
+		Assert.NotNull(Play.Find("armyListPanel"));
+		Assert.Empty(All<CDEnemyUnit>());
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void C2_TheFirstWaveComesTenSecondsAfterTheStart()
+	{
+		EnterBattle(1, 3);
+		Assert.Empty(All<CDEnemyUnit>());
+		Assert.Equal("Wave:0/3", Play.Label("WaveLabel"));
+
+		// Real time: the clock of the battle is the wall clock.
+		for (int i = 0; i < 40 && All<CDEnemyUnit>().Length == 0; i++) Play.Do("frames 10");
+
+		Assert.Single(All<CDEnemyUnit>());
+		Assert.Equal("Wave 1 is coming!", Play.Label("messageTipLabel"));
+		Assert.Equal("Wave:1/3", Play.Label("WaveLabel"));
+		Assert.StartsWith("00:1", Play.Label("timeLabel"));
+		double seconds = (DateTime.Now - GameEngine.GetInstance()._gameStartTime).TotalSeconds;
+		Assert.InRange(seconds, 10.0, 13.0);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void C3_AMatchOfAHerosColourMakesItAttackAndEarnsExp()
+	{
+		EnterBattle(2, 2);
+		Battle.BirthAEnemyWithType(CDEnemyUnit.ENEMY_UNIT_TYPE_1_LEVEL_1);
+		Play.Fast(5);
+		CDEnemyUnit enemy = All<CDEnemyUnit>().Single();
+		int exp0 = ExpManager.GetInstance().GetCurrentExp();
+
+		// Cube type 3 belongs to the Fire Archer (hero 1), who hits every enemy. The first match
+		// winds it up, the second lets the shot go.
+		Battle.NotifyUserMatchWithType(3, 3);
+		Play.Fast(1);
+		Assert.Equal(exp0, ExpManager.GetInstance().GetCurrentExp());
+		Battle.NotifyUserMatchWithType(3, 3);
+		Play.Fast(1);
+		Assert.Equal(exp0 + 4, ExpManager.GetInstance().GetCurrentExp());
+
+		for (int i = 0; i < 60 && enemy.CurrentHP == enemy.HP; i++) Play.Fast(1);
+		Assert.True(enemy.CurrentHP < enemy.HP, "the enemy was not hit");
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void C4_ArmyUnitsCostResourcesAndLockedUnaffordableOrCoolingOnesIgnoreTaps()
+	{
+		// Real stage 5: units 1-4 unlocked (unlock level below 5), unit 5 not.
+		EnterBattle(2, 2);
+		Func<int> armies = () => All<CDPlayerArmyUnit>().Length;
+
+		Play.Do("click ArmyUnit1");	// 10 wood
+		Assert.Equal("10", Play.Label("_resourceLabel1"));
+		Assert.Equal(1, armies());
+		float fill = (Play.Find("ArmyUnit1/cdSprite").GetComponent(typeof(UISprite)) as UISprite).fillAmount;
+		Assert.InRange(fill, 0.5f, 1f);
+
+		Play.Do("click ArmyUnit1");	// cooling down: nothing, though 10 wood would pay
+		Assert.Equal("10", Play.Label("_resourceLabel1"));
+		Assert.Equal(1, armies());
+
+		Play.Do("click ArmyUnit5");	// locked
+		Assert.Equal(1, armies());
+		Assert.Equal("20", Play.Label("_resourceLabel3"));
+
+		Play.Do("click ArmyUnit2");	// 10 wood, 5 metal
+		Assert.Equal("0", Play.Label("_resourceLabel1"));
+		Assert.Equal("15", Play.Label("_resourceLabel2"));
+		Assert.Equal(2, armies());
+
+		Play.Do("click ArmyUnit4");	// 5 wood, 15 water: not affordable
+		Assert.Equal("20", Play.Label("_resourceLabel3"));
+		Assert.Equal(2, armies());
+
+		// Gathered resources (the cube bullets' call) make it affordable.
+		Battle.NotifyResourceGather(1, 5);
+		Play.Do("click ArmyUnit4");
+		Assert.Equal("0", Play.Label("_resourceLabel1"));
+		Assert.Equal("5", Play.Label("_resourceLabel3"));
+		Assert.Equal(3, armies());
+
+		// The new unit walks out.
+		CDPlayerArmyUnit unit = All<CDPlayerArmyUnit>().First();
+		Vector3 start = unit.transform.localPosition;
+		Play.Fast(20);
+		Assert.NotEqual(start, unit.transform.localPosition);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void C5_EachKillIsCountedWithItsExp()
+	{
+		EnterBattle(2, 2);
+		Battle.BirthAEnemyWithType(CDEnemyUnit.ENEMY_UNIT_TYPE_1_LEVEL_1);
+		Battle.BirthAEnemyWithType(CDEnemyUnit.ENEMY_UNIT_TYPE_1_LEVEL_1);
+		Play.Fast(3);
+		Assert.Equal("0", Play.Label("KillEnemyLabel"));
+		CDEnemyUnit[] enemies = All<CDEnemyUnit>();
+
+		enemies[0].ApplyKillEnemy();
+		Play.Fast(2);
+		Assert.Equal("1", Play.Label("KillEnemyLabel"));
+		Assert.Equal(1, PlayerPrefs.GetInt(CDEnemyManager.KILL_ENEMY_NUM_RECORD, 0));
+		Assert.Equal(1, CDEnemyManager.GetInstance().CurrentStageKilledEnemy);
+		// exp = hp / (16 + Stage/2) = 80 / 17
+		Assert.Equal(enemies[0].HP / ExpManager.GetInstance().EXP_HP_FACTOR, CDEnemyManager.GetInstance().CurrentStageExp);
+		Assert.Equal(4, CDEnemyManager.GetInstance().CurrentStageExp);
+
+		enemies[1].ApplyKillEnemy();
+		Play.Fast(2);
+		Assert.Equal("2", Play.Label("KillEnemyLabel"));
+		Assert.Equal(8, CDEnemyManager.GetInstance().CurrentStageExp);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void C6_ADestroyedBaseOffersARevive_TooFewDiamondsOpenTheShop_TimeOutFails()
+	{
+		EnterBattle(2, 2);
+		UserManager.GetInstance().Diamonds = 2500;
+
+		DestroyBase();
+		Assert.True(GameEngine.GetInstance().IsGamePause());
+		Assert.NotNull(Play.Find("ReviveWindow(Clone)"));
+		Assert.Equal("5", Play.Label("ReviveWindow(Clone)/timeLabel"));
+		Play.Fast(30);
+		Play.Do("click ReviveButton");
+		Play.Fast(2);
+		Assert.Equal(500, UserManager.GetInstance().Diamonds);
+		Assert.Null(Play.Find("ReviveWindow(Clone)"));
+		Assert.False(GameEngine.GetInstance().IsGamePause());
+		Assert.Equal(Battle.playerBase.HP, Battle.playerBase.CurrentHP);
+
+		// Again, with 500 diamonds: the diamond shop opens, the countdown runs on, the stage fails.
+		DestroyBase();
+		Play.Fast(30);
+		Play.Do("click ReviveButton");
+		Play.Fast(2);
+		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
+		Assert.NotNull(Play.Find("ReviveWindow(Clone)"));
+		Assert.Equal(500, UserManager.GetInstance().Diamonds);
+		for (int i = 0; i < 40 && Play.Find("StageFailedWindow(Clone)") == null; i++) Play.Do("frames 10");
+		Assert.NotNull(Play.Find("StageFailedWindow(Clone)"));
+		Assert.Null(Play.Find("ReviveWindow(Clone)"));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void C7_ClearingTheLastWaveWinsTheStageAndMovesOn()
+	{
+		EnterBattle(2, 2);
+		int diamonds = UserManager.GetInstance().Diamonds;
+		int exp = ExpManager.GetInstance().GetCurrentExp();
+
+		FastForward(55);	// the 3 waves of real stage 5: 3 + 4 + 5 enemies, the last at 50 s
+		Assert.Equal("All waves finished!", Play.Label("messageTipLabel"));
+		KillAllUntilVictory();
+
+		Assert.True(GameEngine.GetInstance().IsGamePause());
+		Assert.Equal("2 - 2", Play.Label("StageVictoryWindow(Clone)/levelLabel"));
+		Assert.Equal("12", Play.Label("StageVictoryWindow(Clone)/killEnemyLabel"));
+		Assert.Equal("48", Play.Label("StageVictoryWindow(Clone)/expLabel"));	// 12 x 80/17
+		// 5 new stars of 5: the whole reward, (188 + 5 x 20) x 80/100 (of the stage played next).
+		Assert.Equal("230", Play.Label("StageVictoryWindow(Clone)/rubyBonusLabel"));
+		Assert.Equal(diamonds + 230, UserManager.GetInstance().Diamonds);
+		Assert.Equal(exp + 48, ExpManager.GetInstance().GetCurrentExp());
+		Assert.Equal(0, PlayerPrefs.GetInt("StageLockRecord16", 1));
+		Assert.Equal(5, StageManager.StageStars(5, StageManager.STAGE_NORMAL));
+		Assert.Equal(5, StageManager.HighestStage);
+		Assert.Equal(3, UserManager.GetInstance().SubStage);
+
+		// Next, tapped before the stars have shown, does nothing.
+		Play.Do("click NextButton");
+		Assert.NotNull(Play.Find("StageVictoryWindow(Clone)"));
+		Assert.Equal(2, UIManager.GetInstance().CurrentView());
+
+		NextAfterTheStars();
+		Assert.Null(Play.Find("StageVictoryWindow(Clone)"));
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+		Assert.Empty(All<CDPlayerHero>());
+		Play.NoErrors();
+	}
+
+	[Theory]
+	[InlineData("CloseButton")]
+	[InlineData("HomeButton")]
+	[InlineData("ReplayButton")]
+	public void C8_TheStageFailedWindowLeadsBackToTheMap(string button)
+	{
+		EnterBattle(2, 2);
+		DestroyBase();
+		// What the revive window does when its countdown runs out.
+		MessageWindow.GetInstance().CloseReviveWindow();
+		MessageWindow.GetInstance().StageFailed(false);
+		Play.Fast(40);
+		Assert.Equal("You Failed! Don't worry! You will not lose you life in the first one hour!", Play.Label("TrainingBanner(Clone)/message"));
+		Assert.True(LifeManager.GetInstance().IsFirstFailedTrained());
+
+		int reports = Umeng.GA.Calls.Count(c => c == "FailLevel Level 5");
+		Play.Do("click StageFailedWindow(Clone)/" + button);
+		Play.Fast(5);
+		Assert.Null(Play.Find("StageFailedWindow(Clone)"));
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+		Assert.Empty(All<CDPlayerHero>());
+		// Replay reopens the stage panel and reports the failed level.
+		Assert.Equal(button == "ReplayButton" ? 1 : 0, Umeng.GA.Calls.Count(c => c == "FailLevel Level 5") - reports);
+		if (button == "ReplayButton") Assert.True(MainView.GetInstance().IsStageViewShow());
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void C9_ANewKindOfEnemyPausesTheGameWithItsCard()
+	{
+		EnterBattle(2, 2);
+		Battle.BirthAEnemyWithType(CDEnemyUnit.ENEMY_UNIT_TYPE_2_LEVEL_1);
+		Play.Fast(40);
+		Assert.True(GameEngine.GetInstance().IsGamePause());
+		Assert.Equal("New Enemy", Play.Label("EnemyDescWindow(Clone)/titleLabel"));
+		Assert.Equal("Heffalump", Play.Label("EnemyDescWindow(Clone)/enemyNameLabel"));
+		Assert.Equal(1, PlayerPrefs.GetInt("EnemyUnlockRecord2", 0));
+
+		Play.Do("click EnemyDescWindow(Clone)/CloseButton");
+		Play.Fast(2);
+		Assert.Null(Play.Find("EnemyDescWindow(Clone)"));
+		Assert.False(GameEngine.GetInstance().IsGamePause());
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void C10_TheBattleReadOutsFollowTheGame()
+	{
+		EnterBattle(2, 2);
+		Assert.Equal("N:2-2", Play.Label("StageLabel"));
+		string t1 = Play.Label("timeLabel");
+		Play.Do("frames 3");
+		string t2 = Play.Label("timeLabel");
+		Assert.Matches(@"^\d\d:\d\d:\d\d\d$", t2);
+		Assert.NotEqual(t1, t2);
+
+		Transform bar = Battle.playerBase.hpBarFg.transform;
+		Assert.Equal(88f, bar.localScale.x);
+		Battle.playerBase.ApplyAttackWithoutDefense(250);
+		Play.Fast(1);
+		Assert.Equal(44f, bar.localScale.x);
+
+		Battle.NotifyResourceGather(6, 7);
+		Play.Fast(1);
+		Assert.Equal("27", Play.Label("_resourceLabel6"));
+
+		FastForward(12);	// the first wave is announced at 10 s
+		Assert.Equal("Wave:1/3", Play.Label("WaveLabel"));
+		Play.NoErrors();
+	}
+
+	// ---- rules: victory and failure ----
+
+	[Theory]
+	[InlineData(0, 5)]
+	[InlineData(100, 4)]
+	[InlineData(200, 3)]
+	[InlineData(300, 2)]
+	[InlineData(400, 1)]
+	public void StarsFollowTheBaseHPLeftAndTheRewardTheStarsGained(int damage, int stars)
+	{
+		EnterBattle(2, 2);
+		StageManager.SetStageStars(5, 1, StageManager.STAGE_NORMAL);	// one star from an earlier win
+		int diamonds = UserManager.GetInstance().Diamonds;
+		Battle.playerBase.ApplyAttackWithoutDefense(damage);
+		FastForward(55);
+		KillAllUntilVictory();
+
+		Assert.Equal(stars, StageManager.StageStars(5, StageManager.STAGE_NORMAL));
+		// max(15, (stars gained) x 230 / 5)
+		int reward = Math.Max(15, (stars - 1) * 230 / 5);
+		Assert.Equal(diamonds + reward, UserManager.GetInstance().Diamonds);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void ClearingSubStage3MovesToTheNextStageAndUnlocksItsHardMode()
+	{
+		EnterBattle(2, 3);
+		FastForward(55);
+		KillAllUntilVictory();
+
+		Assert.Equal(3, UserManager.GetInstance().Stage);
+		Assert.Equal(1, UserManager.GetInstance().SubStage);
+		Assert.False(StageManager.StageLocked(7, StageManager.STAGE_NORMAL));
+		Assert.False(StageManager.StageLocked(4, StageManager.STAGE_HARD));
+		Assert.True(StageManager.StageLocked(4, StageManager.STAGE_HELL));
+
+		NextAfterTheStars();
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+		Play.NoErrors();
+		// The next stage's map node, locked when the battle began, is open at the next start.
+		Play.Restart();
+		Play.Do("click PlayButton");
+		Assert.Equal("StageOn", Play.Sprite("Stage3/stageBg"));
+		Play.NoErrors();
+	}
+}
