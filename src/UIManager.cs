@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 // Summary: Switches the scene's views: ShowView(n) activates view n and deactivates the others.
@@ -89,14 +90,15 @@ public class UIManager : MonoBehaviour
 		switch(viewIndex)
 		{
 		case 1:
+			// The nodes skip their updates while the map is hidden, so a stage won meanwhile is
+			// shown once the map has run a frame (and its newly shown nodes have started).
+			StartCoroutine(UpdateMapStatusCo());
 			// Back on the map after a victory: the map goes to the player's new stage.
 			if(_tweenToNextStageFlag)
 			{
 				MapPanel.GetInstance().GoStage(UserManager.GetInstance().Stage);
 				_tweenToNextStageFlag = false;
 			}
-			// The nodes skip their updates while the map is hidden, so a stage won meanwhile shows now.
-			MapPanel.GetInstance().UpdateAllStageStatus();
 			break;
 		case 2:
 			// The stage starts here. The player's stage is loaded first, for the board and for
@@ -108,5 +110,11 @@ public class UIManager : MonoBehaviour
 			GameEngine.GetInstance().GameStart();
 			break;
 		}
+	}
+	
+	IEnumerator UpdateMapStatusCo()
+	{
+		yield return null;
+		MapPanel.GetInstance().UpdateAllStageStatus();
 	}
 }

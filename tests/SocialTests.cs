@@ -277,7 +277,8 @@ public class SocialTests
 		{
 			// Requested by a caller outside src; the picture comes from a local file (no network here).
 			UserProfileImageManager.GetInstance().RequestProfileByURL("2002", new Uri(png).AbsoluteUri);
-			Play.Fast(5);
+			// The file is read in the background, as a download is: frames run until it has come.
+			for (int i = 0; i < 90 && PlayerPrefs.GetString("UserProfileImageRecordPre-2002", "") == ""; i++) Program.Frames(1);
 			Assert.NotEqual("", PlayerPrefs.GetString("UserProfileImageRecordPre-2002", ""));
 			Assert.Equal(3, PlayerPrefs.GetInt("UserProfileImageWidthPre-2002", 0));
 			Assert.Equal(5, PlayerPrefs.GetInt("UserProfileImageHeightPre-2002", 0));
