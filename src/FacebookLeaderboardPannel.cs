@@ -28,7 +28,6 @@ public class FacebookLeaderboardPannel : MonoBehaviour {
 	private object _friendsLock = new object();
 
 	private bool _windowShow = false;
-	private bool _byProgress = false;
 	private int _stage = 1;
 
 	// Use this for initialization
@@ -131,12 +130,11 @@ public class FacebookLeaderboardPannel : MonoBehaviour {
 
 	/********leaderboard***********/
 	/// <summary>
-	/// Shows the friends' board of a stage (0: the stage chosen on the map), or with byProgress the
-	/// highest stage each friend reached. retrieve asks ParseConnection for fresh scores; otherwise the
-	/// cached ones are shown.
+	/// Shows the friends' board of a stage (0: the stage chosen on the map). retrieve asks
+	/// ParseConnection for fresh scores; otherwise the cached ones are shown. Its only caller
+	/// passes byProgress false, so the board always lists stage scores.
 	/// </summary>
 	public void ShowWindow(bool byProgress, bool retrieve, int stage){
-		_byProgress = byProgress;
 		_windowShow = true;
 		gameObject.active = true;
 		ConstructScoresLeaderBoard(stage > 0 ? stage : UserManager.GetInstance().Stage);
@@ -166,11 +164,7 @@ public class FacebookLeaderboardPannel : MonoBehaviour {
 
 		ParseConnection pc = ParseConnection.GetInstance();
 		if(FB.IsLoggedIn){
-			if(_byProgress){
-				pc.SortByHighestStage();
-			}else{
-				pc.SortByStageScore(stage);
-			}
+			pc.SortByStageScore(stage);
 			int rows = pc.GetFacebookFriendsScoreCount();
 			for(int i = 0; i < rows; i++){
 				string fid = pc.GetFacebookIdByIndex(i);
@@ -182,11 +176,7 @@ public class FacebookLeaderboardPannel : MonoBehaviour {
 				obj.transform.localPosition = new Vector3(0, 0, 0);
 
 				nameLabel.text = GetFriendNameByFacebookId(fid);
-				if(_byProgress){
-					scoreLabel.text = pc.GetHighestStage(fid).ToString();
-				}else{
-					scoreLabel.text = pc.GetStageScore(fid, stage).ToString() + "%";
-				}
+				scoreLabel.text = pc.GetStageScore(fid, stage).ToString() + "%";
 			}
 		}
 		grid.Reposition();
