@@ -7,22 +7,10 @@ using Xunit;
 
 public class MenuTests
 {
-	/// A later launch on the map (view 1): the first launch is over, then `setup` writes progress with the
-	/// game's own methods, and a restart reads it as a new start would.
-	static void ToMap(Action setup = null)
-	{
-		Play.Launch();
-		StageManager.GetInstance().DisableFirstLaunch();
-		if (setup != null) setup();
-		Play.Restart();
-		Play.Do("click PlayButton");
-		Assert.Equal(1, UIManager.GetInstance().CurrentView());
-	}
-
 	/// The map with stage 1's panel open (the tweens run out).
 	static void ToStagePanel(Action setup = null)
 	{
-		ToMap(setup);
+		Play.ToMap(setup);
 		Play.Do("click Stage1");
 		Play.Fast(15);
 		Assert.True(MainView.GetInstance().IsStageViewShow());
@@ -79,7 +67,7 @@ public class MenuTests
 	[Fact]
 	public void TheMapCentresOnTheHighestStageShowsStarsByDifficultyAndIgnoresLockedTaps()
 	{
-		ToMap(() =>
+		Play.ToMap(() =>
 		{
 			foreach (int real in new[] { 4, 7, 10, 13 }) StageManager.SetStageLocked(real, false, 1);
 			StageManager.SetStageStars(6, 2, 1);	// node 2: normal
@@ -118,7 +106,7 @@ public class MenuTests
 	[Fact]
 	public void TheMapAmbienceRunsAndATappedSheepLooksUp()
 	{
-		ToMap();
+		Play.ToMap();
 		Play.Fast(30);
 		Assert.NotNull(Play.Find("Crab(Clone)"));
 		Assert.NotNull(Play.Find("Fish(Clone)"));
@@ -133,7 +121,7 @@ public class MenuTests
 	[Fact]
 	public void AStageNodeOpensItsPanelAndTheCloseButtonParksIt()
 	{
-		ToMap();
+		Play.ToMap();
 		Assert.Equal(new Vector3(1136, -1136, 0), Position("StagePanel"));
 		Play.Do("click Stage1");
 		Play.Fast(15);
@@ -275,7 +263,7 @@ public class MenuTests
 	[Fact]
 	public void TheBackKeyLeavesTheAboutViewAndPausesAStage()
 	{
-		ToMap(() => StageManager.SetStageLocked(3, false, 1));
+		Play.ToMap(() => StageManager.SetStageLocked(3, false, 1));
 		Play.Do("click AboutButton");
 		Assert.Equal(4, UIManager.GetInstance().CurrentView());
 		Play.Do("key Escape");
@@ -303,7 +291,7 @@ public class MenuTests
 	[InlineData(46, "4", "BattleBgTheme4-1", true)]
 	public void LifeCostAndThumbnailFollowTheStage(int stage, string cost, string thumbnail, bool secondAtlas)
 	{
-		ToMap();
+		Play.ToMap();
 		// As StageClickScript.OnClick does for an unlocked node.
 		UserManager.GetInstance().Stage = stage;
 		StageDescPanel.GetInstance().PanelPreload();

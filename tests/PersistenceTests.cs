@@ -6,22 +6,14 @@ using Xunit;
 
 public class PersistenceTests
 {
-	/// A restart on the same PlayerPrefs, past the first launch, on the map.
-	static void RestartToMap()
-	{
-		StageManager.GetInstance().DisableFirstLaunch();
-		Play.Restart();
-		Play.Do("click PlayButton");
-		Assert.Equal(1, UIManager.GetInstance().CurrentView());
-	}
-
 	// H1: the stage picked on the map goes into the record at once and is read back by the next start.
 	[Fact]
 	public void TheStagePickedOnTheMapIsWrittenToTheRecordAndReadBack()
 	{
 		Play.Launch();
 		StageManager.SetStageLocked(4, false, 1);
-		RestartToMap();
+		Play.Restart();
+		Play.OpenMap();
 		Play.Do("click Stage2");
 		byte[] record = DataManager.loadRecord("UserRecord");
 		Assert.Equal(29, record.Length);
@@ -76,7 +68,8 @@ public class PersistenceTests
 		ExpManager.GetInstance().AddExp(300);
 		CDEnemyManager.GetInstance().UnlockEnemy(0);
 		LifeManager.GetInstance().UseLife(2);
-		RestartToMap();
+		Play.Restart();
+		Play.OpenMap();
 
 		Assert.Equal("StageStar1", Play.Sprite("Stage1/stageBg"));
 		Assert.Equal("StageOn", Play.Sprite("Stage2/stageBg"));
@@ -159,7 +152,8 @@ public class PersistenceTests
 		Play.Launch();
 		StageManager.SetStageLocked(10, false, 1);
 		StageManager.GetInstance().SetToStage(3);
-		RestartToMap();
+		Play.Restart();
+		Play.OpenMap();
 		for (int real = 2; real <= 4; real++)
 			for (int mode = 1; mode <= 3; mode++)
 			{
@@ -196,7 +190,9 @@ public class PersistenceTests
 		Assert.False(CDEnemyManager.GetInstance().IsEnemyUnlockByIndex(1));
 		Assert.Equal(0, CDEnemyManager.GetInstance().GetTotalKilledEnemy());
 
-		RestartToMap();
+		Play.Restart();
+
+		Play.OpenMap();
 		Assert.Equal("Lv.1", Play.Label("_levelLabel"));
 		Assert.Equal(0, ExpManager.GetInstance().GetCurrentExp());
 		Assert.Equal(1500, UserManager.GetInstance().Diamonds);	// not flushed by ResetRecords

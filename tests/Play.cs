@@ -45,6 +45,43 @@ public static class Play
 		for (int i = 0; i < frames; i++) PlayerLoop.Frame();
 	}
 
+	/// A later launch, on the map (view 1): the first launch is over, then `setup` writes progress with
+	/// the game's own methods, and a restart reads it as a new start would.
+	public static void ToMap(Action setup = null)
+	{
+		Launch();
+		StageManager.GetInstance().DisableFirstLaunch();
+		if (setup != null) setup();
+		Restart();
+		OpenMap();
+	}
+
+	/// A returning player's Play: the splash opens the map (view 1).
+	public static void OpenMap()
+	{
+		StageManager.GetInstance().DisableFirstLaunch();
+		Click("PlayButton");
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+	}
+
+	/// The host's click, on an object that must be there.
+	public static void Click(string name)
+	{
+		Assert.True(Find(name) != null, "no active object " + name);
+		Do("click " + name);
+	}
+
+	/// What the program prints while `action` runs (OpenURL, the stand-ins' lines, the game's logs).
+	public static string Output(Action action)
+	{
+		TextWriter old = Console.Out;
+		StringWriter sw = new StringWriter();
+		Console.SetOut(TextWriter.Synchronized(sw));
+		try { action(); }
+		finally { Console.SetOut(old); }
+		return sw.ToString();
+	}
+
 	public static GameObject Find(string name)
 	{
 		return Scene.FindObject(name);

@@ -8,25 +8,6 @@ using Xunit;
 
 public class SettingsTests
 {
-	/// A later launch on the map (view 1).
-	static void ToMap(Action setup = null)
-	{
-		Play.Launch();
-		StageManager.GetInstance().DisableFirstLaunch();
-		if (setup != null) setup();
-		Play.Restart();
-		Play.Do("click PlayButton");
-		Assert.Equal(1, UIManager.GetInstance().CurrentView());
-	}
-
-	/// A restart on the same PlayerPrefs, back on the map.
-	static void RestartToMap()
-	{
-		Play.Restart();
-		Play.Do("click PlayButton");
-		Assert.Equal(1, UIManager.GetInstance().CurrentView());
-	}
-
 	// SoundTool's channels (the game's audio back end).
 	static AudioSource Music() { return (AudioSource)SoundField("_bgmSource"); }
 	static AudioSource Effects() { return ((AudioSource[])SoundField("_seSources"))[0]; }
@@ -37,26 +18,23 @@ public class SettingsTests
 
 	static string Printed(params string[] commands)
 	{
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(sw);
-		try { Play.Do(commands); }
-		finally { Console.SetOut(old); }
-		return sw.ToString();
+		return Play.Output(() => Play.Do(commands));
 	}
 
 	// G1: the music button, remembered by the next start.
 	[Fact]
 	public void TheMusicButtonMutesTheMusicAndTheNextStartRemembersIt()
 	{
-		ToMap();
+		Play.ToMap();
 		Assert.Equal("MuteBGMOn", Play.Sprite("MusicButton"));
 		Play.Do("click MusicButton");
 		Assert.Equal("MuteBGMOff", Play.Sprite("MusicButton"));
 		Assert.False(SettingManager.GetInstance().IsBGMEnable());
 		Assert.Equal(0f, Music().volume);
 
-		RestartToMap();
+		Play.Restart();
+
+		Play.OpenMap();
 		Assert.Equal("MuteBGMOff", Play.Sprite("MusicButton"));
 		Assert.True(Music().isPlaying);
 		Assert.Equal(0f, Music().volume);	// the menu music starts silent
@@ -72,7 +50,7 @@ public class SettingsTests
 	[Fact]
 	public void TheSoundButtonSilencesTheClickSounds()
 	{
-		ToMap();
+		Play.ToMap();
 		Assert.Equal("MuteSEOn", Play.Sprite("SoundButton"));
 		Play.Do("click SoundButton");
 		Assert.Equal("MuteSEOff", Play.Sprite("SoundButton"));
@@ -95,7 +73,7 @@ public class SettingsTests
 	[Fact]
 	public void TheSettingsCheckboxesStoreTheirChoiceForTheNextStart()
 	{
-		ToMap();
+		Play.ToMap();
 		MessageWindow.GetInstance().ShowSettingWindow();
 		Play.Fast(15);
 		Play.Do("click MagicEffectCheckbox", "click SECheckbox");
@@ -103,7 +81,9 @@ public class SettingsTests
 		Assert.False(SettingManager.GetInstance().IsSEEnable());
 		Assert.True(SettingManager.GetInstance().IsBGMEnable());
 
-		RestartToMap();
+		Play.Restart();
+
+		Play.OpenMap();
 		Assert.False(SettingManager.GetInstance().IsMagicEffectEnable());
 		Assert.Equal("MuteSEOff", Play.Sprite("SoundButton"));
 		MessageWindow.GetInstance().ShowSettingWindow();
@@ -119,7 +99,7 @@ public class SettingsTests
 	[Fact]
 	public void TheEmailButtonsOpenMailWithTheirSubject()
 	{
-		ToMap();
+		Play.ToMap();
 		MessageWindow.GetInstance().ShowSettingWindow();
 		Play.Fast(15);
 		Play.Do("click EmailButton");
@@ -142,7 +122,7 @@ public class SettingsTests
 	[Fact]
 	public void TheEncyclopediaSwitchesTabsAndDescribesAnUnlockedEnemy()
 	{
-		ToMap(() => CDEnemyManager.GetInstance().UnlockEnemy(0));	// enemy 1 (types 0-19)
+		Play.ToMap(() => CDEnemyManager.GetInstance().UnlockEnemy(0));	// enemy 1 (types 0-19)
 		Play.Do("click EncyclopediaButton");
 		Play.Fast(15);
 		Assert.Equal(1.2f, Scale("tapButton1"), 3);
@@ -204,7 +184,7 @@ public class SettingsTests
 	[Fact]
 	public void TheAboutViewScrollsItsCreditsUpToTheEndAndGoesBack()
 	{
-		ToMap();
+		Play.ToMap();
 		Play.Do("click AboutButton");
 		Assert.Equal(4, UIManager.GetInstance().CurrentView());
 		Transform panel = Play.Find("CreditsPanel").transform;

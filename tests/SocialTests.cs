@@ -13,29 +13,6 @@ public class SocialTests
 {
 	// ---- helpers ----
 
-	static void Click(string name)
-	{
-		Assert.True(Play.Find(name) != null, "no active object " + name);
-		Play.Do("click " + name);
-	}
-
-	static void ToMap()
-	{
-		StageManager.GetInstance().DisableFirstLaunch();
-		Click("PlayButton");
-		Assert.Equal(1, UIManager.GetInstance().CurrentView());
-	}
-
-	static string Output(Action action)
-	{
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(TextWriter.Synchronized(sw));
-		try { action(); }
-		finally { Console.SetOut(old); }
-		return sw.ToString();
-	}
-
 	/// Runs the body with the Facebook stand-in's user (and friends) set, starting logged out; clears both after.
 	static void AsFacebookUser(string user, string friends, Action body)
 	{
@@ -94,12 +71,12 @@ public class SocialTests
 			Play.Fast(15);
 			Assert.Equal("Guest", Play.Label("SettingWindow(Clone)/FacebookName"));
 			Assert.Equal("Connect", Play.Label("FacebookButton/_textLabel"));
-			Click("SettingWindow(Clone)/FacebookButton");
+			Play.Click("SettingWindow(Clone)/FacebookButton");
 			Play.Fast(1);
 			Assert.True(FB.IsLoggedIn);
 			Assert.Equal("Facebook ID: \n1001", Play.Label("SettingWindow(Clone)/FacebookName"));
 			Assert.Equal("Disconnect", Play.Label("FacebookButton/_textLabel"));
-			Click("SettingWindow(Clone)/FacebookButton");
+			Play.Click("SettingWindow(Clone)/FacebookButton");
 			Play.Fast(1);
 			Assert.False(FB.IsLoggedIn);
 			Assert.Equal("Guest", Play.Label("SettingWindow(Clone)/FacebookName"));
@@ -114,17 +91,17 @@ public class SocialTests
 		Play.Launch();
 		AsFacebookUser(null, null, () =>
 		{
-			Click("PlayAsFacebookButton");
+			Play.Click("PlayAsFacebookButton");
 			Assert.False(FB.IsLoggedIn);
 			Assert.Equal(0, UIManager.GetInstance().CurrentView());
 		});
 		AsFacebookUser("1001:Alice", "2002:Bob", () =>
 		{
-			Click("PlayAsFacebookButton");
+			Play.Click("PlayAsFacebookButton");
 			Assert.True(FB.IsLoggedIn);
 			Assert.Equal("Alice", FacebookLeaderboardPannel.GetInstance().MyName);
 			Assert.Equal(0, UIManager.GetInstance().CurrentView());
-			Click("PlayAsFacebookButton");
+			Play.Click("PlayAsFacebookButton");
 			Assert.Equal(1, UIManager.GetInstance().CurrentView());
 			Play.Fast(10);
 			Play.NoErrors();
@@ -137,18 +114,18 @@ public class SocialTests
 	public void F2_InviteLogsInWhenLoggedOutThenSendsTheInvite()
 	{
 		Play.Launch();
-		ToMap();
+		Play.OpenMap();
 		AsFacebookUser("1001:Alice", "2002:Bob", () =>
 		{
 			Play.Fast(1);
 			Assert.Equal("FacebookConnectRewardButton", Play.Sprite("InviteButton"));
 			int sent = FB.SentAppRequests.Count;
-			Click("InviteButton");
+			Play.Click("InviteButton");
 			Assert.True(FB.IsLoggedIn);
 			Assert.Equal(sent, FB.SentAppRequests.Count);
 			Play.Fast(1);
 			Assert.Equal("FacebookConnectInviteButton", Play.Sprite("InviteButton"));
-			Click("InviteButton");
+			Play.Click("InviteButton");
 			Assert.Equal(sent + 1, FB.SentAppRequests.Count);
 			Assert.Contains("\"title\":\"Invite friends\"", LastRequest());
 			Assert.Contains("app_non_users", LastRequest());
@@ -164,11 +141,11 @@ public class SocialTests
 		Play.Launch();
 		AsFacebookUser("1001:Alice", "2002:Bob,2003:Carol", () =>
 		{
-			Click("PlayAsFacebookButton");
-			Click("PlayAsFacebookButton");
-			Click("LifeButton");
+			Play.Click("PlayAsFacebookButton");
+			Play.Click("PlayAsFacebookButton");
+			Play.Click("LifeButton");
 			Play.Fast(15);
-			Click("LifeWindow(Clone)/AskFriendButton");
+			Play.Click("LifeWindow(Clone)/AskFriendButton");
 			string request = LastRequest();
 			Assert.Contains("\"data\":\"ConfirmFriendLifeRequest:1001\"", request);
 			Assert.Contains("\"to\":[\"2002\",\"2003\"]", request);
@@ -182,9 +159,9 @@ public class SocialTests
 		Play.Launch();
 		AsFacebookUser("1001:Alice", "100000000000002:Demo Friend", () =>
 		{
-			Click("PlayAsFacebookButton");
-			Click("PlayAsFacebookButton");
-			Click("FacebookRequestButton");
+			Play.Click("PlayAsFacebookButton");
+			Play.Click("PlayAsFacebookButton");
+			Play.Click("FacebookRequestButton");
 			Play.Fast(15);
 			Assert.Equal("Demo Friend", Play.Label("FriendRequestWindow(Clone)/FriendName-Label"));
 			Assert.Equal("Have fun and play with me!", Play.Label("FriendRequestWindow(Clone)/Message-Label"));
@@ -197,10 +174,10 @@ public class SocialTests
 			Play.Fast(1);
 			Assert.Null(Play.Find("FriendRequestWindow(Clone)"));
 
-			Click("MessageButton");
+			Play.Click("MessageButton");
 			Play.Fast(15);
 			Assert.NotNull(Play.Find("FacebookMessageWindow(Clone)"));
-			Click("FacebookMessageWindow(Clone)/CloseButton");
+			Play.Click("FacebookMessageWindow(Clone)/CloseButton");
 			Play.Fast(1);
 			Assert.Null(Play.Find("FacebookMessageWindow(Clone)"));
 			Play.NoErrors();
@@ -230,7 +207,7 @@ public class SocialTests
 		StageManager.SetStageScore(1, 60);
 		AsFacebookUser("1001:Alice", "2002:Bob,2003:Carol", () =>
 		{
-			Click("PlayAsFacebookButton");
+			Play.Click("PlayAsFacebookButton");
 			FramesUntil(() => PlayerPrefs.GetString("ParseObjectIdRecord", "") != ""
 				&& PlayerPrefs.GetString("LocalScoresRecord", "") != "");
 			Play.Fast(1);
@@ -243,8 +220,8 @@ public class SocialTests
 			DateTime uploaded = DateTime.Parse(PlayerPrefs.GetString("ParseLastUpdateDatetimeRecord", ""));
 			Assert.True((DateTime.Now - uploaded).TotalMinutes < 1);
 
-			Click("PlayAsFacebookButton");
-			Click("Stage1");
+			Play.Click("PlayAsFacebookButton");
+			Play.Click("Stage1");
 			Play.Fast(20);
 			List<string[]> rows = Rows("FriendsBoard/grid", "Name-Label", "Score-Label");
 			Assert.Equal(3, rows.Count);
@@ -253,7 +230,7 @@ public class SocialTests
 			Assert.Equal(new[] { "Alice", "60%" }, rows[2]);
 
 			// A better score shows at once; the upload waits out its ten minutes.
-			string log = Output(() => StageManager.SetStageScore(1, 90));
+			string log = Play.Output(() => StageManager.SetStageScore(1, 90));
 			Assert.Contains("UpdateLocalScoreToServer   declined by time control", log);
 			Play.Fast(1);
 			rows = Rows("FriendsBoard/grid", "Name-Label", "Score-Label");
@@ -302,10 +279,10 @@ public class SocialTests
 	[Fact]
 	public void F6_GameCenterIsNotSignedInAndItsButtonDoesNothing()
 	{
-		string start = Output(() => Play.Launch());
+		string start = Play.Output(() => Play.Launch());
 		Assert.Contains("*** HandleAuthenticated: success = False", start);
-		ToMap();
-		string click = Output(() => Click("GameCenterButton"));
+		Play.OpenMap();
+		string click = Play.Output(() => Play.Click("GameCenterButton"));
 		Assert.DoesNotContain("Social.", click);
 		Assert.Equal(1, UIManager.GetInstance().CurrentView());
 		Play.NoErrors();
@@ -317,8 +294,8 @@ public class SocialTests
 	public void F7_TheGlobalBoardListsSevenRowsAndAnAppRowOpensItsStorePage()
 	{
 		Play.Launch();
-		ToMap();
-		Click("GlobalScoresButton");
+		Play.OpenMap();
+		Play.Click("GlobalScoresButton");
 		Assert.Equal(9, UIManager.GetInstance().CurrentView());
 		List<string[]> rows = Rows("GlobalBoard/grid", "Name-Label", "Price-Label");
 		Assert.Equal(7, rows.Count);
@@ -326,14 +303,14 @@ public class SocialTests
 		Assert.Equal(new[] { "Hex Maze", "[FREE]" }, rows[1]);
 		Assert.Equal(new[] { "JewelsQuest!", "[$0.99]" }, rows[6]);
 
-		string open = Output(() => Click("AppRow(Clone)#2"));
+		string open = Play.Output(() => Play.Click("AppRow(Clone)#2"));
 		Assert.Contains("OpenURL: itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=HEX_MAZE_APP_ID", open);
 		// The loading row has no app.
-		Assert.DoesNotContain("OpenURL", Output(() => Click("AppRow(Clone)#1")));
+		Assert.DoesNotContain("OpenURL", Play.Output(() => Play.Click("AppRow(Clone)#1")));
 
-		Click("BoardBackButton");
+		Play.Click("BoardBackButton");
 		Assert.Equal(1, UIManager.GetInstance().CurrentView());
-		Click("GlobalScoresButton");
+		Play.Click("GlobalScoresButton");
 		Play.Fast(1);
 		Assert.Equal(7, Rows("GlobalBoard/grid", "Name-Label", null).Count);
 		Play.NoErrors();
@@ -345,22 +322,22 @@ public class SocialTests
 	public void F8_MoreAppsRateAndReviewOpenTheirStoreLinksAndAnEmptyAppIdIsIgnored()
 	{
 		Play.Launch();
-		ToMap();
-		Click("MoreAppButton");
+		Play.OpenMap();
+		Play.Click("MoreAppButton");
 		Assert.Equal(10, UIManager.GetInstance().CurrentView());
-		Assert.DoesNotContain("OpenURL", Output(() => Click("App")));
+		Assert.DoesNotContain("OpenURL", Play.Output(() => Play.Click("App")));
 		// The app id is an inspector value.
 		(Play.Find("App").GetComponent(typeof(MoreAppItemClick)) as MoreAppItemClick).appId = "123456";
-		Assert.Contains("OpenURL: itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=123456", Output(() => Click("App")));
-		Click("AppsBackButton");
+		Assert.Contains("OpenURL: itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=123456", Play.Output(() => Play.Click("App")));
+		Play.Click("AppsBackButton");
 		Assert.Equal(1, UIManager.GetInstance().CurrentView());
 
-		Assert.Contains("OpenURL: market://details?id=com.example.game", Output(() => Click("RateButton")));
+		Assert.Contains("OpenURL: market://details?id=com.example.game", Play.Output(() => Play.Click("RateButton")));
 
 		// A review prompt (Type 6) is put up by a caller outside src.
 		MessageWindow.GetInstance().ShowMessage("Rate", "Do you like the game?", MessageWindow.MESSAGE_WINDOW_CUSTOMER_REVIEW);
 		Assert.Contains("OpenURL: itms-apps://ax.itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?type=Purple+Software&id=616727645",
-			Output(() => Click("MessageBox(Clone)/OKButton")));
+			Play.Output(() => Play.Click("MessageBox(Clone)/OKButton")));
 		Assert.Null(Play.Find("MessageBox(Clone)"));
 		Play.NoErrors();
 	}

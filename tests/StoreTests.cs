@@ -8,34 +8,9 @@ public class StoreTests
 {
 	// ---- helpers ----
 
-	/// A returning player's Play: the splash opens the map (view 1).
-	static void ToMap()
-	{
-		StageManager.GetInstance().DisableFirstLaunch();
-		Click("PlayButton");
-		Assert.Equal(1, UIManager.GetInstance().CurrentView());
-	}
-
-	static void Click(string name)
-	{
-		Assert.True(Play.Find(name) != null, "no active object " + name);
-		Play.Do("click " + name);
-	}
-
 	static string Warning()
 	{
 		return Play.Label("WarningBox(Clone)/Message-Label");
-	}
-
-	/// What the scripts print while the action runs (Application.OpenURL and the ads/Tapjoy stand-ins print a line).
-	static string Output(Action action)
-	{
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(TextWriter.Synchronized(sw));
-		try { action(); }
-		finally { Console.SetOut(old); }
-		return sw.ToString();
 	}
 
 	static int Diamonds { get { return UserManager.GetInstance().Diamonds; } }
@@ -46,12 +21,12 @@ public class StoreTests
 	public void E1_DiamondPackBoughtWithoutAStoreFailsAndLeavesDiamondsAsTheyWere()
 	{
 		Play.Launch();
-		ToMap();
-		Click("DiamondButton");
+		Play.OpenMap();
+		Play.Click("DiamondButton");
 		Play.Fast(15);
 		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
-		Click("DiamondShop(Clone)/PurchaseItem7/Item");
-		Click("DiamondShop(Clone)/BuyButton");
+		Play.Click("DiamondShop(Clone)/PurchaseItem7/Item");
+		Play.Click("DiamondShop(Clone)/BuyButton");
 		Assert.True(IAPConnection.GetInstance().Purchasing);
 		Play.Fast(40);	// the store's answer comes a second later
 		Assert.Equal("Purchase failed! Try it later!", Warning());
@@ -59,7 +34,7 @@ public class StoreTests
 		Assert.Equal(1000, Diamonds);
 		Assert.Equal(0, PlayerPrefs.GetInt("AdDisableRecord", 0));
 		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
-		Click("DiamondShop(Clone)/CloseButton");
+		Play.Click("DiamondShop(Clone)/CloseButton");
 		Play.Fast(1);
 		Assert.Null(Play.Find("DiamondShop(Clone)"));
 		Play.NoErrors();
@@ -69,16 +44,16 @@ public class StoreTests
 	public void E1_BuyWithNothingSelectedOrASecondTapDuringAPurchaseOnlyWarns()
 	{
 		Play.Launch();
-		ToMap();
-		Click("DiamondButton");
+		Play.OpenMap();
+		Play.Click("DiamondButton");
 		Play.Fast(15);
-		Click("DiamondShop(Clone)/BuyButton");
+		Play.Click("DiamondShop(Clone)/BuyButton");
 		Assert.Equal("Select an item to buy!", Warning());
 		Assert.False(IAPConnection.GetInstance().Purchasing);
 
-		Click("DiamondShop(Clone)/PurchaseItem2/Item");
-		Click("DiamondShop(Clone)/BuyButton");
-		Click("DiamondShop(Clone)/BuyButton");
+		Play.Click("DiamondShop(Clone)/PurchaseItem2/Item");
+		Play.Click("DiamondShop(Clone)/BuyButton");
+		Play.Click("DiamondShop(Clone)/BuyButton");
 		Assert.Equal("Processing the last purchase request. Please wait.", Warning());
 		Play.Fast(40);
 		Assert.Equal("Purchase failed! Try it later!", Warning());
@@ -90,13 +65,13 @@ public class StoreTests
 	public void E1_APaidDiamondPackFromTheShopViewAddsDiamondsAndTurnsAdsOff()
 	{
 		Play.Launch();
-		ToMap();
-		Click("ShopButton");
+		Play.OpenMap();
+		Play.Click("ShopButton");
 		Assert.Equal(5, UIManager.GetInstance().CurrentView());
 		StoreBilling.AnswerPaidForTests(true);
 		try
 		{
-			Click("Ruby1");
+			Play.Click("Ruby1");
 			Play.Fast(40);
 		}
 		finally
@@ -117,18 +92,18 @@ public class StoreTests
 	public void E2_OfferWindowsOpenAndCloseAndBuyLeavesTheDiamondShopOpen()
 	{
 		Play.Launch();
-		ToMap();
-		Click("ChristmasButton");
+		Play.OpenMap();
+		Play.Click("ChristmasButton");
 		Play.Fast(15);
 		Assert.NotNull(Play.Find("ChristmasPurchaseWindow(Clone)"));
-		Click("ChristmasPurchaseWindow(Clone)/CloseButton");
+		Play.Click("ChristmasPurchaseWindow(Clone)/CloseButton");
 		Play.Fast(1);
 		Assert.Null(Play.Find("ChristmasPurchaseWindow(Clone)"));
 
-		Click("FirstPurchaseButton");
+		Play.Click("FirstPurchaseButton");
 		Play.Fast(15);
 		Assert.NotNull(Play.Find("FirstPurchaseWindow(Clone)"));
-		Click("FirstPurchaseWindow(Clone)/BuyButton");
+		Play.Click("FirstPurchaseWindow(Clone)/BuyButton");
 		Play.Fast(15);
 		Assert.Null(Play.Find("FirstPurchaseWindow(Clone)"));
 		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
@@ -137,7 +112,7 @@ public class StoreTests
 		MessageWindow.GetInstance().ShowChristmasPurchaseSplashWindow(3200);
 		Play.Fast(15);
 		Assert.Equal("+3200", Play.Label("ChristmasPurchaseFlash(Clone)/AmtLabel"));
-		Click("ChristmasPurchaseFlash(Clone)/CloseButton");
+		Play.Click("ChristmasPurchaseFlash(Clone)/CloseButton");
 		Play.Fast(1);
 		Assert.Null(Play.Find("ChristmasPurchaseFlash(Clone)"));
 		Play.NoErrors();
@@ -149,13 +124,13 @@ public class StoreTests
 	public void E3_APaidLifePackageRaisesMaxLivesByFiveAndClosesTheLivesWindow()
 	{
 		Play.Launch();
-		ToMap();
-		Click("LifeButton");
+		Play.OpenMap();
+		Play.Click("LifeButton");
 		Play.Fast(15);
 		StoreBilling.AnswerPaidForTests(true);
 		try
 		{
-			Click("LifeWindow(Clone)/MaxLivesButton");
+			Play.Click("LifeWindow(Clone)/MaxLivesButton");
 			Play.Fast(40);
 		}
 		finally
@@ -173,11 +148,11 @@ public class StoreTests
 	public void E3_ASecondTapDuringTheLifePackagePurchaseWarnsAndAFailedOneKeepsMaxLives()
 	{
 		Play.Launch();
-		ToMap();
-		Click("LifeButton");
+		Play.OpenMap();
+		Play.Click("LifeButton");
 		Play.Fast(15);
-		Click("LifeWindow(Clone)/MaxLivesButton");
-		Click("LifeWindow(Clone)/MaxLivesButton");
+		Play.Click("LifeWindow(Clone)/MaxLivesButton");
+		Play.Click("LifeWindow(Clone)/MaxLivesButton");
 		Assert.Equal("Processing previous request. Please wait!", Warning());
 		Play.Fast(40);
 		Assert.Equal("Purchase failed! Try it later!", Warning());
@@ -192,12 +167,12 @@ public class StoreTests
 	public void E4_RefillSpends2000DiamondsAndFillsTheLives()
 	{
 		Play.Launch();
-		ToMap();
+		Play.OpenMap();
 		LifeManager.GetInstance().UseLife(3);
 		UserManager.GetInstance().AddDiamonds(1500);
-		Click("LifeButton");
+		Play.Click("LifeButton");
 		Play.Fast(15);
-		Click("LifeWindow(Clone)/RefillButton");
+		Play.Click("LifeWindow(Clone)/RefillButton");
 		Assert.Equal(500, Diamonds);
 		Assert.Equal(5, LifeManager.GetInstance().CurrentLives);
 		Play.Fast(1);
@@ -210,11 +185,11 @@ public class StoreTests
 	public void E4_RefillWithTooFewDiamondsOpensTheDiamondShopInstead()
 	{
 		Play.Launch();
-		ToMap();
+		Play.OpenMap();
 		LifeManager.GetInstance().UseLife(1);
-		Click("LifeButton");
+		Play.Click("LifeButton");
 		Play.Fast(15);
-		Click("LifeWindow(Clone)/RefillButton");
+		Play.Click("LifeWindow(Clone)/RefillButton");
 		Play.Fast(15);
 		Assert.Null(Play.Find("LifeWindow(Clone)"));
 		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
@@ -227,13 +202,13 @@ public class StoreTests
 	public void E4_WithFullLivesTheRefillAndCoinsButtonsDoNothingAndTheCoinsPriceFollowsMissingLives()
 	{
 		Play.Launch();
-		ToMap();
-		Click("LifeButton");
+		Play.OpenMap();
+		Play.Click("LifeButton");
 		Play.Fast(15);
 		Assert.Equal("0", Play.Label("LifeWindow(Clone)/CoinsButton/_priceLabel"));
 		UISprite coins = Play.Find("LifeWindow(Clone)/CoinsButton").GetComponent(typeof(UISprite)) as UISprite;
 		Assert.Equal(0.4f, coins.color.r, 3);
-		Click("LifeWindow(Clone)/RefillButton");
+		Play.Click("LifeWindow(Clone)/RefillButton");
 		Play.Fast(2);
 		Assert.NotNull(Play.Find("LifeWindow(Clone)"));
 		Assert.Null(Play.Find("WarningBox(Clone)"));
@@ -242,7 +217,7 @@ public class StoreTests
 		LifeManager.GetInstance().UseLife(2);
 		Play.Fast(1);
 		Assert.Equal("100", Play.Label("LifeWindow(Clone)/CoinsButton/_priceLabel"));
-		Click("LifeWindow(Clone)/CoinsButton");
+		Play.Click("LifeWindow(Clone)/CoinsButton");
 		Assert.Equal(5, LifeManager.GetInstance().CurrentLives);
 		Play.Fast(1);
 		Assert.Equal("0", Play.Label("LifeWindow(Clone)/CoinsButton/_priceLabel"));
@@ -254,8 +229,8 @@ public class StoreTests
 	/// The map's stage panel for stage 1 at sub-stage 3 (RealStage 3: booster 1 unlocked, 2-4 locked).
 	static void OpenStagePanelAtRealStage3()
 	{
-		ToMap();
-		Click("Stage1");
+		Play.OpenMap();
+		Play.Click("Stage1");
 		Play.Fast(15);
 		UserManager.GetInstance().SubStage = 3;
 		// Called from outside src when the panel's boosters are refreshed.
@@ -269,10 +244,10 @@ public class StoreTests
 		Play.Launch();
 		OpenStagePanelAtRealStage3();
 		Assert.Equal("propsBoost1", Play.Sprite("booster1Script/background"));
-		Click("booster1Script");
+		Play.Click("booster1Script");
 		Play.Fast(15);
 		Assert.Equal("8", Play.Label("BuyBoosterWindow(Clone)/_priceLabel"));
-		Click("BuyBoosterWindow(Clone)/BuyButton");
+		Play.Click("BuyBoosterWindow(Clone)/BuyButton");
 		Play.Fast(1);
 		Assert.Null(Play.Find("BuyBoosterWindow(Clone)"));
 		Assert.Equal(992, Diamonds);
@@ -280,7 +255,7 @@ public class StoreTests
 		UISprite tick = Play.Find("booster1Script/duihao").GetComponent(typeof(UISprite)) as UISprite;
 		Assert.Equal(1f, tick.alpha);
 		// An enabled booster ignores taps.
-		Click("booster1Script");
+		Play.Click("booster1Script");
 		Play.Fast(2);
 		Assert.Null(Play.Find("BuyBoosterWindow(Clone)"));
 		Play.NoErrors();
@@ -292,14 +267,14 @@ public class StoreTests
 		Play.Launch();
 		OpenStagePanelAtRealStage3();
 		Assert.Equal("propsLock", Play.Sprite("booster2Script/background"));
-		Click("booster2Script");
+		Play.Click("booster2Script");
 		Play.Fast(2);
 		Assert.Null(Play.Find("BuyBoosterWindow(Clone)"));
 
 		UserManager.GetInstance().UseDiamonds(995);
-		Click("booster1Script");
+		Play.Click("booster1Script");
 		Play.Fast(15);
-		Click("BuyBoosterWindow(Clone)/BuyButton");
+		Play.Click("BuyBoosterWindow(Clone)/BuyButton");
 		Play.Fast(15);
 		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
 		Assert.NotNull(Play.Find("BuyBoosterWindow(Clone)"));
@@ -313,7 +288,7 @@ public class StoreTests
 	/// A first launch's Play: stage 1-1.
 	static void IntoFirstStage()
 	{
-		Click("PlayButton");
+		Play.Click("PlayButton");
 		Assert.Equal(2, UIManager.GetInstance().CurrentView());
 		Play.Fast(30);	// the board's first fill ends (leaving during it is a fault of B11, see the report)
 	}
@@ -327,7 +302,7 @@ public class StoreTests
 		MessageWindow.GetInstance().ShowPurchaseBooster(2);
 		Play.Fast(15);
 		Assert.Equal("Buy For 210", Play.Label("PurchaseBoosterWindow(Clone)/ButtonTextLabel"));
-		Click("PurchaseBoosterWindow(Clone)/BuyButton");
+		Play.Click("PurchaseBoosterWindow(Clone)/BuyButton");
 		Play.Fast(1);
 		Assert.Null(Play.Find("PurchaseBoosterWindow(Clone)"));
 		Assert.Equal(3, PlayerPrefs.GetInt("PropNumRecord2", 0));
@@ -343,7 +318,7 @@ public class StoreTests
 		UserManager.GetInstance().UseDiamonds(900);
 		MessageWindow.GetInstance().ShowPurchaseBooster(2);
 		Play.Fast(15);
-		Click("PurchaseBoosterWindow(Clone)/BuyButton");
+		Play.Click("PurchaseBoosterWindow(Clone)/BuyButton");
 		Play.Fast(15);
 		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
 		Assert.Equal(0, PlayerPrefs.GetInt("PropNumRecord2", 0));
@@ -357,13 +332,13 @@ public class StoreTests
 	public void E7_BuyingCoinsSpendsTheSelectedItemsDiamonds()
 	{
 		Play.Launch();
-		ToMap();
-		Click("ShopButton");
+		Play.OpenMap();
+		Play.Click("ShopButton");
 		Play.Fast(1);
-		Click("CoinsPanel/PurchaseItem3/Item");
+		Play.Click("CoinsPanel/PurchaseItem3/Item");
 		UISprite item = Play.Find("CoinsPanel/PurchaseItem3/Item").GetComponent(typeof(UISprite)) as UISprite;
 		Assert.Equal(0.8f, item.color.g, 3);
-		Click("CoinsBuyButton");
+		Play.Click("CoinsBuyButton");
 		Assert.Equal(900, Diamonds);
 		Assert.Equal("Buy coins succeed. Have fun!!", Warning());
 		Play.NoErrors();
@@ -373,16 +348,16 @@ public class StoreTests
 	public void E7_BuyingCoinsWithNothingSelectedWarnsAndWithTooFewDiamondsOpensTheShop()
 	{
 		Play.Launch();
-		ToMap();
-		Click("ShopButton");
+		Play.OpenMap();
+		Play.Click("ShopButton");
 		Play.Fast(1);
-		Click("CoinsBuyButton");
+		Play.Click("CoinsBuyButton");
 		Assert.Equal("Select an item to buy!", Warning());
 		Assert.Equal(1000, Diamonds);
 
 		UserManager.GetInstance().UseDiamonds(960);
-		Click("CoinsPanel/PurchaseItem4/Item");
-		Click("CoinsBuyButton");
+		Play.Click("CoinsPanel/PurchaseItem4/Item");
+		Play.Click("CoinsBuyButton");
 		Play.Fast(15);
 		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
 		Assert.Equal(40, Diamonds);
@@ -395,33 +370,33 @@ public class StoreTests
 	public void E8_TheFirstDayIsClaimedOnceAndTheNextDaysAreComing()
 	{
 		Play.Launch();
-		ToMap();
-		Click("DailyBonusButton");
+		Play.OpenMap();
+		Play.Click("DailyBonusButton");
 		Play.Fast(15);
 		Assert.Equal("Tap to Claim", Play.Label("Item1/tipsLabel"));
 		Assert.Equal("Coming...", Play.Label("Item2/tipsLabel"));
 		Assert.Equal("20", Play.Label("Item2/Amount-Label"));
-		Click("Item2");
+		Play.Click("Item2");
 		Assert.Equal(1000, Diamonds);
 
-		Click("Item1");
+		Play.Click("Item1");
 		Assert.Equal(1010, Diamonds);
 		Assert.Equal("Claimed!", Play.Label("Item1/tipsLabel"));
 		UISprite tick = Play.Find("Item1/duihao").GetComponent(typeof(UISprite)) as UISprite;
 		Assert.Equal(1f, tick.alpha);
 		Play.Fast(15);
 		Assert.Equal("+ 10", Play.Label("BonusFlashWindow(Clone)/bonusAmount"));
-		Click("BonusFlashWindow(Clone)/CloseButton");
-		Click("DailyBonusWindow(Clone)/CloseButton");
+		Play.Click("BonusFlashWindow(Clone)/CloseButton");
+		Play.Click("DailyBonusWindow(Clone)/CloseButton");
 		Play.Fast(1);
 		Assert.Null(Play.Find("DailyBonusWindow(Clone)"));
 
 		// Same day: the next item is not claimable yet.
-		Click("DailyBonusButton");
+		Play.Click("DailyBonusButton");
 		Play.Fast(15);
 		Assert.Equal("Claimed!", Play.Label("Item1/tipsLabel"));
 		Assert.Equal("Coming...", Play.Label("Item2/tipsLabel"));
-		Click("Item2");
+		Play.Click("Item2");
 		Assert.Equal(1010, Diamonds);
 		Play.NoErrors();
 	}
@@ -432,17 +407,17 @@ public class StoreTests
 	public void E9_ShopViewReadsProductInfoAndTheOfferWallOpens()
 	{
 		Play.Launch();
-		ToMap();
-		Click("ChartButton");
+		Play.OpenMap();
+		Play.Click("ChartButton");
 		Assert.Equal(5, UIManager.GetInstance().CurrentView());
-		string info = Output(() => Click("ObtainCornsButton"));
+		string info = Play.Output(() => Play.Click("ObtainCornsButton"));
 		Assert.Contains("IAPConnection  ReadProductInfo  products=0", info);
-		Click("StoreBackButton");
+		Play.Click("StoreBackButton");
 		Assert.Equal(1, UIManager.GetInstance().CurrentView());
-		Click("ShopButton");
+		Play.Click("ShopButton");
 		Assert.Equal(5, UIManager.GetInstance().CurrentView());
-		Click("StoreBackButton");
-		string wall = Output(() => Click("OfferWallButton"));
+		Play.Click("StoreBackButton");
+		string wall = Play.Output(() => Play.Click("OfferWallButton"));
 		Assert.Contains("Tapjoy stand-in: offer wall", wall);
 		Play.NoErrors();
 	}
@@ -452,9 +427,9 @@ public class StoreTests
 	static string LeaveTheFirstStageByPause()
 	{
 		IntoFirstStage();
-		Click("PauseButton");
+		Play.Click("PauseButton");
 		Play.Fast(15);
-		string output = Output(() => Click("PauseMenu(Clone)/BackButton"));
+		string output = Play.Output(() => Play.Click("PauseMenu(Clone)/BackButton"));
 		Assert.Equal(1, UIManager.GetInstance().CurrentView());
 		return output;
 	}
@@ -476,7 +451,7 @@ public class StoreTests
 		// The IAP plug-in's callback, as jobs.md's check runs it (no Umeng call).
 		GameEngine.GetInstance().PurchaseCornsTest("dPack1");
 		Assert.Equal(1, PlayerPrefs.GetInt("AdDisableRecord", 0));
-		Click("WarningBox(Clone)/OKButton");
+		Play.Click("WarningBox(Clone)/OKButton");
 		string output = LeaveTheFirstStageByPause();
 		Assert.DoesNotContain("Ads stand-in: interstitial", output);
 		Assert.Contains("ads disabled", output);
@@ -490,19 +465,19 @@ public class StoreTests
 	public void E11_SwitchesToggleAndTheTotalPriceFollows()
 	{
 		Play.Launch();
-		ToMap();
-		Click("BoostButton");
+		Play.OpenMap();
+		Play.Click("BoostButton");
 		Assert.Equal(6, UIManager.GetInstance().CurrentView());
 		Assert.Equal("700", Play.Label("Boost/totalPriceLabel"));
-		Click("Switch1");
+		Play.Click("Switch1");
 		Assert.Equal("switchOff", Play.Sprite("Boost/switch1"));
 		Assert.Equal("500", Play.Label("Boost/totalPriceLabel"));
-		Click("Switch3");
+		Play.Click("Switch3");
 		Assert.Equal("350", Play.Label("Boost/totalPriceLabel"));
-		Click("Switch1");
+		Play.Click("Switch1");
 		Assert.Equal("switchOn", Play.Sprite("Boost/switch1"));
 		Assert.Equal("550", Play.Label("Boost/totalPriceLabel"));
-		Click("BoostBackButton");
+		Play.Click("BoostBackButton");
 		Assert.Equal(1, UIManager.GetInstance().CurrentView());
 		Play.NoErrors();
 	}
@@ -522,9 +497,9 @@ public class StoreTests
 	public void Rule_EachPurchaseAnswerTakesItsOwnBranch(string answer, int diamonds, int lives, string warning, bool paid)
 	{
 		Play.Launch();
-		ToMap();
+		Play.OpenMap();
 		bool life = answer == "lifePack";
-		if (life) Click("LifeButton"); else Click("DiamondButton");
+		if (life) Play.Click("LifeButton"); else Play.Click("DiamondButton");
 		Play.Fast(15);
 		IAPConnection.GetInstance().Purchasing = true;	// as a purchase request leaves it
 		GameEngine.GetInstance().gameObject.SendMessage("PurchaseCorns", answer);
