@@ -126,6 +126,7 @@ public partial class GameEngine : MonoBehaviour
 	private bool _pendingGameVictory;
 	private int _pendingFrameCount;
 	private int _timeBonusValue;
+	private bool _timeBonus;
 	private bool _pendingCheckIfCanSwitch;
 	private int _pendingCheckFrameIndex;
 	private bool _pendingCheckFruitsMoveFlag;
@@ -223,6 +224,7 @@ public partial class GameEngine : MonoBehaviour
 	private int _splashTimeIndex;
 	private int _splashMaxStep;
 	private int fishPowerDisplayCount;
+	private bool fishPowerDisplaying;
 	private int fishPower5BulletNum;
 	private int disType;
 	private int fpx1;

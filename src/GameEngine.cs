@@ -166,12 +166,13 @@ public partial class GameEngine : MonoBehaviour
 								if(IsCubeCanReinit(cube2))
 								{
 									
-									// Partners are packed as x*colum+y and unpacked with /colum
-									// and %colum, so the pair is stored on both cells and each
-									// cell is skipped once paired. With colum 8, cell (2,5) packs
-									// to 21 and unpacks back to (2,5).
-									posSwap[swapX, swapY] = i*colum+j;
-									posSwap[i, j] = swapX*colum+swapY;
+									// Partners are packed as x*row+y and unpacked with /row and
+									// %row, so the pair is stored on both cells and each cell is
+									// skipped once paired. With row 8, cell (2,5) packs to 21 and
+									// unpacks back to (2,5); the unpacking only returns the same
+									// cell while colum is not larger than row.
+									posSwap[swapX, swapY] = i*row+j;
+									posSwap[i, j] = swapX*row+swapY;
 									swaped = true;
 									break;
 								}
@@ -197,9 +198,9 @@ public partial class GameEngine : MonoBehaviour
 							GameCube cube = _cubeData[i, j].GetComponent(typeof(GameCube)) as GameCube;
 							// A partner whose own entry is negative is skipped, so a cube only
 							// flies when both sides of its swap hold a packed index.
-							if(posSwap[posSwap[i,j]/colum,posSwap[i,j]%colum] < 0)
+							if(posSwap[posSwap[i,j]/row,posSwap[i,j]%row] < 0)
 								continue;
-							cube.SetGameCoordinate(posSwap[i,j]/colum,posSwap[i,j]%colum);
+							cube.SetGameCoordinate(posSwap[i,j]/row,posSwap[i,j]%row);
 							cube.StartReinitFly();
 						}
 					}
@@ -482,7 +483,7 @@ public partial class GameEngine : MonoBehaviour
 		
 		// A hint is shown after 1.4 seconds without a match and the timer restarts, so hints
 		// repeat at that interval.
-		if(_gamePlaying && !_gamePause && !_pendingGameVictory)
+		if(_gamePlaying && !_gamePause && !_timeBonus && !_pendingGameVictory)
 		{
 			System.DateTime current = System.DateTime.Now;
 			double timeDiffer = current.Subtract(lastMatchTime).TotalMilliseconds;

@@ -82,7 +82,7 @@ public partial class GameEngine : MonoBehaviour {
     }
     public bool FishPowerDisplaying {
         get { return fishPowerDisplayCount > 0; }
-        set { fishPowerDisplayCount = value ? 1 : 0; }
+        set { fishPowerDisplaying = value; }
     }
     public void TestFishPower(int t) {
         switch (t) {
