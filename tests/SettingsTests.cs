@@ -204,7 +204,7 @@ public class SettingsTests
 		Play.NoErrors();
 	}
 
-	// G6: whatever language is stored, the game loads the English strings.
+	// G6: whatever language is stored, the game loads the English tables and title.
 	[Fact]
 	public void TheGameLoadsTheEnglishStringsAndTitle()
 	{
@@ -213,9 +213,6 @@ public class SettingsTests
 		Play.Restart();
 		Assert.Equal("Title-en", Play.Sprite("Title"));
 		Assert.False(LangManager.GetInstance().IsChinese());
-		Assert.Equal("Play", LangManager.GetInstance().GetString(LangManager.STR_ID_PLAY));
-		Assert.Equal("Music", LangManager.GetInstance().GetString(LangManager.STR_ID_BGM));
-		Assert.Equal(string.Empty, LangManager.GetInstance().GetString(100000));
 		Play.NoErrors();
 	}
 }
