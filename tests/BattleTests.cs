@@ -1,4 +1,4 @@
-// Battle jobs (jobs.md C1-C10) and the rules of victory and failure, driven through the host's scene.
+// Battle jobs (C1-C10) and the rules of victory and failure, driven through the host's scene.
 // The battle clock runs on DateTime.Now: only the first-wave test and the revive countdown wait in real
 // time; the others call the battle's own entry points the way the game does.
 using System;

@@ -1,4 +1,4 @@
-// Rooms, upgrades and player level (jobs.md D1-D5), and the rules of upgrade costs and unlocks, driven
+// Rooms, upgrades and player level (D1-D5), and the rules of upgrade costs and unlocks, driven
 // through the host's scene from the main view.
 using UnityEngine;
 using Xunit;

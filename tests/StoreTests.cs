@@ -290,7 +290,7 @@ public class StoreTests
 	{
 		Play.Click("PlayButton");
 		Assert.Equal(2, UIManager.GetInstance().CurrentView());
-		Play.Fast(30);	// the board's first fill ends (leaving during it is a fault of B11, see the report)
+		Play.Fast(30);	// the board's first fill ends
 	}
 
 	[Fact]
