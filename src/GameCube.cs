@@ -511,6 +511,7 @@ public class GameCube : MonoBehaviour
 	{
 		if(Covered)
 			return;
+		GameBottomBannerView.GetInstance().NotifyCubeClicked(this);
 		GameEngine.GetInstance().NotifyClickCube(_x, _y, gameObject);
 	}
 	

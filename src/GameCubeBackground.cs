@@ -60,7 +60,10 @@ public class GameCubeBackground : MonoBehaviour
 	
 		MusicManager.GetInstance().PlaySE(3, 100, 1);	// 壊れる音
 
-		GameEngine.GetInstance().NotifyCubeDestroyed (_xCo, _yCo, this.gameObject, _xCo, _yCo, true);
+		GameObject cube = GameEngine.GetInstance().GetCubeObj(_xCo, _yCo);
+		GameEngine.GetInstance().NotifyCubeDestroyed (_xCo, _yCo, cube, _xCo, _yCo, true);
+		Destroy(cube);
+		GameBottomBannerView.GetInstance().UseBoost(1);
 
 	}
 }

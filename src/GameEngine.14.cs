@@ -244,6 +244,11 @@ public partial class GameEngine : MonoBehaviour {
 		}
 	}
 
+	// The cube on the cell, for the hammer (GameCubeBackground).
+	public GameObject GetCubeObj(int xCo, int yCo){
+		return _cubeData[xCo, yCo];
+	}
+
 	public int ScoreFactorMagic{
 		get{
 			return scoreFactorMagic;

@@ -262,8 +262,8 @@ public partial class GameEngine : MonoBehaviour
 	
 	//hammer
 	private bool chuiMode;
-	private int chuiX;
-	private int chuiY;
+	private int chuiX = -1;
+	private int chuiY = -1;
 	
 	//purchases
 	private bool _purchaseTestFlag;

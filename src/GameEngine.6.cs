@@ -19,6 +19,7 @@ public partial class GameEngine : MonoBehaviour
                 FlyingPropsNum ++;
 
                 GameBottomBannerView.GetInstance().ResetAllBoosters();
+                GameBottomBannerView.GetInstance().UseBoost(2);
 
                 ResetBackgroundBlockFlags();
                 GetInstance().HideGameBackgroundParticle();
@@ -144,6 +145,7 @@ public partial class GameEngine : MonoBehaviour
                 }
 
                 GameBottomBannerView.GetInstance().ResetAllBoosters();
+                GameBottomBannerView.GetInstance().UseBoost(5);
 
                 ResetBackgroundBlockFlags();
                 
