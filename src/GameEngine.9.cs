@@ -87,6 +87,13 @@ public partial class GameEngine : MonoBehaviour
 		
 		CheckSunOutput();//检测要不要生成魔法石
 		
+		// The boss of a boss stage shoots at the board once the player's move has settled.
+		if(StageManager.GetInstance().StageMode == StageManager.STAGE_MODE_BOSS)
+		{
+			Debug.Log("GameEngine  CheckFruitsMoving  the boss attacks");
+			InvokeBossAttack(3, _cubeTypeCount);
+		}
+		
 		// The sun check runs in every stage, but trapped fruits move only in stage mode 6 or
 		// gather-rescue stages.
 		if(StageManager.GetInstance().StageMode != 6 && !StageManager.GetInstance().IsGatherRescue())
