@@ -148,6 +148,7 @@ public class StageDescPanel : MonoBehaviour {
 		heroItem4.PreInit();
 		heroItem5.PreInit();
 		heroItem6.PreInit();
+		JMBoosterPanel.GetInstance().UpdateAllBoosterStatus();
 	}
 	
 	/// <summary>
@@ -189,6 +190,7 @@ public class StageDescPanel : MonoBehaviour {
 	public void NotifyStageDescBTNClicked(int btnIndex){
 		_selectedBtnIndex = btnIndex;
 		UserManager.GetInstance().SubStage = btnIndex;
+		JMBoosterPanel.GetInstance().UpdateAllBoosterStatus();
 		playButtonObj.active = true;
 		switch(btnIndex){
 		case 1:

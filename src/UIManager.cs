@@ -106,6 +106,12 @@ public class UIManager : MonoBehaviour
 			// battle only after this call).
 			MusicManager.GetInstance().PlayBGM(MusicManager.BGM_CLIP_BATTLE_BG, 36);
 			StageManager.GetInstance().ReInitStageData(UserManager.GetInstance().RealStage);
+			// The boosters bought on the stage panel: "+5 moves"; their ticks clear for the next stage.
+			if(JMBoosterPanel.GetInstance().IsBoostEnable(1))
+			{
+				StageManager.GetInstance().StageMoves += 5;
+			}
+			JMBoosterPanel.GetInstance().ResetEnableFlags();
 			BattleStageManager.GetInstance().InitStageData(UserManager.GetInstance().RealStage);
 			GameEngine.GetInstance().GameStart();
 			break;
