@@ -23,9 +23,9 @@ public class BuyBoosterButton : MonoBehaviour
         switch (MessageWindow.GetInstance().PurchaseBoosterIndex)
         {
             case 1:
-                // Prices by index: 1=15, 2=210, 3=270, 4=180, 5=360. Having exactly the price is
-                // enough.
-                if (UserManager.GetInstance().Diamonds < 15)
+                // Prices by index: 1=150, 2=210, 3=270, 4=180, 5=360, as the window's label says.
+                // Having exactly the price is enough.
+                if (UserManager.GetInstance().Diamonds < 150)
                 {
                     MusicManager.GetInstance().PlayButtonClickSound();
 
@@ -33,6 +33,7 @@ public class BuyBoosterButton : MonoBehaviour
                 }
                 else
                 {
+                    UserManager.GetInstance().UseDiamonds(150);
                     // Adds three of booster 1.
                     GamePropsPanel.GetInstance().AddProp(1, 3);
 
@@ -54,6 +55,7 @@ public class BuyBoosterButton : MonoBehaviour
                 }
                 else
                 {
+                    UserManager.GetInstance().UseDiamonds(210);
                     GamePropsPanel.GetInstance().AddProp(2, 3);
 
                     MusicManager.GetInstance().PlaySE(19, 2, 1);
@@ -73,6 +75,7 @@ public class BuyBoosterButton : MonoBehaviour
                 }
                 else
                 {
+                    UserManager.GetInstance().UseDiamonds(270);
                     GamePropsPanel.GetInstance().AddProp(3, 3);
 
                     MusicManager.GetInstance().PlaySE(19, 2, 1);
@@ -92,6 +95,7 @@ public class BuyBoosterButton : MonoBehaviour
                 }
                 else
                 {
+                    UserManager.GetInstance().UseDiamonds(180);
                     GamePropsPanel.GetInstance().AddProp(4, 3);
 
                     MusicManager.GetInstance().PlaySE(19, 2, 1);
@@ -110,6 +114,7 @@ public class BuyBoosterButton : MonoBehaviour
                 }
                 else
                 {
+                    UserManager.GetInstance().UseDiamonds(360);
                     GamePropsPanel.GetInstance().AddProp(5, 3);
 
                     MusicManager.GetInstance().PlaySE(19, 2, 1);
