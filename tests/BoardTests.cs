@@ -8,7 +8,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class BoardTests
+public partial class BoardTests
 {
 	// ---- helpers ----
 
@@ -295,52 +295,7 @@ public class BoardTests
 		Play.NoErrors();
 	}
 
-	// ---- B7. In-stage boosters and the hammer ----
-
-	[Fact]
-	public void B7_BoosterThreeSendsPiecesToEveryCubeOfTheTypeAndClearsThem()
-	{
-		EnterStage(14);
-		GameBottomBannerView.GetInstance().AddBoostByNumberEx(3, 2);
-		Assert.Equal("2", Play.Label("BottomBanner/_boost3NumLabel"));
-		PaintBoard(SpareMove);
-		List<GameObject> fives = new List<GameObject>();
-		for (int x = 0; x < 8; x++)
-			for (int y = 0; y < 8; y++)
-				if (Cube(x, y).GetCubeType() == 5) fives.Add(CubeObj(x, y));
-		Assert.NotEmpty(fives);
-		E.InvokeMagicBoosterAt(3, 0, 0, 5);		// as the bottom banner's booster 3 does
-		Assert.Equal("1", Play.Label("BottomBanner/_boost3NumLabel"));
-		Assert.Equal(fives.Count, E.FlyingPropsNum);
-		Settle();
-		foreach (GameObject go in fives) Assert.True(go == null, "a cube of the booster's type survived");
-		AssertBoardFullAndConsistent();
-		Play.NoErrors();
-	}
-
-	[Fact]
-	public void B7_TheHammerIgnoresAWallTileAndMarksAPlainTileOnTheFirstTap()
-	{
-		EnterStage(5);		// stage 2-2: the mushroom stage; mushroom tiles are walls
-		Assert.Equal(5, StageManager.GetInstance().StageMode);
-		Assert.True(StageManager.GetInstance().BackgroundBlockWall(0, 2));
-		E.ChuiMode = true;		// as the bottom banner's hammer does
-		Vector3 marker = ChuiScript.GetInstance().transform.localPosition;
-		Play.Do("press " + TileName(0, 2), "release " + TileName(0, 2));
-		Assert.Equal(marker, ChuiScript.GetInstance().transform.localPosition);
-		Assert.True(E.ChuiMode);
-		Assert.True(StageManager.GetInstance().BackgroundBlockMushroom(0, 2));
-		GameObject target = CubeObj(3, 3);
-		string tile = TileName(3, 3);
-		Play.Do("press " + tile, "release " + tile);
-		// The first tap on a plain tile places the hammer marker there and keeps the cube.
-		Assert.Equal(3, E.ChuiX);
-		Assert.Equal(3, E.ChuiY);
-		Assert.Equal(new Vector3(3 * 80f + 40f, 3 * 80f + 40f, -2f), ChuiScript.GetInstance().transform.localPosition);
-		Assert.True(target != null, "the first tap broke the cube");
-		Assert.True(E.ChuiMode);
-		Play.NoErrors();
-	}
+	// ---- B7. In-stage boosters and the hammer (tests in BoosterTests.cs) ----
 
 	/// The ground sprite of the cell (x, y) in the background panel (mud, mushroom ...).
 	static GameObject Ground(int x, int y)
@@ -367,20 +322,9 @@ public class BoardTests
 	// ---- B8. Boss stage on the board ----
 
 	[Fact]
-	public void B8_TheBossSelectorStartsTheBossStageAndABossColourMatchWoundsTheBoss()
+	public void B8_TheBossStageStartsAtFullLifeAndABossColourMatchWoundsTheBoss()
 	{
-		Play.Launch();
-		StageManager.GetInstance().SetToStage(13);
-		Play.Restart();
-		Play.Do("click PlayButton", "click Stage5", "click btnButton1");		// stage 5-1, the boss stage
-		MessageWindow.GetInstance().ShowBossSelectorWindow();		// as its outside caller does
-		Play.Fast(30);
-		Play.Do("click Boss2Button");
-		Assert.Null(Play.Find("BossSelectorWindow(Clone)"));
-		Assert.Equal(2, UIManager.GetInstance().CurrentView());
-		// price is never set, so every button takes the full-life branch
-		Assert.Equal(1.0f, StageManager.GetInstance().BossLifePercent);
-		Settle();
+		EnterStage(13);		// stage 5-1, the boss stage
 		Assert.Equal(13, StageManager.GetInstance().StageMode);
 		Assert.Equal("100%", Play.Label("TopBanner/_targetLabel"));
 		// A run of three of boss colour 3 hits the boss (60 hits to go) 3 to 6 times, as the cubes'
@@ -396,30 +340,6 @@ public class BoardTests
 		Play.Fast(2);
 		Assert.Equal(StageManager.GetInstance().GetBossLifePercent() + "%", Play.Label("OutMovesWindow(Clone)/_bossLifeLabel"));
 		Assert.NotEqual("100%", Play.Label("OutMovesWindow(Clone)/_bossLifeLabel"));
-		Play.NoErrors();
-	}
-
-	[Fact]
-	public void B8_ABossAttackTurnsFruitsAndBlocksSwapsWhileItsBulletsFly()
-	{
-		EnterStage(13);
-		PaintBoard(SpareMove);
-		UnityEngine.Random.InitState(3);		// the bullets' targets and types
-		E.InvokeBossAttack(3, 3);		// as the boss's attack timer does
-		Assert.True(E.BossAtttacking);
-		Assert.Equal(3, E.FlyingBossBullet);
-		GameObject a = CubeObj(6, 7);
-		Play.Do("drag Cube_6_7 0 70");		// the spare move, ignored during the attack
-		Assert.False(a.GetComponent<GameCube>().IsMoving());
-		Assert.Equal("30", Moves());
-		Play.Fast(20);
-		Assert.False(E.BossAtttacking);
-		Assert.Null(Play.Find("BossBullet(Clone)"));
-		int changed = 0;
-		for (int x = 0; x < 8; x++)
-			for (int y = 0; y < 8; y++)
-				if (CubeObj(x, y) != null && Cube(x, y).GetCubeType() != Base(x, y) && !(x >= 6 && y >= 5)) changed++;
-		Assert.True(changed >= 1, "no fruit took a bullet's type");
 		Play.NoErrors();
 	}
 

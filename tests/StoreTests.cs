@@ -224,106 +224,12 @@ public class StoreTests
 		Play.NoErrors();
 	}
 
-	// ---- E5. Pre-stage boosters ----
-
-	/// The map's stage panel for stage 1 at sub-stage 3 (RealStage 3: booster 1 unlocked, 2-4 locked).
-	static void OpenStagePanelAtRealStage3()
-	{
-		Play.OpenMap();
-		Play.Click("Stage1");
-		Play.Fast(15);
-		UserManager.GetInstance().SubStage = 3;
-		// Called from outside src when the panel's boosters are refreshed.
-		JMBoosterPanel.GetInstance().UpdateAllBoosterStatus();
-		Assert.Equal(3, UserManager.GetInstance().RealStage);
-	}
-
-	[Fact]
-	public void E5_AnUnlockedBoosterIsBoughtForEightDiamondsAndShowsItsTick()
-	{
-		Play.Launch();
-		OpenStagePanelAtRealStage3();
-		Assert.Equal("propsBoost1", Play.Sprite("booster1Script/background"));
-		Play.Click("booster1Script");
-		Play.Fast(15);
-		Assert.Equal("8", Play.Label("BuyBoosterWindow(Clone)/_priceLabel"));
-		Play.Click("BuyBoosterWindow(Clone)/BuyButton");
-		Play.Fast(1);
-		Assert.Null(Play.Find("BuyBoosterWindow(Clone)"));
-		Assert.Equal(992, Diamonds);
-		Assert.True(JMBoosterPanel.GetInstance().IsBoostEnable(1));
-		UISprite tick = Play.Find("booster1Script/duihao").GetComponent(typeof(UISprite)) as UISprite;
-		Assert.Equal(1f, tick.alpha);
-		// An enabled booster ignores taps.
-		Play.Click("booster1Script");
-		Play.Fast(2);
-		Assert.Null(Play.Find("BuyBoosterWindow(Clone)"));
-		Play.NoErrors();
-	}
-
-	[Fact]
-	public void E5_ALockedBoosterIgnoresTapsAndTooFewDiamondsOpenTheShopOverTheBuyWindow()
-	{
-		Play.Launch();
-		OpenStagePanelAtRealStage3();
-		Assert.Equal("propsLock", Play.Sprite("booster2Script/background"));
-		Play.Click("booster2Script");
-		Play.Fast(2);
-		Assert.Null(Play.Find("BuyBoosterWindow(Clone)"));
-
-		UserManager.GetInstance().UseDiamonds(995);
-		Play.Click("booster1Script");
-		Play.Fast(15);
-		Play.Click("BuyBoosterWindow(Clone)/BuyButton");
-		Play.Fast(15);
-		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
-		Assert.NotNull(Play.Find("BuyBoosterWindow(Clone)"));
-		Assert.Equal(5, Diamonds);
-		Assert.False(JMBoosterPanel.GetInstance().IsBoostEnable(1));
-		Play.NoErrors();
-	}
-
-	// ---- E6. In-game booster purchase window ----
-
 	/// A first launch's Play: stage 1-1.
 	static void IntoFirstStage()
 	{
 		Play.Click("PlayButton");
 		Assert.Equal(2, UIManager.GetInstance().CurrentView());
 		Play.Fast(30);	// the board's first fill ends (leaving during it is a fault of B11, see the report)
-	}
-
-	[Fact]
-	public void E6_BuyingAnInGameBoosterAddsThreeProps()
-	{
-		Play.Launch();
-		IntoFirstStage();
-		// Opened by a caller outside src.
-		MessageWindow.GetInstance().ShowPurchaseBooster(2);
-		Play.Fast(15);
-		Assert.Equal("Buy For 210", Play.Label("PurchaseBoosterWindow(Clone)/ButtonTextLabel"));
-		Play.Click("PurchaseBoosterWindow(Clone)/BuyButton");
-		Play.Fast(1);
-		Assert.Null(Play.Find("PurchaseBoosterWindow(Clone)"));
-		Assert.Equal(3, PlayerPrefs.GetInt("PropNumRecord2", 0));
-		Assert.Equal("3", Play.Label("PropsPanel/_prop2NumLabel"));
-		Play.NoErrors();
-	}
-
-	[Fact]
-	public void E6_AnInGameBoosterWithTooFewDiamondsOpensTheDiamondShop()
-	{
-		Play.Launch();
-		IntoFirstStage();
-		UserManager.GetInstance().UseDiamonds(900);
-		MessageWindow.GetInstance().ShowPurchaseBooster(2);
-		Play.Fast(15);
-		Play.Click("PurchaseBoosterWindow(Clone)/BuyButton");
-		Play.Fast(15);
-		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
-		Assert.Equal(0, PlayerPrefs.GetInt("PropNumRecord2", 0));
-		Assert.Equal(100, Diamonds);
-		Play.NoErrors();
 	}
 
 	// ---- E7. "Buy coins" with diamonds ----
