@@ -75,8 +75,8 @@ public class MenuTests
 			StageManager.SetStageStars(12, 3, 3);	// node 4: hell
 			StageManager.HighestStage = 9;
 		});
-		// HighestStage 9 -> node 9/3+1 = 4, at y 600.
-		Assert.Equal(-600f, MapPanel.GetInstance().transform.localPosition.y, 2);
+		// HighestStage 9 -> node 9/3+1 = 4, at y 268.
+		Assert.Equal(-268f, MapPanel.GetInstance().transform.localPosition.y, 2);
 		Assert.Equal("StageOn", Play.Sprite("Stage1/stageBg"));
 		Assert.Equal("StageStar1", Play.Sprite("Stage2/stageBg"));
 		Assert.Equal("StageStar2", Play.Sprite("Stage3/stageBg"));
