@@ -21,6 +21,7 @@ public class StageVictoryCloseScript : MonoBehaviour {
 		// A player behind the stored stage is sent on to the next stage with the stage view
 		// hidden.
 		if (FacebookPlayer.GetInstance().CurrentStage < UserManager.GetInstance().Stage) {
+			FacebookPlayer.GetInstance().CurrentStage = UserManager.GetInstance().Stage;
 			StageDescPanel.GetInstance().PanelReloadEx();
 			MainView.GetInstance().HideStageView();
 			UIManager.GetInstance().TweenToNextStageFlag = true;
