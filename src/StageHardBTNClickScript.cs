@@ -31,7 +31,7 @@ public class StageHardBTNClickScript : MonoBehaviour {
 			return;
 		}
 		else if(buttonIndex == 3 && StageManager.StageStars(UserManager.GetInstance().Stage * 3, 2) <= 0){
-			MessageWindow.GetInstance().ShowWarning("Finish hard level " + UserManager.GetInstance().Stage + "-3 to unlock HARD mode!");
+			MessageWindow.GetInstance().ShowWarning("Finish hard level " + UserManager.GetInstance().Stage + "-3 to unlock HELL mode!");
 			return;
 		}
 		

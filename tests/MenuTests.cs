@@ -325,7 +325,7 @@ public class MenuTests
 		Assert.Equal(0f, StarLit("btnButton1", 3));
 
 		Play.Do("click hardButton3");
-		Assert.Equal("Finish hard level 1-3 to unlock HARD mode!", Play.Label("Message-Label"));
+		Assert.Equal("Finish hard level 1-3 to unlock HELL mode!", Play.Label("Message-Label"));
 		Assert.Equal(1, UserManager.GetInstance().StageMode);
 
 		StageManager.SetStageStars(3, 3, 1);
@@ -341,7 +341,7 @@ public class MenuTests
 		Assert.NotNull(Play.Find("PlayGameButton"));
 
 		Play.Do("click hardButton3");
-		Assert.Equal("Finish hard level 1-3 to unlock HARD mode!", Play.Label("Message-Label"));
+		Assert.Equal("Finish hard level 1-3 to unlock HELL mode!", Play.Label("Message-Label"));
 		Assert.Equal(2, UserManager.GetInstance().StageMode);
 
 		StageManager.SetStageStars(3, 1, 2);
