@@ -375,8 +375,8 @@ public class ParseConnection : MonoBehaviour {
 						}
 						// The JSON string is produced here, and the PlayerPrefs write waits for
 						// Update.
-						_pendingSaveScoresJsonTxt = true;
 						_pendingSaveScoresJsonString = Json.Serialize(friendsScore);
+						_pendingSaveScoresJsonTxt = true;
 						_pendingSaveRetrieveTime = true;
 						_pendingScoresLoaded = true;
 					}

@@ -76,9 +76,9 @@ public class UserProfileImageManager : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 		Debug.Log("RequestProfileByURLCo  www error == " + www.error);
-		// The picture is saved only when WWW yields a texture. On error nothing is stored, and a
+		// The picture is saved only when the download succeeds. On error nothing is stored, and a
 		// later call retries.
-		if(www.texture != null){
+		if(www.error == null){
 			SaveProfile("me",www.texture);
 			FacebookLeaderboardPannel.GetInstance().NotifyFriendsProfileLoaded();
 		}
@@ -98,7 +98,7 @@ public class UserProfileImageManager : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 		Debug.Log("RequestProfileByURLCo  www error == " + www.error);
-		if(www.texture != null){
+		if(www.error == null){
 			SaveProfile(fname,www.texture);
 			FacebookLeaderboardPannel.GetInstance().NotifyFriendsProfileLoaded();
 		}
