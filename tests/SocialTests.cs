@@ -14,7 +14,7 @@ public class SocialTests
 	// ---- helpers ----
 
 	/// Runs the body with the Facebook stand-in's user (and friends) set, starting logged out; clears both after.
-	static void AsFacebookUser(string user, string friends, Action body)
+	internal static void AsFacebookUser(string user, string friends, Action body)
 	{
 		FB.Logout();
 		Environment.SetEnvironmentVariable("FB_STANDIN_USER", user);
@@ -186,7 +186,7 @@ public class SocialTests
 
 	// ---- F4. Friends' board and score sync through Parse ----
 
-	static void SaveFriendRow(string id, string name, int level1)
+	internal static void SaveFriendRow(string id, string name, int level1)
 	{
 		ParseObject row = new ParseObject("ClansDefenseScores");
 		row["facebookId"] = id;
