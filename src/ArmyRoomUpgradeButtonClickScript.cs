@@ -24,9 +24,9 @@ public class ArmyRoomUpgradeButtonClickScript : MonoBehaviour {
 			return;
 		}
 		
-		// Diamonds are spent before the upgrade is recorded.
-		UserManager.GetInstance().UseDiamonds(armyWindow.UpgradeCost);
+		// The upgrade is recorded before the diamonds are spent, so the badges recount at the new level.
 		CDArmyUpgradeManager.GetInstance().NotifyArmyUpgrade(armyWindow.SelectedArmyIndex);
+		UserManager.GetInstance().UseDiamonds(armyWindow.UpgradeCost);
 		
 		armyWindow.UpdateDataStatus();
 	}

@@ -8,6 +8,7 @@ public class CDPlayerHeroManager
 {
 	public const string HERO_LEVEL_RECORD = "HeroLevelRecord";
 	public const string HERO_UNLOCK_RECORD = "HeroUnlockRecord";
+	public const string NEW_HERO_STAGE_RECORD = "NewHeroStageRecord";
 
 	public const int MAX_HERO_LEVEL = 30;
 	// Upgrade cost in diamonds = the hero's base cost + this step per level already gained.
@@ -100,6 +101,28 @@ public class CDPlayerHeroManager
 			}
 		}
 		return num;
+	}
+
+	/// <summary>
+	/// The hero that the highest cleared stage unlocks, once: the stage is recorded, so a later call
+	/// gives 0 until a higher stage is cleared, as it does for a stage that unlocks no hero.
+	/// </summary>
+	public int TakeNewHero(){
+		int stage = StageManager.HighestStage;
+		if(PlayerPrefs.GetInt(NEW_HERO_STAGE_RECORD, 0) >= stage)
+		{
+			return 0;
+		}
+		PlayerPrefs.SetInt(NEW_HERO_STAGE_RECORD, stage);
+		PlayerPrefs.Save();
+		for(int i = 1; i <= CDPlayerHero.TOTOAL_HERO_UNITS; i++)
+		{
+			if(heroData[i][4] == stage)
+			{
+				return i;
+			}
+		}
+		return 0;
 	}
 
 	public int GetHeroLevel(int heroId){

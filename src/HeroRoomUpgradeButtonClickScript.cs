@@ -33,10 +33,10 @@ public class HeroRoomUpgradeButtonClickScript : MonoBehaviour {
 			return;
 		}
 
-		// Diamonds are spent before the upgrade is applied; the refresh then recaches the cost for
-		// the next level.
-		UserManager.GetInstance().UseDiamonds(heroWindow.UpgradeCost);
+		// The upgrade is applied before the diamonds are spent, so the badges recount at the new
+		// level; the refresh then recaches the cost for the next level.
 		CDPlayerHeroManager.GetInstance().NotifyHeroUpgrade(heroWindow.SelectedHeroId);
+		UserManager.GetInstance().UseDiamonds(heroWindow.UpgradeCost);
 		heroWindow.UpdateDataStatus();	
 	}
 }

@@ -99,6 +99,18 @@ public class UIManager : MonoBehaviour
 				MapPanel.GetInstance().GoStage(UserManager.GetInstance().Stage);
 				_tweenToNextStageFlag = false;
 			}
+			// The badges count the upgrades the diamonds cover; a level reached or a hero unlocked
+			// since the last visit is shown once.
+			MainView.GetInstance().UpdateUpgradeWarning();
+			if(ExpManager.GetInstance().ShouldDisplayUserInterface())
+			{
+				MessageWindow.GetInstance().ShowNewLevelWindow();
+			}
+			int newHero = CDPlayerHeroManager.GetInstance().TakeNewHero();
+			if(newHero > 0)
+			{
+				MessageWindow.GetInstance().ShowNewHeroWindow(newHero);
+			}
 			break;
 		case 2:
 			// The stage starts here. The player's stage is loaded first, for the board and for
