@@ -121,6 +121,9 @@ public class UIManager : MonoBehaviour
 			BattleStageManager.GetInstance().InitStageData(UserManager.GetInstance().RealStage);
 			GameEngine.GetInstance().GameStart();
 			break;
+		case 4:
+			AutoScrollLabel.GetInstance().ScrollFromStart();
+			break;
 		}
 	}
 	
