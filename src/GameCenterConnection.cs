@@ -114,10 +114,8 @@ public class GameCenterConnection : MonoBehaviour
         }
     }
     
-    /// <summary>
-    /// This body is empty, so calling it shows no leaderboard.
-    /// </summary>
     public void ShowLeaderboard()
     {
+        Social.localUser.Authenticate(HandleAuthenticatedShowLeaderboard);
     }
 }
