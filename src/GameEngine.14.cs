@@ -51,6 +51,9 @@ public partial class GameEngine : MonoBehaviour {
         lastMatchTime = System.DateTime.Now;
 
 		GameHint.GetInstance ().Hide ();
+		// A stage left before its training window's "Got it" closes the window.
+		MessageWindow.GetInstance ().CloseTraining1Window ();
+		MessageWindow.GetInstance ().CloseTraining2Window ();
 
 		BattleEngine.GetInstance ().GameDestroy ();
 	}
