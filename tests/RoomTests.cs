@@ -1,4 +1,4 @@
-// Rooms, upgrades and player level (jobs.md D1-D5), and the rules of upgrade costs and unlocks, driven
+// Rooms and upgrades (jobs.md D1, D2; D3-D5 in WindowTests), and the rules of upgrade costs and unlocks, driven
 // through the host's scene from the main view.
 using UnityEngine;
 using Xunit;
@@ -115,78 +115,6 @@ public class RoomTests
 		Play.Do("click DiamondShop(Clone)/CloseButton", "click " + Army + "CloseButton");
 		Play.Fast(40);
 		Assert.Null(Play.Find("ArmyRoomWindow(Clone)"));
-		Play.NoErrors();
-	}
-
-	[Fact]
-	public void D3_TheMainViewBadgesCountTheUpgradesTheDiamondsCover()
-	{
-		ToMainView();
-		// Heroes 1, 3, 5, 7, 9 and 11 are free from the start (cost 100-150); the Soldier alone (50)
-		// of the armies.
-		UserManager.GetInstance().Diamonds = 200;
-		Play.Fast(1);
-		Assert.NotNull(Play.Find("heroUpgradeObj"));
-		Assert.Equal("6", Play.Label("heroUpgradeNumLabel"));
-		Assert.Equal("1", Play.Label("armyUpgradeNumLabel"));
-
-		Open("HeroRoomButton");
-		Play.Do("click " + Hero + "UpgradeButton");	// Frost Archer, 120: 80 left
-		Assert.Null(Play.Find("heroUpgradeObj"));	// no hero costs less than 100
-		Assert.NotNull(Play.Find("armyUpgradeObj"));
-		Assert.Equal("1", Play.Label("armyUpgradeNumLabel"));
-		Play.Do("click " + Hero + "CloseButton");
-		Play.Fast(40);
-
-		Open("ArmyRoomButton");
-		Play.Do("click " + Army + "UpgradeButton");	// Soldier, 50: 30 left
-		Assert.Null(Play.Find("armyUpgradeObj"));
-		Play.NoErrors();
-	}
-
-	[Fact]
-	public void D4_TheLevelUpWindowGivesItsRewardOnClose()
-	{
-		ToMainView();
-		ExpManager.GetInstance().AddExp(250);	// level 2
-		Play.Fast(1);
-		Assert.Equal("Lv.2", Play.Label("_levelLabel"));
-		Assert.True(ExpManager.GetInstance().ShouldDisplayUserInterface());
-
-		// Its caller is not in src.
-		MessageWindow.GetInstance().ShowNewLevelWindow();
-		Play.Fast(40);
-		Assert.Equal("Congratulations\nYou have upgrade to level 2!", Play.Label("NewLevelWindow(Clone)/_greetingLabel"));
-		Assert.Equal("Your base HP is 550 now!", Play.Label("NewLevelWindow(Clone)/_baseHpLebel"));
-		Assert.Equal("Reward 340 rubies!", Play.Label("NewLevelWindow(Clone)/_rewardRubyLabel"));
-		Assert.False(ExpManager.GetInstance().ShouldDisplayUserInterface());
-		Assert.Equal(1000, Diamonds);
-
-		Play.Do("click NewLevelWindow(Clone)/CloseButton");
-		Play.Fast(5);
-		Assert.Null(Play.Find("NewLevelWindow(Clone)"));
-		Assert.Equal(1340, Diamonds);
-		Play.NoErrors();
-	}
-
-	[Fact]
-	public void D5_TheNewHeroPopupLeadsToThatHeroInTheHeroRoom()
-	{
-		ToMainView();
-		StageManager.HighestStage = 2;	// 1-2 cleared: the Flame Mage is free
-		// Its caller is not in src.
-		MessageWindow.GetInstance().ShowNewHeroWindow(2);
-		Play.Fast(40);
-		Assert.Equal("Flame Mage", Play.Label("NewHeroWindow(Clone)/_heroNameLabel"));
-		Assert.Equal("HeroPicture2", Play.Sprite("NewHeroWindow(Clone)/_heroSprite"));
-		Assert.Equal("Congratulations\nYou have unlocked a new hero!", Play.Label("NewHeroWindow(Clone)/_messageLabel"));
-
-		Play.Do("click NewHeroWindow(Clone)/MoreButton");
-		Play.Fast(40);
-		Assert.Null(Play.Find("NewHeroWindow(Clone)"));
-		Assert.Equal("Flame Mage", Play.Label(Hero + "_heroNameLebel"));
-		Assert.Equal("HeroPicture2", Play.Sprite(Hero + "_heroPicture"));
-		Assert.Equal("UPGRADE", Play.Label(Hero + "_buttonTextLabel"));
 		Play.NoErrors();
 	}
 

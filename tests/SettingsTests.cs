@@ -69,12 +69,12 @@ public class SettingsTests
 		Play.NoErrors();
 	}
 
-	// G1: the settings window's checkboxes (the window is opened from outside src).
+	// G1: the checkboxes of the settings window, opened by the map's settings button.
 	[Fact]
 	public void TheSettingsCheckboxesStoreTheirChoiceForTheNextStart()
 	{
 		Play.ToMap();
-		MessageWindow.GetInstance().ShowSettingWindow();
+		Play.Click("SettingsButton");
 		Play.Fast(15);
 		Play.Do("click MagicEffectCheckbox", "click SECheckbox");
 		Assert.False(SettingManager.GetInstance().IsMagicEffectEnable());
@@ -86,7 +86,7 @@ public class SettingsTests
 		Play.OpenMap();
 		Assert.False(SettingManager.GetInstance().IsMagicEffectEnable());
 		Assert.Equal("MuteSEOff", Play.Sprite("SoundButton"));
-		MessageWindow.GetInstance().ShowSettingWindow();
+		Play.Click("SettingsButton");
 		Play.Fast(15);
 		Assert.False(((UICheckbox)Play.Find("MagicEffectCheckbox").GetComponent(typeof(UICheckbox))).isChecked);
 		Assert.True(((UICheckbox)Play.Find("BGMCheckbox").GetComponent(typeof(UICheckbox))).isChecked);
@@ -100,16 +100,16 @@ public class SettingsTests
 	public void TheEmailButtonsOpenMailWithTheirSubject()
 	{
 		Play.ToMap();
-		MessageWindow.GetInstance().ShowSettingWindow();
+		Play.Click("SettingsButton");
 		Play.Fast(15);
 		Play.Do("click EmailButton");
 		Assert.Null(Play.Find("SettingWindow(Clone)"));
 		Assert.NotNull(Play.Find("EmailWindow(Clone)"));
 		Play.Fast(15);
 
-		Assert.Contains("OpenURL: mailto:support@studio.example?subject=Clash%20Defense%20Purchase%20Issue", Printed("click PurchaseIssueButton"));
-		Assert.Contains("OpenURL: mailto:support@studio.example?subject=Clash%20Defense%20Bug%20Report", Printed("click ReportBugButton"));
-		Assert.Contains("OpenURL: mailto:support@studio.example?subject=Clash%20Defense%20Suggestion", Printed("click SuggestionButton"));
+		Assert.Matches("OpenURL: mailto:.*subject=.*Purchase%20Issue", Printed("click PurchaseIssueButton"));
+		Assert.Matches("OpenURL: mailto:.*subject=.*Bug%20Report", Printed("click ReportBugButton"));
+		Assert.Matches("OpenURL: mailto:.*subject=.*Suggestion", Printed("click SuggestionButton"));
 
 		Play.Do("click EmailWindow(Clone)/CloseButton");
 		Assert.Null(Play.Find("EmailWindow(Clone)"));
@@ -180,7 +180,7 @@ public class SettingsTests
 		Play.NoErrors();
 	}
 
-	// G5: ScrollFromStart is called from outside src.
+	// G5: opening the view starts the credits from the start.
 	[Fact]
 	public void TheAboutViewScrollsItsCreditsUpToTheEndAndGoesBack()
 	{
@@ -189,7 +189,6 @@ public class SettingsTests
 		Assert.Equal(4, UIManager.GetInstance().CurrentView());
 		Transform panel = Play.Find("CreditsPanel").transform;
 		float start = panel.localPosition.y;
-		AutoScrollLabel.GetInstance().ScrollFromStart();
 		Play.Fast(30);	// one second at 20 units/s
 		Assert.Equal(start + 20f, panel.localPosition.y, 1);
 

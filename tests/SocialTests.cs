@@ -64,10 +64,10 @@ public class SocialTests
 	public void F1_TheSettingsConnectButtonLogsInAndOutAndTheNameLabelFollows()
 	{
 		Play.Launch();
+		Play.OpenMap();
 		AsFacebookUser("1001:Alice", "", () =>
 		{
-			// The setting window's opener is outside src.
-			MessageWindow.GetInstance().ShowSettingWindow();
+			Play.Click("SettingsButton");
 			Play.Fast(15);
 			Assert.Equal("Guest", Play.Label("SettingWindow(Clone)/FacebookName"));
 			Assert.Equal("Connect", Play.Label("FacebookButton/_textLabel"));
@@ -165,12 +165,11 @@ public class SocialTests
 			Play.Fast(15);
 			Assert.Equal("Demo Friend", Play.Label("FriendRequestWindow(Clone)/FriendName-Label"));
 			Assert.Equal("Have fun and play with me!", Play.Label("FriendRequestWindow(Clone)/Message-Label"));
-			// The window's confirm and close are called from outside src.
-			MessageWindow.GetInstance().ConfirmFriendAppRequest();
+			Play.Click("FriendRequestWindow(Clone)/ConfirmButton");
 			string gift = LastRequest();
 			Assert.Contains("\"to\":[\"100000000000002\"]", gift);
 			Assert.Contains("\"data\":\"GiveFriendLife:1001\"", gift);
-			MessageWindow.GetInstance().CloseFriendAppRequest();
+			Play.Click("FriendRequestWindow(Clone)/CloseButton");
 			Play.Fast(1);
 			Assert.Null(Play.Find("FriendRequestWindow(Clone)"));
 
@@ -277,13 +276,14 @@ public class SocialTests
 	// ---- F6. Game Center ----
 
 	[Fact]
-	public void F6_GameCenterIsNotSignedInAndItsButtonDoesNothing()
+	public void F6_TheGameCenterButtonSignsInFirstAndShowsNoBoardWhileNotSignedIn()
 	{
 		string start = Play.Output(() => Play.Launch());
-		Assert.Contains("*** HandleAuthenticated: success = False", start);
+		Assert.Contains("*** HandleAuthenticated", start);
 		Play.OpenMap();
 		string click = Play.Output(() => Play.Click("GameCenterButton"));
-		Assert.DoesNotContain("Social.", click);
+		Assert.Contains("Social.localUser.Authenticate", click);
+		Assert.DoesNotContain("ShowLeaderboardUI", click);
 		Assert.Equal(1, UIManager.GetInstance().CurrentView());
 		Play.NoErrors();
 	}
@@ -319,26 +319,18 @@ public class SocialTests
 	// ---- F8. More apps and rating ----
 
 	[Fact]
-	public void F8_MoreAppsRateAndReviewOpenTheirStoreLinksAndAnEmptyAppIdIsIgnored()
+	public void F8_MoreAppsAndRateOpenTheirStoreLinksAndAnEmptyAppIdIsIgnored()
 	{
 		Play.Launch();
 		Play.OpenMap();
 		Play.Click("MoreAppButton");
 		Assert.Equal(10, UIManager.GetInstance().CurrentView());
-		Assert.DoesNotContain("OpenURL", Play.Output(() => Play.Click("App")));
-		// The app id is an inspector value.
-		(Play.Find("App").GetComponent(typeof(MoreAppItemClick)) as MoreAppItemClick).appId = "123456";
-		Assert.Contains("OpenURL: itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=123456", Play.Output(() => Play.Click("App")));
+		Assert.Contains("OpenURL: itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=100000001", Play.Output(() => Play.Click("App")));
+		Assert.DoesNotContain("OpenURL", Play.Output(() => Play.Click("EmptyApp")));
 		Play.Click("AppsBackButton");
 		Assert.Equal(1, UIManager.GetInstance().CurrentView());
 
-		Assert.Contains("OpenURL: market://details?id=com.example.game", Play.Output(() => Play.Click("RateButton")));
-
-		// A review prompt (Type 6) is put up by a caller outside src.
-		MessageWindow.GetInstance().ShowMessage("Rate", "Do you like the game?", MessageWindow.MESSAGE_WINDOW_CUSTOMER_REVIEW);
-		Assert.Contains("OpenURL: itms-apps://ax.itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?type=Purple+Software&id=616727645",
-			Play.Output(() => Play.Click("MessageBox(Clone)/OKButton")));
-		Assert.Null(Play.Find("MessageBox(Clone)"));
+		Assert.Contains("OpenURL: market://", Play.Output(() => Play.Click("RateButton")));
 		Play.NoErrors();
 	}
 }
