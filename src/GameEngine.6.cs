@@ -1052,9 +1052,8 @@ public partial class GameEngine : MonoBehaviour
             return;
         }
 
-        // Only cells with a background block are tinted, and _backgroundShadowBlock must hold an
-        // entry wherever _backgroundBlock does.
-        if (_backgroundBlock[xCo, yCo] != null)
+        // Only cells that hold a shadow sprite are tinted.
+        if (_backgroundShadowBlock[xCo, yCo] != null)
         {
             _backgroundShadowBlock[xCo, yCo].color = new Color(0, 0.5f, 0.1f, 0.75f);
         }
