@@ -319,7 +319,7 @@ public partial class GameEngine : MonoBehaviour {
             PrintDebugMessage("GameEngine NotifyCubeDragged ViewWindow moving");
             return;
         }
-        if (_pendingGameLose || _pendingGameVictory||!_gamePlaying)
+        if (_pendingGameLose || _pendingGameVictory||_gamePendingV)
         {
             PrintDebugMessage("GameEngine NotifyCubeDragged _pendingGameVictory");
             return;

@@ -124,6 +124,8 @@ public partial class GameEngine : MonoBehaviour
 	private DateTime lastMatchTime;
 	private bool _pendingGameLose;
 	private bool _pendingGameVictory;
+	//set by GameVictoryPending: swaps stop until the next GameStart
+	private bool _gamePendingV;
 	private int _pendingFrameCount;
 	private int _timeBonusValue;
 	private bool _pendingCheckIfCanSwitch;

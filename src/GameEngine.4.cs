@@ -601,7 +601,7 @@ public partial class GameEngine : MonoBehaviour
 		_checkTraningPendingFrameIndex=0;
 	}
 	public bool GamePendingEnd(){
-		return _pendingGameLose||_pendingGameVictory;
+		return _pendingGameLose||_pendingGameVictory||_gamePendingV;
 	}
 	/// <summary>
 	/// A loss is only queued once nothing is moving and no gather bullet is flying. If those
@@ -633,6 +633,7 @@ public partial class GameEngine : MonoBehaviour
 			MessageWindow.GetInstance().CloseOutMovesWindow();			
 			_pendingFrameCount=0;
 			this._pendingGameVictory=true;
+			this._gamePendingV=true;
 			return ;
 		}
 		if(_pendingGameLose || _pendingGameVictory){
@@ -641,6 +642,7 @@ public partial class GameEngine : MonoBehaviour
 		MessageWindow.GetInstance().CloseOutMovesWindow();
 		_pendingFrameCount=0;
 		this._pendingGameVictory=true;
+		this._gamePendingV=true;
 		DateTime endTime=DateTime.Now;
 		double timeSpanTotalMillion=endTime.Subtract(_gameStartTime).TotalMilliseconds;
 		// The time bonus is the seconds remaining. For example, timeLimit 120 with 95.4 s elapsed

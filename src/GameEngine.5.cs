@@ -226,7 +226,7 @@ public partial class GameEngine : MonoBehaviour
 		_gamePause = false;
 		_pendingGameLose = false;
 		_gamePlaying = true;
-		_pendingGameVictory = false;
+		_gamePendingV = false;
 		
 		_cubeTypeCount = StageManager.GetInstance().CubeTypeCount;
 		

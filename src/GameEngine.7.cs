@@ -286,6 +286,8 @@ public partial class GameEngine : MonoBehaviour {
             switch (UIManager.GetInstance().CurrentView())
             {
                 case 2:
+                    // As the pause button, the key is ignored while the stage's end is pending.
+                    if (GamePendingEnd()) break;
                     if (SettingManager.GetInstance().IsSEEnable())
                     {
                         MusicManager.GetInstance().PlayButtonClickSound();
