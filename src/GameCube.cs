@@ -366,11 +366,13 @@ public class GameCube : MonoBehaviour
 		Destroy(gameObject);
 	}
 	
-	// The magic bean reached the bottom row: it is gathered and leaves the board.
+	// The magic bean reached the bottom row: it is gathered and leaves the board, where the next
+	// bean can then be born.
 	public void PendingDiamondGather()
 	{
 		if(_destroying)
 			return;
+		GameEngine.GetInstance().CurrentDiamondNum--;
 		StageManager.GetInstance().AddGatherTypeN(TYPE_DIAMOND, 1);
 		DestroyMe(0);
 	}
@@ -445,12 +447,13 @@ public class GameCube : MonoBehaviour
 		TrappedCredit = 0;
 	}
 	
-	// Enough credits open the cage: the fruit is free and the walls around it take a hit.
+	// Enough credits open the cage: the fruit is free and counted, and the walls around it take a hit.
 	public void UpdateTrappedCredit()
 	{
 		if(Trapped && TrappedCredit >= TargetTrappedCredit)
 		{
 			Trapped = false;
+			StageManager.GetInstance().RescueNum++;
 			GameEngine.GetInstance().NotifyTrappedCubeDestroyed(_x, _y, gameObject, _prevX, _prevY);
 		}
 	}
@@ -618,9 +621,21 @@ public class GameCube : MonoBehaviour
 		if(_destroyFrame < DESTROY_FRAMES)
 			return;
 		
-		if(StageManager.GetInstance().CubeTypeInGather(_cubeType))
+		// A score stage counts the fruit's points; the stages that gather (or hit the boss) count
+		// the fruit, and their goal percent follows.
+		StageManager sm = StageManager.GetInstance();
+		if(sm.StageMode == StageManager.STAGE_MODE_SCORE)
 		{
-			StageManager.GetInstance().AddGatherTypeN(_cubeType, OutputNum);
+			GameView.GetInstance().AddScore(FruitScore);
+		}
+		else if((sm.StageMode == StageManager.STAGE_MODE_GATHER || sm.StageMode == StageManager.STAGE_MODE_BOSS) && sm.CubeTypeInGather(_cubeType))
+		{
+			sm.AddGatherTypeN(_cubeType, OutputNum);
+		}
+		// A fruit of the six colours sends its output to the battle's resource of that colour.
+		if(_cubeType >= 1 && _cubeType <= 6)
+		{
+			BattleEngine.GetInstance().NotifyResourceGather(_cubeType, OutputNum);
 		}
 		// A trapped fruit of this type that was in this move's matches gets one credit.
 		GameObject trappedFruit = engine.GetRandomTrappedTarget(_cubeType);
@@ -643,6 +658,8 @@ public class GameCube : MonoBehaviour
 		{
 			engine.NotifyCubeDestroyed(_x, _y, gameObject, _prevX, _prevY);
 		}
+		// The goals counted on the board (mud, mushrooms, enemies ...) show what this clear left.
+		GameTopBannerView.GetInstance().UpdateTargetObj();
 		Destroy(gameObject);
 	}
 	

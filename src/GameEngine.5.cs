@@ -258,7 +258,7 @@ public partial class GameEngine : MonoBehaviour
 			_powerPanel.transform.localPosition = new Vector3(leftRightGap/2.0f - ((float)leftGap) * tileWidth, 0.0f, -6.0f);
 			_gameParticleObjs.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 		}		
-		if(StageManager.GetInstance().StageMode == 3)
+		if(StageManager.GetInstance().StageMode == 3 || StageManager.GetInstance().StageMode == 4)
 			GenerateGatherType();
 		if(StageManager.GetInstance().StageMode == 4 || StageManager.GetInstance().IsGatherDiamond())
 		{

@@ -40,6 +40,7 @@ public class GameView : MonoBehaviour
 	{
 		Score = s;
 		GameTopBannerView.GetInstance().UpdateStars(0);
+		GameTopBannerView.GetInstance().UpdateTargetObj();
 	}
 	
 	// The board reached its goal (after the bonus moves): the stage ends with the victory window.

@@ -602,7 +602,7 @@ public class StageManager
 		// Once every enabled goal is met, the result is raw collected over raw target, which can
 		// go above 100 when players overshoot. Example: 50 gathered against a total of 40 gives
 		// 125.
-		if (isTargetAllReached && total > 0)
+		if (isTargetAllReached)
 		{
 			return total2*100/total;
 		}
@@ -1062,6 +1062,8 @@ public class StageManager
 			break;
 		case STAGE_MODE_DIAMOND:
 			_diamondNum = 0;
+			_gatherNum1 = 0;_gatherNum2 = 0;_gatherNum3 = 0;_gatherNum4 = 0;
+			StageData.GetInstance().GetStageGatherTarget( out _gatherTarget1, out _gatherTarget2, out _gatherTarget3, out _gatherTarget4 );
 			_targetDiamondNum = StageData.GetInstance().GetDiamondTarget();
 			break;
 		case STAGE_MODE_MUSHROOM:
