@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // Summary: The game stage view: keeps the stage score (points in score stages, goal percent in the
-// others) and ends the board's side of a stage.
+// others), checks the stage's goal and moves, and ends the board's side of a stage.
 public class GameView : MonoBehaviour
 {
 	public UILabel _scoreLabel;
@@ -19,6 +19,46 @@ public class GameView : MonoBehaviour
 	void Start()
 	{
 		_instance = this;
+	}
+	
+	// The goal check of a stage in play: the goal reached wins, no moves left loses. GameLosePending
+	// drops the call while cubes move, so it is asked again each frame; the out-of-moves window
+	// waits for the player.
+	void Update()
+	{
+		GameEngine engine = GameEngine.GetInstance();
+		if(!engine.GameTimePlaying() || engine.IsGamePause() || MessageWindow.GetInstance().IsOutMovesWindowShow())
+			return;
+		if(GoalReached())
+		{
+			engine.GameVictoryPending();
+		}
+		else if(StageManager.GetInstance().StageMoves <= 0)
+		{
+			engine.GameLosePending();
+		}
+	}
+	
+	// The score reaches the target in a score stage, the boss has no life left in a boss stage, and
+	// the goal percent reaches 100 in the others.
+	private bool GoalReached()
+	{
+		StageManager sm = StageManager.GetInstance();
+		switch(sm.StageMode)
+		{
+		case StageManager.STAGE_MODE_SCORE:
+			return _score >= sm.TargetScore;
+		case StageManager.STAGE_MODE_BOSS:
+			return sm.GetBossLifePercent() <= 0;
+		default:
+			return _score >= 100;
+		}
+	}
+	
+	// The stage-pass panel leaves with the game view (its Home button opens the map).
+	void OnDisable()
+	{
+		StagePassPanel.GetInstance().transform.localPosition = new Vector3(1136.0f, -1136.0f, 0.0f);
 	}
 	
 	public int Score
@@ -43,14 +83,21 @@ public class GameView : MonoBehaviour
 		GameTopBannerView.GetInstance().UpdateTargetObj();
 	}
 	
-	// The board reached its goal (after the bonus moves): the stage ends with the victory window.
-	// The board records no stars, so the reward is the minimum that the battle's victory gives.
+	// The board reached its goal (after the bonus moves): the stage is won as the battle's victory
+	// wins it (the next stage unlocked, the stars kept), the board closes and the stage-pass panel
+	// comes in.
 	public void StageVictory()
 	{
 		GameEngine.GetInstance().GamePause();
-		MessageWindow.GetInstance().ShowStageVictoryWindow(GameTopBannerView.GetInstance().GetStageStars(),
-			CDEnemyManager.GetInstance().CurrentStageKilledEnemy, ExpManager.LEVEL_REWARD_MIN,
-			CDEnemyManager.GetInstance().CurrentStageExp, UserManager.GetInstance().Stage, UserManager.GetInstance().SubStage);
+		UserManager user = UserManager.GetInstance();
+		StageManager.HighestStage = user.RealStage;
+		StageManager.SetStageLocked(user.RealStage + 1, false, user.StageMode);
+		StageManager.SetStageStars(user.RealStage, GameTopBannerView.GetInstance().GetStageStars(), user.StageMode);
+		GameEngine.GetInstance().GameDestroy();
+		StagePassPanel panel = StagePassPanel.GetInstance();
+		panel.PanelPreload();
+		iTween.MoveTo(panel.gameObject, iTween.Hash("position", new Vector3(0.0f, 0.0f, 0.0f), "time", 0.3f, "islocal", true,
+			"onComplete", "PanelLoaded", "onCompleteTarget", panel.gameObject));
 		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_BATTLE_STAGE_VICTORY, 100, 4);
 	}
 	

@@ -26,6 +26,7 @@ public class StageFailPlayOnButton : MonoBehaviour {
 		// Moves are added before the engine is told to resume, so play restarts with the new
 		// count.
 		StageManager.GetInstance().StageMoves += 5;
+		GameTopBannerView.GetInstance().UpdateMoves();
 		UserManager.GetInstance().UseDiamonds(10);
 		GameEngine.GetInstance().CheckViewWindowMoving();
 		GameEngine.GetInstance().NotifyGamePlayOn();

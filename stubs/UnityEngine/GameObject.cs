@@ -44,8 +44,10 @@ namespace UnityEngine
 		{
 			if (activeSelfField == value) return;
 			bool was = activeInHierarchy;
+			// Going inactive, the object itself gets OnDisable too (ActivationChanged skips inactive objects).
+			if (was && !value) ActivationChanged(this, false);
 			activeSelfField = value;
-			if (activeInHierarchy != was) ActivationChanged(this, !was);
+			if (!was && activeInHierarchy) ActivationChanged(this, true);
 		}
 
 		/// Awake (first time) and OnEnable, or OnDisable and the end of coroutines, over the
