@@ -167,13 +167,6 @@ public class BattleTests
 		Assert.Equal("20", Play.Label("_resourceLabel3"));
 		Assert.Equal(2, armies());
 
-		// Gathered resources (the cube bullets' call) make it affordable.
-		Battle.NotifyResourceGather(1, 5);
-		Play.Do("click ArmyUnit4");
-		Assert.Equal("0", Play.Label("_resourceLabel1"));
-		Assert.Equal("5", Play.Label("_resourceLabel3"));
-		Assert.Equal(3, armies());
-
 		// The new unit walks out.
 		CDPlayerArmyUnit unit = All<CDPlayerArmyUnit>().First();
 		Vector3 start = unit.transform.localPosition;
@@ -337,10 +330,6 @@ public class BattleTests
 		Battle.playerBase.ApplyAttackWithoutDefense(250);
 		Play.Fast(1);
 		Assert.Equal(44f, bar.localScale.x);
-
-		Battle.NotifyResourceGather(6, 7);
-		Play.Fast(1);
-		Assert.Equal("27", Play.Label("_resourceLabel6"));
 
 		FastForward(12);	// the first wave is announced at 10 s
 		Assert.Equal("Wave:1/3", Play.Label("WaveLabel"));

@@ -8,7 +8,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class BoardTests
+public partial class BoardTests
 {
 	// ---- helpers ----
 
@@ -386,14 +386,14 @@ public class BoardTests
 		// A run of three of boss colour 3 hits the boss (60 hits to go) 3 to 6 times, as the cubes'
 		// outputs grow while the run clears.
 		PaintBoard(With(new[] { 0, 2, 3, 1, 2, 3, 2, 3, 3 }, SpareMove));
+		StageManager.GetInstance().StageMoves = 1;		// the last move (thirty moves' cascades would kill the boss)
 		GameObject[] run = { CubeObj(0, 2), CubeObj(1, 2), CubeObj(2, 3) };
 		Play.Do("drag Cube_2_3 -70 0");
 		for (int i = 0; i < 60 && (run[0] != null || run[1] != null || run[2] != null); i++) Play.Fast(1);
 		int life = StageManager.GetInstance().GetBossLifePercent();		// before any cascade of the refill
 		Assert.InRange(life, 90, 95);
 		Settle();
-		MessageWindow.GetInstance().ShowOutMovesWindow();
-		Play.Fast(2);
+		Play.Fast(70);		// no moves left: the rows jump, then the out-of-moves window
 		Assert.Equal(StageManager.GetInstance().GetBossLifePercent() + "%", Play.Label("OutMovesWindow(Clone)/_bossLifeLabel"));
 		Assert.NotEqual("100%", Play.Label("OutMovesWindow(Clone)/_bossLifeLabel"));
 		Play.NoErrors();
@@ -420,86 +420,6 @@ public class BoardTests
 			for (int y = 0; y < 8; y++)
 				if (CubeObj(x, y) != null && Cube(x, y).GetCubeType() != Base(x, y) && !(x >= 6 && y >= 5)) changed++;
 		Assert.True(changed >= 1, "no fruit took a bullet's type");
-		Play.NoErrors();
-	}
-
-	// ---- B9. Board-side end of stage ----
-
-	[Fact]
-	public void B9_AVictoryWithMovesLeftRunsSplashTimeThenShowsTheVictoryWindow()
-	{
-		EnterStage(14);
-		StageManager.GetInstance().StageMoves = 2;
-		GameTopBannerView.GetInstance().UpdateMoves();
-		E.GameVictoryPending();		// as the goal check does when the target is reached
-		Assert.True(E.GamePendingEnd());
-		Play.Do("click PauseButton");		// pausing is ignored while the end is pending
-		Assert.Null(Play.Find("PauseMenu(Clone)"));
-		bool banner = false, power = false, moves1 = false;
-		for (int i = 0; i < 900 && Play.Find("StageVictoryWindow(Clone)") == null; i++)
-		{
-			Play.Fast(1);
-			banner |= Play.Find("SplashTimeBanner(Clone)") != null;
-			moves1 |= Moves() == "1";
-			foreach (Transform t in E._gamePanel.transform)
-			{
-				GameCube c = t.GetComponent(typeof(GameCube)) as GameCube;
-				power |= c != null && c.IsPowerCube();
-			}
-		}
-		Assert.True(banner, "no splash time banner");
-		Assert.True(moves1, "the moves did not count down");
-		Assert.True(power, "no leftover move turned a fruit into a power cube");
-		Assert.NotNull(Play.Find("StageVictoryWindow(Clone)"));
-		Assert.Equal("0", Moves());
-		Play.NoErrors();
-	}
-
-	[Fact]
-	public void B9_ALossWithNoMovesLeftOpensTheOutOfMovesWindow()
-	{
-		EnterStage(14);
-		StageManager.GetInstance().StageMoves = 0;
-		E.GameLosePending();		// as the moves check does when the last move is spent
-		Assert.True(E.GamePendingEnd());
-		Play.Fast(40);
-		Assert.Null(Play.Find("OutMovesWindow(Clone)"));
-		Play.Fast(30);
-		Assert.NotNull(Play.Find("OutMovesWindow(Clone)"));
-		Assert.False(E.GamePendingEnd());
-		Play.NoErrors();
-	}
-
-	// ---- B10. Out of moves -> play on ----
-
-	[Fact]
-	public void B10_PlayOnSpendsTenDiamondsForFiveMoves()
-	{
-		EnterStage(14);
-		StageManager.GetInstance().StageMoves = 0;
-		MessageWindow.GetInstance().ShowOutMovesWindow();		// as the board's lose path does
-		Play.Fast(30);
-		Play.Do("click PlayOnButton");
-		Assert.Equal(990, UserManager.GetInstance().Diamonds);
-		Assert.Equal(5, StageManager.GetInstance().StageMoves);
-		Play.Fast(1);
-		Assert.Null(Play.Find("OutMovesWindow(Clone)"));
-		Play.NoErrors();
-	}
-
-	[Fact]
-	public void B10_PlayOnWithTooFewDiamondsOpensTheDiamondShopAndSpendsNothing()
-	{
-		EnterStage(14);
-		UserManager.GetInstance().UseDiamonds(995);
-		StageManager.GetInstance().StageMoves = 0;
-		MessageWindow.GetInstance().ShowOutMovesWindow();
-		Play.Fast(30);
-		Play.Do("click PlayOnButton");
-		Play.Fast(30);
-		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
-		Assert.Equal(5, UserManager.GetInstance().Diamonds);
-		Assert.Equal(0, StageManager.GetInstance().StageMoves);
 		Play.NoErrors();
 	}
 
@@ -670,28 +590,6 @@ public class BoardTests
 		Assert.False(HasRun());
 		Assert.True(HasMove(), "the reshuffled board has no move");
 		AssertBoardFullAndConsistent();
-		Play.NoErrors();
-	}
-
-	/// A pending loss with moves left ends with no window and play goes on; a victory declared while
-	/// a loss is pending wins (and with no moves or power fruits left shows the victory window at once).
-	[Fact]
-	public void Rule_ALossNeedsNoMovesLeftAndAVictoryOverridesAPendingLoss()
-	{
-		EnterStage(14);
-		E.GameLosePending();
-		Play.Fast(70);
-		Assert.False(E.GamePendingEnd());
-		Assert.Null(Play.Find("OutMovesWindow(Clone)"));
-		Assert.True(E.GameTimePlaying());
-		StageManager.GetInstance().StageMoves = 0;
-		E.GameLosePending();
-		Play.Fast(5);
-		E.GameVictoryPending();
-		Play.Fast(70);
-		Assert.NotNull(Play.Find("StageVictoryWindow(Clone)"));
-		Assert.Null(Play.Find("OutMovesWindow(Clone)"));
-		Assert.Null(Play.Find("SplashTimeBanner(Clone)"));
 		Play.NoErrors();
 	}
 
