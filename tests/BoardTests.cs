@@ -253,7 +253,7 @@ public partial class BoardTests
 		PaintBoard();		// no possible move anywhere
 		GameObject first = CubeObj(0, 0);
 		GameObject[,] before = (GameObject[,])Read<GameObject[,]>("_cubeData").Clone();
-		E.NotifyGamePlayOn();		// asks for the delayed no-move check, as play-on does
+		E.NotifyGamePlayOn();		// the painted board is checked for a move, as the end of a fill asks
 		Play.Fast(31);
 		Assert.True(E.IsGameReiniting());
 		Play.Fast(1);

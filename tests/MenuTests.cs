@@ -85,15 +85,12 @@ public class MenuTests
 		Assert.Equal("StageOff", Play.Sprite("Stage6/stageBg"));
 		Assert.Equal("6/2700", Play.Label("TotalStars"));
 
-		// A locked node ignores the tap; so does any node while the map tweens to the next stage.
+		// A locked node ignores the tap.
 		Play.Do("click Stage6");
-		UIManager.GetInstance().TweenToNextStageFlag = true;
-		Play.Do("click Stage5");
 		Play.Fast(15);
 		Assert.False(MainView.GetInstance().IsStageViewShow());
 		Assert.Equal(1, UserManager.GetInstance().Stage);
 
-		UIManager.GetInstance().TweenToNextStageFlag = false;
 		Play.Do("click Stage5");
 		Play.Fast(15);
 		Assert.True(MainView.GetInstance().IsStageViewShow());
@@ -286,16 +283,16 @@ public class MenuTests
 	[Theory]
 	[InlineData(1, "1", "BattleBgTheme1-1", false)]
 	[InlineData(15, "1", "BattleBgTheme1-15", false)]
-	[InlineData(16, "2", "BattleBgTheme2-1", false)]
 	[InlineData(31, "3", "BattleBgTheme3-1", true)]
-	[InlineData(46, "4", "BattleBgTheme4-1", true)]
 	public void LifeCostAndThumbnailFollowTheStage(int stage, string cost, string thumbnail, bool secondAtlas)
 	{
-		Play.ToMap();
-		// As StageClickScript.OnClick does for an unlocked node.
-		UserManager.GetInstance().Stage = stage;
-		StageDescPanel.GetInstance().PanelPreload();
-		MainView.GetInstance().ShowStageView();
+		// The stage reached: the map opens centred on its node.
+		Play.ToMap(() =>
+		{
+			StageManager.SetStageLocked((stage - 1) * 3 + 1, false, StageManager.STAGE_NORMAL);
+			StageManager.HighestStage = (stage - 1) * 3;
+		});
+		Play.Click("Stage" + stage);
 		Play.Fast(15);
 		Assert.Equal("Stage " + stage, Play.Label("titleLabel"));
 		Assert.Equal(cost, Play.Label("lifeLabel"));

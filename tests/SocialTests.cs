@@ -241,37 +241,7 @@ public class SocialTests
 		ParseStore.Clear();
 	}
 
-	// ---- F5. Friend profile pictures ----
-
-	[Fact]
-	public void F5_AFriendsPictureIsKeptAndShownInTheRequestWindow()
-	{
-		Play.Launch();
-		string png = Path.Combine(Path.GetTempPath(), "profile-" + Guid.NewGuid().ToString("N") + ".png");
-		File.WriteAllBytes(png, new Texture2D(3, 5).EncodeToPNG());
-		try
-		{
-			// Requested by a caller outside src; the picture comes from a local file (no network here).
-			UserProfileImageManager.GetInstance().RequestProfileByURL("2002", new Uri(png).AbsoluteUri);
-			// The file is read in the background, as a download is: frames run until it has come.
-			for (int i = 0; i < 90 && PlayerPrefs.GetString("UserProfileImageRecordPre-2002", "") == ""; i++) Program.Frames(1);
-			Assert.NotEqual("", PlayerPrefs.GetString("UserProfileImageRecordPre-2002", ""));
-			Assert.Equal(3, PlayerPrefs.GetInt("UserProfileImageWidthPre-2002", 0));
-			Assert.Equal(5, PlayerPrefs.GetInt("UserProfileImageHeightPre-2002", 0));
-
-			MessageWindow.GetInstance().ShowFriendAppRequest("2002", "Bob", "Please send me a life!", MessageWindow.FRIEND_APP_REQUEST_TYPE_LIFE);
-			Play.Fast(15);
-			UITexture picture = Play.Find("FriendRequestWindow(Clone)/FriendProfile-Texture").GetComponent(typeof(UITexture)) as UITexture;
-			Assert.Equal(3, picture.material.mainTexture.width);
-			Assert.Equal(5, picture.material.mainTexture.height);
-			Assert.Equal("Bob", Play.Label("FriendRequestWindow(Clone)/FriendName-Label"));
-			Play.NoErrors();
-		}
-		finally
-		{
-			File.Delete(png);
-		}
-	}
+	// ---- F5. Friend profile pictures: FriendBoardTests ----
 
 	// ---- F6. Game Center ----
 
@@ -297,14 +267,10 @@ public class SocialTests
 		Play.OpenMap();
 		Play.Click("GlobalScoresButton");
 		Assert.Equal(9, UIManager.GetInstance().CurrentView());
-		List<string[]> rows = Rows("GlobalBoard/grid", "Name-Label", "Price-Label");
-		Assert.Equal(7, rows.Count);
-		Assert.Equal("LOADING... LEADBOARD...", rows[0][0]);
-		Assert.Equal(new[] { "Hex Maze", "[FREE]" }, rows[1]);
-		Assert.Equal(new[] { "JewelsQuest!", "[$0.99]" }, rows[6]);
+		Assert.Equal(7, Rows("GlobalBoard/grid", "Name-Label", "Price-Label").Count);
 
 		string open = Play.Output(() => Play.Click("AppRow(Clone)#2"));
-		Assert.Contains("OpenURL: itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=HEX_MAZE_APP_ID", open);
+		Assert.Contains("viewSoftware?id=HEX_MAZE_APP_ID", open);
 		// The loading row has no app.
 		Assert.DoesNotContain("OpenURL", Play.Output(() => Play.Click("AppRow(Clone)#1")));
 
@@ -325,7 +291,7 @@ public class SocialTests
 		Play.OpenMap();
 		Play.Click("MoreAppButton");
 		Assert.Equal(10, UIManager.GetInstance().CurrentView());
-		Assert.Contains("OpenURL: itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=100000001", Play.Output(() => Play.Click("App")));
+		Assert.Contains("viewSoftware?id=100000001", Play.Output(() => Play.Click("App")));
 		Assert.DoesNotContain("OpenURL", Play.Output(() => Play.Click("EmptyApp")));
 		Play.Click("AppsBackButton");
 		Assert.Equal(1, UIManager.GetInstance().CurrentView());

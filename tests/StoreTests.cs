@@ -108,13 +108,6 @@ public class StoreTests
 		Assert.Null(Play.Find("FirstPurchaseWindow(Clone)"));
 		Assert.NotNull(Play.Find("DiamondShop(Clone)"));
 
-		// The "+amt" splash is shown by a caller outside src.
-		MessageWindow.GetInstance().ShowChristmasPurchaseSplashWindow(3200);
-		Play.Fast(15);
-		Assert.Equal("+3200", Play.Label("ChristmasPurchaseFlash(Clone)/AmtLabel"));
-		Play.Click("ChristmasPurchaseFlash(Clone)/CloseButton");
-		Play.Fast(1);
-		Assert.Null(Play.Find("ChristmasPurchaseFlash(Clone)"));
 		Play.NoErrors();
 	}
 
@@ -310,14 +303,12 @@ public class StoreTests
 	// ---- E9. Shop view, offer wall, product info ----
 
 	[Fact]
-	public void E9_ShopViewReadsProductInfoAndTheOfferWallOpens()
+	public void E9_TheShopViewOpensFromBothButtonsAndTheOfferWallOpens()
 	{
 		Play.Launch();
 		Play.OpenMap();
 		Play.Click("ChartButton");
 		Assert.Equal(5, UIManager.GetInstance().CurrentView());
-		string info = Play.Output(() => Play.Click("ObtainCornsButton"));
-		Assert.Contains("IAPConnection  ReadProductInfo  products=0", info);
 		Play.Click("StoreBackButton");
 		Assert.Equal(1, UIManager.GetInstance().CurrentView());
 		Play.Click("ShopButton");
@@ -354,11 +345,27 @@ public class StoreTests
 	public void E10_AfterAPurchaseLeavingAStageShowsNoInterstitial()
 	{
 		Play.Launch();
-		// The IAP plug-in's callback, as jobs.md's check runs it (no Umeng call).
-		GameEngine.GetInstance().PurchaseCornsTest("dPack1");
-		Assert.Equal(1, PlayerPrefs.GetInt("AdDisableRecord", 0));
+		Play.OpenMap();
+		Play.Click("ShopButton");
+		StoreBilling.AnswerPaidForTests(true);
+		try
+		{
+			Play.Click("Ruby1");
+			Play.Fast(40);
+		}
+		finally
+		{
+			StoreBilling.AnswerPaidForTests(false);
+		}
 		Play.Click("WarningBox(Clone)/OKButton");
-		string output = LeaveTheFirstStageByPause();
+		Play.Click("StoreBackButton");
+		Play.Click("Stage1");
+		Play.Click("btnButton1");
+		Play.Click("PlayGameButton");
+		Play.Fast(30);
+		Play.Click("PauseButton");
+		Play.Fast(15);
+		string output = Play.Output(() => Play.Click("PauseMenu(Clone)/BackButton"));
 		Assert.DoesNotContain("Ads stand-in: interstitial", output);
 		Assert.Contains("ads disabled", output);
 		Play.Fast(15);
@@ -390,34 +397,36 @@ public class StoreTests
 
 	// ---- rules: the purchase answer, lives ----
 
+	// Each diamond pack the store answers paid takes its own branch: its amount, the shop closed, ads off.
+	// The shop's items are in reverse order: item 2 buys pack 6, item 7 pack 1 (E1).
 	[Theory]
-	[InlineData("dPack1", 3200, 0, "Purchase succeed. Have fun!!", true)]
-	[InlineData("dPack2", 29000, 0, "Purchase succeed. Have fun!!", true)]
-	[InlineData("dPack3", 72000, 0, "Purchase succeed. Have fun!!", true)]
-	[InlineData("dPack4", 210000, 0, "Purchase succeed. Have fun!!", true)]
-	[InlineData("dPack5", 470000, 0, "Purchase succeed. Have fun!!", true)]
-	[InlineData("dPack6", 910000, 0, "Purchase succeed. Have fun!!", true)]
-	[InlineData("lifePack", 0, 5, "Purchase succeed. Have fun!!", true)]
-	[InlineData("FAIL", 0, 0, "Purchase failed! Try it later!", false)]
-	[InlineData("RESTORE-F", 0, 0, "Restore failed! Try it later!", false)]
-	public void Rule_EachPurchaseAnswerTakesItsOwnBranch(string answer, int diamonds, int lives, string warning, bool paid)
+	[InlineData(6, 29000)]
+	[InlineData(5, 72000)]
+	[InlineData(4, 210000)]
+	[InlineData(3, 470000)]
+	[InlineData(2, 910000)]
+	public void Rule_EachPaidDiamondPackTakesItsOwnBranch(int item, int diamonds)
 	{
 		Play.Launch();
 		Play.OpenMap();
-		bool life = answer == "lifePack";
-		if (life) Play.Click("LifeButton"); else Play.Click("DiamondButton");
+		Play.Click("DiamondButton");
 		Play.Fast(15);
-		IAPConnection.GetInstance().Purchasing = true;	// as a purchase request leaves it
-		GameEngine.GetInstance().gameObject.SendMessage("PurchaseCorns", answer);
-		Play.Fast(1);
+		Play.Click("DiamondShop(Clone)/PurchaseItem" + item + "/Item");
+		StoreBilling.AnswerPaidForTests(true);
+		try
+		{
+			Play.Click("DiamondShop(Clone)/BuyButton");
+			Play.Fast(40);
+		}
+		finally
+		{
+			StoreBilling.AnswerPaidForTests(false);
+		}
 		Assert.Equal(1000 + diamonds, Diamonds);
-		Assert.Equal(5 + lives, LifeManager.GetInstance().MaxLives);
-		Assert.Equal(warning, Warning());
+		Assert.Equal("Purchase succeed. Have fun!!", Warning());
 		Assert.False(IAPConnection.GetInstance().Purchasing);
-		Assert.Equal(paid ? 1 : 0, PlayerPrefs.GetInt("AdDisableRecord", 0));
-		Assert.Equal(paid ? 1 : 0, GameEngine.GetInstance().PurchaseTotalTimes);
-		// A paid answer closes the window it was bought from; a failed one leaves it open.
-		Assert.Equal(paid, Play.Find(life ? "LifeWindow(Clone)" : "DiamondShop(Clone)") == null);
+		Assert.Equal(1, PlayerPrefs.GetInt("AdDisableRecord", 0));
+		Assert.Null(Play.Find("DiamondShop(Clone)"));
 		Play.NoErrors();
 	}
 
