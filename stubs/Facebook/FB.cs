@@ -11,7 +11,7 @@ using UnityEngine;
 
 namespace Facebook
 {
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET }
 }
 
 public delegate void FacebookDelegate(FBResult result);
@@ -68,20 +68,19 @@ public static class FB
 		Debug.Log("Facebook stand-in: logged out");
 	}
 
-	/// Answers "/me" ({"id","name"}) and "/me/friends" ({"data":[{"id","name"}...]}); a "?fields=..." part is ignored.
+	/// Answers "/me" ({"id","name"}) and "/me/friends" ({"data":[{"id","name"}...]}).
 	public static void API(string query, Facebook.HttpMethod method, FacebookDelegate callback = null)
 	{
-		string path = query.Split('?')[0];
 		FBResult result;
 		if (!_isLoggedIn)
 		{
 			result = new FBResult("", "Not logged in");
 		}
-		else if (path == "/me" || path == "me")
+		else if (query == "/me")
 		{
 			result = new FBResult(Json.Serialize(Person(_userId, _userName)), null);
 		}
-		else if (path == "/me/friends" || path == "me/friends")
+		else if (query == "/me/friends")
 		{
 			List<object> data = new List<object>();
 			foreach (string[] f in _friends) data.Add(Person(f[0], f[1]));

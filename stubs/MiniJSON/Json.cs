@@ -67,7 +67,8 @@ namespace MiniJSON
 			}
 		}
 
-		// The same cases as MiniJSON's serializer; anything else is written as its ToString() text.
+		// The values the game writes (null, strings, booleans, dictionaries, lists, whole numbers); anything else is
+		// written as its ToString() text.
 		static void Write(Utf8JsonWriter w, object v)
 		{
 			if (v == null) w.WriteNullValue();
@@ -89,11 +90,6 @@ namespace MiniJSON
 				foreach (object item in (IList)v) Write(w, item);
 				w.WriteEndArray();
 			}
-			else if (v is char) w.WriteStringValue(v.ToString());
-			else if (v is float) w.WriteNumberValue((float)v);
-			else if (v is double) w.WriteNumberValue((double)v);
-			else if (v is decimal) w.WriteNumberValue((decimal)v);
-			else if (v is ulong) w.WriteNumberValue((ulong)v);
 			else if (v is int || v is uint || v is long || v is short || v is ushort || v is byte || v is sbyte) w.WriteNumberValue(Convert.ToInt64(v));
 			else w.WriteStringValue(v.ToString());
 		}

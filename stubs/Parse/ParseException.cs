@@ -5,13 +5,8 @@ namespace Parse
 {
 	public class ParseException : Exception
 	{
-		public enum ErrorCode { ObjectNotFound = 101 }
-
-		public ErrorCode Code { get; private set; }
-
-		public ParseException(ErrorCode code, string message) : base(message)
+		public ParseException(string message) : base(message)
 		{
-			Code = code;
 		}
 	}
 }

@@ -53,7 +53,7 @@ namespace Parse
 		public Task<T> FirstAsync()
 		{
 			List<ParseObject> rows = ParseStore.Find(className, conditions, 1);
-			if (rows.Count == 0) return Task.FromException<T>(new ParseException(ParseException.ErrorCode.ObjectNotFound, "No results matched the query."));
+			if (rows.Count == 0) return Task.FromException<T>(new ParseException("No results matched the query."));
 			return Task.FromResult((T)rows[0]);
 		}
 	}

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		/// Set by Quit(); the host ends its run when it sees it.
+		/// Set by Quit().
 		public static bool QuitRequested;
 
 		public static void OpenURL(string url) { System.Console.WriteLine("OpenURL: " + url); }

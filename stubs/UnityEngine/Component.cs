@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's API: Component, Behaviour, MonoBehaviour (messages, coroutines, Invoke),
+// Stand-in for the Unity engine's API: Component, Behaviour, MonoBehaviour (messages, coroutines),
 // and the yield instructions (WaitForSeconds, Coroutine).
 using System;
 using System.Collections;
@@ -15,13 +15,6 @@ namespace UnityEngine
 		public override string name { get { return gameObjectField == null ? base.name : gameObjectField.name; } set { gameObjectField.name = value; } }
 
 		public Component GetComponent(Type type) { return gameObjectField.GetComponent(type); }
-		public T GetComponent<T>() where T : Component { return gameObjectField.GetComponent<T>(); }
-
-		public void SendMessage(string methodName, SendMessageOptions options) { gameObjectField.SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			gameObjectField.SendMessage(methodName, value, options);
-		}
 	}
 
 	public class Behaviour : Component
@@ -81,24 +74,16 @@ namespace UnityEngine
 			IEnumerator e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null);
 			return StartCoroutine(e);
 		}
-
-		/// Calls the method by name after `time` seconds of the frame clock.
-		public void Invoke(string methodName, float time)
-		{
-			PlayerLoop.invokes.Add(new PlayerLoop.PendingInvoke { owner = this, method = methodName, at = Time.time + time });
-		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	/// A running coroutine; yield it to wait until it ends.
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();

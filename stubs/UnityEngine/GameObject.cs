@@ -13,8 +13,6 @@ namespace UnityEngine
 		internal bool isAsset;		// a prefab asset (see PlayerLoop.MakePrefab): not in the scene
 		readonly Transform _transform;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -122,8 +120,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		/// Calls the method by name on every script of this object (not sent to inactive objects, as in Unity).
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)

@@ -77,8 +77,7 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Material(Shader shader) { this.shader = shader; }
-		public Shader shader { get; set; }
+		public Material(Shader shader) { }
 		public Texture mainTexture { get; set; }
 	}
 
@@ -90,7 +89,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool loop;
-		public bool mute;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
@@ -101,10 +99,7 @@ namespace UnityEngine
 		public float orthographicSize = 1f;
 	}
 
-	public class ParticleEmitter : Component
-	{
-		public bool emit = true;
-	}
+	public class ParticleEmitter : Component { }
 
 	public class TextAsset : Object
 	{

@@ -30,7 +30,6 @@ namespace UnityEngine
 
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : (o == null && IsNull(this)); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop (not a Unity API): the host and the tests drive frames with it.
 // Frame(): Start (once, for scripts not started yet), Update, LateUpdate, FixedUpdate, OnGUI over every enabled
-// script on an active object of the scene, in creation order; then coroutines and Invoke; then the Destroy queue;
+// script on an active object of the scene, in creation order; then coroutines; then the Destroy queue;
 // then Time.time += Time.deltaTime and Time.frameCount++.
 // A script added or instantiated during a frame gets Awake at once and Start at the next frame.
 // An exception in a script is printed ("Exception in X.Update: ...") and kept in Errors; the loop goes on.
@@ -15,8 +15,6 @@ namespace UnityEngine
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Object> destroyQueue = new List<Object>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
-		internal static List<PendingInvoke> invokes = new List<PendingInvoke>();
-		internal class PendingInvoke { public MonoBehaviour owner; public string method; public float at; }
 
 		/// Every live GameObject (scene objects and prefab assets), in creation order, for the host's `show`.
 		public static IList<GameObject> Objects { get { return objects.AsReadOnly(); } }
@@ -45,12 +43,6 @@ namespace UnityEngine
 				if (co.owner._destroyed || !co.owner.gameObject.activeInHierarchy) { coroutines.Remove(co); continue; }
 				if (co.Ready()) co.Step();
 			}
-			foreach (PendingInvoke inv in invokes.ToArray())
-			{
-				if (Time.time < inv.at - 0.0001f) continue;
-				invokes.Remove(inv);
-				if (Runs(inv.owner)) CallMessage(inv.owner, inv.method, null);
-			}
 			while (destroyQueue.Count > 0)
 			{
 				Object o = destroyQueue[0];
@@ -63,10 +55,7 @@ namespace UnityEngine
 			Time.time = (float)(Time.frameCount * (1.0 / 30.0));
 		}
 
-		/// Runs n frames.
-		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
-
-		/// Forgets every object, coroutine, pending call, error and key; the clock starts again at 0.
+		/// Forgets every object, coroutine, error and key; the clock starts again at 0.
 		/// PlayerPrefs and the Random seed are left as they are.
 		public static void Reset()
 		{
@@ -74,7 +63,6 @@ namespace UnityEngine
 			objects.Clear();
 			destroyQueue.Clear();
 			coroutines.Clear();
-			invokes.Clear();
 			Errors.Clear();
 			Time.time = 0;
 			Time.frameCount = 0;
@@ -135,7 +123,6 @@ namespace UnityEngine
 		internal static void StopCoroutines(MonoBehaviour mb)
 		{
 			coroutines.RemoveAll(co => co.owner == (object)mb);
-			invokes.RemoveAll(inv => inv.owner == (object)mb);
 		}
 
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methodCache = new Dictionary<(Type, string, bool), MethodInfo>();

@@ -16,12 +16,6 @@ namespace UnityEngine
 			if (callback != null) callback(false);
 		}
 
-		public static void ReportScore(long score, string board, Action<bool> callback)
-		{
-			Console.WriteLine("Social.ReportScore " + board + " " + score + ": not signed in");
-			if (callback != null) callback(false);
-		}
-
 		public static void ShowAchievementsUI() { Console.WriteLine("Social.ShowAchievementsUI: not signed in"); }
 		public static void ShowLeaderboardUI() { Console.WriteLine("Social.ShowLeaderboardUI: not signed in"); }
 	}
@@ -35,12 +29,7 @@ namespace UnityEngine.SocialPlatforms
 		bool authenticated { get; }
 	}
 
-	public interface IScore
-	{
-		string userID { get; }
-		long value { get; }
-		string formattedValue { get; }
-	}
+	public interface IScore { }
 }
 
 namespace UnityEngine.SocialPlatforms.Impl
@@ -58,7 +47,6 @@ namespace UnityEngine.SocialPlatforms.Impl
 
 	public class Score : IScore
 	{
-		public Score(string userID, long value) { this.userID = userID; this.value = value; }
 		public string userID { get; set; }
 		public long value { get; set; }
 		public string formattedValue { get { return value.ToString(); } }
