@@ -23,6 +23,6 @@ public class UICheckbox : MonoBehaviour
 
 	void OnClick()
 	{
-		if (enabled) isChecked = !isChecked;
+		isChecked = !isChecked;
 	}
 }

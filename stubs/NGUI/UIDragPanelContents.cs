@@ -14,11 +14,11 @@ public class UIDragPanelContents : MonoBehaviour
 
 	void OnPress(bool pressed)
 	{
-		if (enabled && draggablePanel != null) draggablePanel.Press(pressed);
+		if (draggablePanel != null) draggablePanel.Press(pressed);
 	}
 
 	void OnDrag(Vector2 delta)
 	{
-		if (enabled && draggablePanel != null) draggablePanel.Drag(delta);
+		if (draggablePanel != null) draggablePanel.Drag(delta);
 	}
 }

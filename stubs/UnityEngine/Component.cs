@@ -17,27 +17,7 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return gameObjectField.GetComponent(type); }
 	}
 
-	public class Behaviour : Component
-	{
-		internal bool enabledField = true;
-
-		/// Disabled scripts get no Start/Update; OnEnable/OnDisable are called when the object is active.
-		public bool enabled
-		{
-			get { return enabledField; }
-			set
-			{
-				if (enabledField == value) return;
-				enabledField = value;
-				MonoBehaviour mb = this as MonoBehaviour;
-				if (mb != null && gameObjectField.activeInHierarchy)
-				{
-					if (value && !mb.awoken) { mb.awoken = true; PlayerLoop.Call(mb, "Awake"); }
-					PlayerLoop.Call(mb, value ? "OnEnable" : "OnDisable");
-				}
-			}
-		}
-	}
+	public class Behaviour : Component { }
 
 	public class MonoBehaviour : Behaviour
 	{

@@ -58,11 +58,11 @@ namespace UnityEngine
 				if (now)
 				{
 					if (!mb.awoken) { mb.awoken = true; PlayerLoop.Call(mb, "Awake"); }
-					if (mb.enabledField) PlayerLoop.Call(mb, "OnEnable");
+					PlayerLoop.Call(mb, "OnEnable");
 				}
 				else
 				{
-					if (mb.enabledField) PlayerLoop.Call(mb, "OnDisable");
+					PlayerLoop.Call(mb, "OnDisable");
 					PlayerLoop.StopCoroutines(mb);
 				}
 			}
@@ -94,7 +94,7 @@ namespace UnityEngine
 			{
 				mb.awoken = true;
 				PlayerLoop.Call(mb, "Awake");
-				if (mb.enabledField) PlayerLoop.Call(mb, "OnEnable");
+				PlayerLoop.Call(mb, "OnEnable");
 			}
 			return c;
 		}

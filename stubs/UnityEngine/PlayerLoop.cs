@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop (not a Unity API): the host and the tests drive frames with it.
-// Frame(): Start (once, for scripts not started yet), Update, LateUpdate, FixedUpdate, OnGUI over every enabled
+// Frame(): Start (once, for scripts not started yet), Update, LateUpdate, FixedUpdate, OnGUI over every
 // script on an active object of the scene, in creation order; then coroutines; then the Destroy queue;
 // then Time.time += Time.deltaTime and Time.frameCount++.
 // A script added or instantiated during a frame gets Awake at once and Start at the next frame.
@@ -82,7 +82,7 @@ namespace UnityEngine
 
 		static bool Runs(MonoBehaviour mb)
 		{
-			return !mb._destroyed && mb.enabledField && mb.gameObject != null && mb.gameObject.activeInHierarchy;
+			return !mb._destroyed && mb.gameObject != null && mb.gameObject.activeInHierarchy;
 		}
 
 		static void DestroyGameObject(GameObject g)
@@ -95,7 +95,7 @@ namespace UnityEngine
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb != null && !mb._destroyed)
 				{
-					if (active && mb.enabledField) Call(mb, "OnDisable");
+					if (active) Call(mb, "OnDisable");
 					if (mb.awoken) Call(mb, "OnDestroy");
 					StopCoroutines(mb);
 				}
@@ -112,7 +112,7 @@ namespace UnityEngine
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null)
 			{
-				if (mb.gameObject.activeInHierarchy && mb.enabledField) Call(mb, "OnDisable");
+				if (mb.gameObject.activeInHierarchy) Call(mb, "OnDisable");
 				if (mb.awoken) Call(mb, "OnDestroy");
 				StopCoroutines(mb);
 			}
