@@ -13,8 +13,6 @@ namespace UnityEngine
 		internal bool isAsset;		// a prefab asset (see PlayerLoop.MakePrefab): not in the scene
 		readonly Transform _transform;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -62,11 +60,11 @@ namespace UnityEngine
 				if (now)
 				{
 					if (!mb.awoken) { mb.awoken = true; PlayerLoop.Call(mb, "Awake"); }
-					if (mb.enabledField) PlayerLoop.Call(mb, "OnEnable");
+					PlayerLoop.Call(mb, "OnEnable");
 				}
 				else
 				{
-					if (mb.enabledField) PlayerLoop.Call(mb, "OnDisable");
+					PlayerLoop.Call(mb, "OnDisable");
 					PlayerLoop.StopCoroutines(mb);
 				}
 			}
@@ -98,7 +96,7 @@ namespace UnityEngine
 			{
 				mb.awoken = true;
 				PlayerLoop.Call(mb, "Awake");
-				if (mb.enabledField) PlayerLoop.Call(mb, "OnEnable");
+				PlayerLoop.Call(mb, "OnEnable");
 			}
 			return c;
 		}
@@ -124,8 +122,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		/// Calls the method by name on every script of this object (not sent to inactive objects, as in Unity).
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
