@@ -421,6 +421,16 @@ public partial class BoardTests
 		Play.NoErrors();
 	}
 
+	[Fact]
+	public void B11_AStageLeftDuringItsBoardFillFillsNoMore()
+	{
+		Play.Launch();
+		Play.Do("click PlayButton", "key Escape", "click BackButton");		// the first rows are still falling in
+		Play.Fast(20);
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+		Play.NoErrors();
+	}
+
 	// ---- rules ----
 
 	/// Runs through one cell: 3 clears them; 4 (a fish power, four bursts) clears them; 5 (five

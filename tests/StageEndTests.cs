@@ -155,7 +155,7 @@ public partial class BoardTests
 			banner |= Play.Find("SplashTimeBanner(Clone)") != null;
 			countdown |= Play.Find("TopBanner/_movesLabel") != null && Moves() != moves;
 			foreach (Transform c in E._gamePanel.transform)
-				power |= c.GetComponent(typeof(GameCube)) != null && c.GetComponent<GameCube>().IsPowerCube();
+				power |= c.GetComponent(typeof(GameCube)) != null && ((GameCube)c.GetComponent(typeof(GameCube))).IsPowerCube();
 		}
 		Assert.True(banner && countdown && power, "splash time: banner " + banner + ", moves counted down " + countdown + ", power fruits " + power);
 		Assert.Equal(Vector3.zero, panel.localPosition);
