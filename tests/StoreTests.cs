@@ -15,6 +15,21 @@ public class StoreTests
 
 	static int Diamonds { get { return UserManager.GetInstance().Diamonds; } }
 
+	/// A tap that buys, with the store answering paid (a test's own call), and the answer a second later.
+	static void BuyPaid(string button)
+	{
+		StoreBilling.AnswerPaidForTests(true);
+		try
+		{
+			Play.Click(button);
+			Play.Fast(40);
+		}
+		finally
+		{
+			StoreBilling.AnswerPaidForTests(false);
+		}
+	}
+
 	// ---- E1. Buy a diamond pack ----
 
 	[Fact]
@@ -68,16 +83,7 @@ public class StoreTests
 		Play.OpenMap();
 		Play.Click("ShopButton");
 		Assert.Equal(5, UIManager.GetInstance().CurrentView());
-		StoreBilling.AnswerPaidForTests(true);
-		try
-		{
-			Play.Click("Ruby1");
-			Play.Fast(40);
-		}
-		finally
-		{
-			StoreBilling.AnswerPaidForTests(false);
-		}
+		BuyPaid("Ruby1");
 		Assert.Equal(4200, Diamonds);
 		Assert.Equal("Purchase succeed. Have fun!!", Warning());
 		Assert.Equal(1, PlayerPrefs.GetInt("AdDisableRecord", 0));
@@ -120,16 +126,7 @@ public class StoreTests
 		Play.OpenMap();
 		Play.Click("LifeButton");
 		Play.Fast(15);
-		StoreBilling.AnswerPaidForTests(true);
-		try
-		{
-			Play.Click("LifeWindow(Clone)/MaxLivesButton");
-			Play.Fast(40);
-		}
-		finally
-		{
-			StoreBilling.AnswerPaidForTests(false);
-		}
+		BuyPaid("LifeWindow(Clone)/MaxLivesButton");
 		Assert.Equal(10, LifeManager.GetInstance().MaxLives);
 		Assert.Null(Play.Find("LifeWindow(Clone)"));
 		Assert.Equal("Purchase succeed. Have fun!!", Warning());
@@ -347,16 +344,7 @@ public class StoreTests
 		Play.Launch();
 		Play.OpenMap();
 		Play.Click("ShopButton");
-		StoreBilling.AnswerPaidForTests(true);
-		try
-		{
-			Play.Click("Ruby1");
-			Play.Fast(40);
-		}
-		finally
-		{
-			StoreBilling.AnswerPaidForTests(false);
-		}
+		BuyPaid("Ruby1");
 		Play.Click("WarningBox(Clone)/OKButton");
 		Play.Click("StoreBackButton");
 		Play.Click("Stage1");
@@ -412,16 +400,7 @@ public class StoreTests
 		Play.Click("DiamondButton");
 		Play.Fast(15);
 		Play.Click("DiamondShop(Clone)/PurchaseItem" + item + "/Item");
-		StoreBilling.AnswerPaidForTests(true);
-		try
-		{
-			Play.Click("DiamondShop(Clone)/BuyButton");
-			Play.Fast(40);
-		}
-		finally
-		{
-			StoreBilling.AnswerPaidForTests(false);
-		}
+		BuyPaid("DiamondShop(Clone)/BuyButton");
 		Assert.Equal(1000 + diamonds, Diamonds);
 		Assert.Equal("Purchase succeed. Have fun!!", Warning());
 		Assert.False(IAPConnection.GetInstance().Purchasing);
