@@ -1,22 +1,26 @@
 // Battle jobs (C1-C10) and the rules of victory and failure, driven through the host's scene.
-// The battle clock runs on DateTime.Now: only the first-wave test and the revive countdown wait in real
-// time; the others call the battle's own entry points the way the game does.
+// The battle clock runs on DateTime.Now: the first-wave test and C6's revive countdown wait in real time;
+// elsewhere the clock is moved on (the waves come sooner), the enemies are fought with the player's swaps
+// on the board (Play.PlayBattle), and the base falls to the enemies that reach it.
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class BattleTests
 {
-	/// A second launch with map stages up to stage-sub unlocked, then the map's own path into the battle:
-	/// Play, the stage node, the sub-stage button and Play on the stage panel. Real stages from 3 on have
-	/// no training window, so the battle runs at once.
-	static void EnterBattle(int stage, int sub)
+	/// A second launch with map stages up to stage-sub unlocked (and `setup`'s progress), then the map's own
+	/// path into the battle: Play, the stage node, the sub-stage button and Play on the stage panel. Real
+	/// stages from 3 on have no training window, so the battle runs at once.
+	static void EnterBattle(int stage, int sub, Action setup = null)
 	{
 		Play.Launch();
 		StageManager.GetInstance().DisableFirstLaunch();
 		for (int r = 1; r <= (stage - 1) * 3 + sub; r++) StageManager.SetStageLocked(r, false, StageManager.STAGE_NORMAL);
+		if (setup != null) setup();
 		Play.Restart();
+		UnityEngine.Random.InitState(1);	// the board and the battle's chances, so that runs repeat
 		Play.Do("click PlayButton", "click Stage" + stage, "click btnButton" + sub, "click PlayGameButton");
 		Play.Fast(30);
 	}
@@ -38,17 +42,6 @@ public class BattleTests
 		}
 	}
 
-	/// Kills what is on the field (as a spell does) until the victory window opens.
-	static void KillAllUntilVictory()
-	{
-		for (int k = 0; k < 600 && Play.Find("StageVictoryWindow(Clone)") == null; k++)
-		{
-			foreach (CDEnemyUnit e in All<CDEnemyUnit>()) e.ApplyKillEnemy();
-			Play.Fast(1);
-		}
-		Play.Fast(1);	// the window's Start
-	}
-
 	/// Waits for the stars and the Next button, then taps it.
 	static void NextAfterTheStars()
 	{
@@ -57,11 +50,19 @@ public class BattleTests
 		Play.Fast(5);
 	}
 
-	/// The base is hit the way an enemy hits it, by enough to bring it to zero.
-	static void DestroyBase()
+	/// With no match made, the waves come (the clock moves on while any is to come, a new enemy's card is
+	/// closed) and the enemies strike the base until `until` holds: by default, until it falls and the
+	/// revive window opens. Their strikes are timed by the wall clock.
+	static void EnemiesStrike(Func<bool> until = null)
 	{
-		Battle.playerBase.ApplyAttackWithoutDefense(Battle.playerBase.HP);
-		Play.Fast(2);
+		until = until ?? (() => Play.Find("ReviveWindow(Clone)") != null);
+		for (int i = 0; i < 8000 && !until(); i++)
+		{
+			if (Play.Find("EnemyDescWindow(Clone)") != null) Play.Do("click EnemyDescWindow(Clone)/CloseButton");
+			if (BattleStageManager.GetInstance().NoMoreEnemy()) Play.Fast(1);
+			else FastForward(1);
+		}
+		Play.Fast(1);
 	}
 
 	// ---- jobs ----
@@ -118,22 +119,19 @@ public class BattleTests
 	public void C3_AMatchOfAHerosColourMakesItAttackAndEarnsExp()
 	{
 		EnterBattle(2, 2);
-		Battle.BirthAEnemyWithType(CDEnemyUnit.ENEMY_UNIT_TYPE_1_LEVEL_1);
-		Play.Fast(5);
-		CDEnemyUnit enemy = All<CDEnemyUnit>().Single();
-		int exp0 = ExpManager.GetInstance().GetCurrentExp();
+		FastForward(11);	// the first enemy
+		Func<int> exp = () => ExpManager.GetInstance().GetCurrentExp();
+		int exp0 = exp();
 
-		// Cube type 3 belongs to the Fire Archer (hero 1), who hits every enemy. The first match
-		// winds it up, the second lets the shot go.
-		Battle.NotifyUserMatchWithType(3, 3);
-		Play.Fast(1);
-		Assert.Equal(exp0, ExpManager.GetInstance().GetCurrentExp());
-		Battle.NotifyUserMatchWithType(3, 3);
-		Play.Fast(1);
-		Assert.Equal(exp0 + 4, ExpManager.GetInstance().GetCurrentExp());
+		// The first match of a colour winds its hero up; a second of that colour in a row lets the
+		// shot go, for 4 exp.
+		Play.PlayBattle(1);
+		Assert.Equal(exp0, exp());
+		for (int i = 0; i < 10 && exp() == exp0; i++) Play.PlayBattle(1);
+		Assert.Equal(exp0 + 4, exp());
 
-		for (int i = 0; i < 60 && enemy.CurrentHP == enemy.HP; i++) Play.Fast(1);
-		Assert.True(enemy.CurrentHP < enemy.HP, "the enemy was not hit");
+		for (int i = 0; i < 60 && All<CDEnemyUnit>().All(e => e.CurrentHP == e.HP); i++) Play.Fast(1);
+		Assert.True(All<CDEnemyUnit>().Any(e => e.CurrentHP < e.HP), "no enemy was hit");
 		Play.NoErrors();
 	}
 
@@ -179,35 +177,28 @@ public class BattleTests
 	public void C5_EachKillIsCountedWithItsExp()
 	{
 		EnterBattle(2, 2);
-		Battle.BirthAEnemyWithType(CDEnemyUnit.ENEMY_UNIT_TYPE_1_LEVEL_1);
-		Battle.BirthAEnemyWithType(CDEnemyUnit.ENEMY_UNIT_TYPE_1_LEVEL_1);
-		Play.Fast(3);
 		Assert.Equal("0", Play.Label("KillEnemyLabel"));
-		CDEnemyUnit[] enemies = All<CDEnemyUnit>();
 
-		enemies[0].ApplyKillEnemy();
+		for (int i = 0; i < 30 && Play.Label("KillEnemyLabel") == "0"; i++) Play.PlayBattle(1);
+		for (int i = 0; i < 60 && All<CDPlayerHeroBullet>().Length > 0; i++) Play.Fast(1);	// the shots land
 		Play.Fast(2);
-		Assert.Equal("1", Play.Label("KillEnemyLabel"));
-		Assert.Equal(1, PlayerPrefs.GetInt(CDEnemyManager.KILL_ENEMY_NUM_RECORD, 0));
-		Assert.Equal(1, CDEnemyManager.GetInstance().CurrentStageKilledEnemy);
-		// exp = hp / (16 + Stage/2) = 80 / 17
-		Assert.Equal(enemies[0].HP / ExpManager.GetInstance().EXP_HP_FACTOR, CDEnemyManager.GetInstance().CurrentStageExp);
-		Assert.Equal(4, CDEnemyManager.GetInstance().CurrentStageExp);
-
-		enemies[1].ApplyKillEnemy();
-		Play.Fast(2);
-		Assert.Equal("2", Play.Label("KillEnemyLabel"));
-		Assert.Equal(8, CDEnemyManager.GetInstance().CurrentStageExp);
+		int kills = CDEnemyManager.GetInstance().CurrentStageKilledEnemy;
+		Assert.True(kills > 0, "no enemy was killed");
+		Assert.Equal(kills.ToString(), Play.Label("KillEnemyLabel"));
+		Assert.Equal(kills, PlayerPrefs.GetInt(CDEnemyManager.KILL_ENEMY_NUM_RECORD, 0));
+		// exp = hp / (16 + Stage/2) = 80 / 17, each
+		Assert.Equal(kills * 4, CDEnemyManager.GetInstance().CurrentStageExp);
 		Play.NoErrors();
 	}
 
 	[Fact]
 	public void C6_ADestroyedBaseOffersARevive_TooFewDiamondsOpenTheShop_TimeOutFails()
 	{
-		EnterBattle(2, 2);
-		UserManager.GetInstance().Diamonds = 2500;
+		// Real stage 45 (15-3): its enemies bring the base down in a few seconds.
+		EnterBattle(15, 3, () => UserManager.GetInstance().AddDiamonds(1500));
+		Assert.Equal(2500, UserManager.GetInstance().Diamonds);
 
-		DestroyBase();
+		EnemiesStrike();
 		Assert.True(GameEngine.GetInstance().IsGamePause());
 		Assert.NotNull(Play.Find("ReviveWindow(Clone)"));
 		Assert.Equal("5", Play.Label("ReviveWindow(Clone)/timeLabel"));
@@ -217,10 +208,11 @@ public class BattleTests
 		Assert.Equal(500, UserManager.GetInstance().Diamonds);
 		Assert.Null(Play.Find("ReviveWindow(Clone)"));
 		Assert.False(GameEngine.GetInstance().IsGamePause());
-		Assert.Equal(Battle.playerBase.HP, Battle.playerBase.CurrentHP);
+		// Whole again, less what an enemy at its gate may have struck since.
+		Assert.InRange(Battle.playerBase.CurrentHP, Battle.playerBase.HP * 3 / 4, Battle.playerBase.HP);
 
 		// Again, with 500 diamonds: the diamond shop opens, the countdown runs on, the stage fails.
-		DestroyBase();
+		EnemiesStrike();
 		Play.Fast(30);
 		Play.Do("click ReviveButton");
 		Play.Fast(2);
@@ -242,7 +234,7 @@ public class BattleTests
 
 		FastForward(55);	// the 3 waves of real stage 5: 3 + 4 + 5 enemies, the last at 50 s
 		Assert.Equal("All waves finished!", Play.Label("messageTipLabel"));
-		KillAllUntilVictory();
+		exp = Play.PlayBattle();	// the exp before the victory: the heroes' shots earn some too
 
 		Assert.True(GameEngine.GetInstance().IsGamePause());
 		Assert.Equal("2 - 2", Play.Label("StageVictoryWindow(Clone)/levelLabel"));
@@ -275,23 +267,26 @@ public class BattleTests
 	[InlineData("ReplayButton")]
 	public void C8_TheStageFailedWindowLeadsBackToTheMap(string button)
 	{
-		EnterBattle(2, 2);
-		DestroyBase();
-		// What the revive window does when its countdown runs out.
-		MessageWindow.GetInstance().CloseReviveWindow();
-		MessageWindow.GetInstance().StageFailed(false);
+		EnterBattle(15, 3);
+		EnemiesStrike();
+		// The revive window's countdown runs on the wall clock from its start: five seconds on, it fails
+		// the stage.
+		object revive = Play.Find("ReviveWindow(Clone)").GetComponent(typeof(ReviveWindow));
+		FieldInfo start = typeof(ReviveWindow).GetField("startTime", BindingFlags.NonPublic | BindingFlags.Instance);
+		start.SetValue(revive, ((DateTime)start.GetValue(revive)).AddSeconds(-6));
 		Play.Fast(40);
+		Assert.Null(Play.Find("ReviveWindow(Clone)"));
 		Assert.Equal("You Failed! Don't worry! You will not lose you life in the first one hour!", Play.Label("TrainingBanner(Clone)/message"));
 		Assert.True(LifeManager.GetInstance().IsFirstFailedTrained());
 
-		int reports = Umeng.GA.Calls.Count(c => c == "FailLevel Level 5");
+		int reports = Umeng.GA.Calls.Count(c => c == "FailLevel Level 45");
 		Play.Do("click StageFailedWindow(Clone)/" + button);
 		Play.Fast(5);
 		Assert.Null(Play.Find("StageFailedWindow(Clone)"));
 		Assert.Equal(1, UIManager.GetInstance().CurrentView());
 		Assert.Empty(All<CDPlayerHero>());
 		// Replay reopens the stage panel and reports the failed level.
-		Assert.Equal(button == "ReplayButton" ? 1 : 0, Umeng.GA.Calls.Count(c => c == "FailLevel Level 5") - reports);
+		Assert.Equal(button == "ReplayButton" ? 1 : 0, Umeng.GA.Calls.Count(c => c == "FailLevel Level 45") - reports);
 		if (button == "ReplayButton") Assert.True(MainView.GetInstance().IsStageViewShow());
 		Play.NoErrors();
 	}
@@ -299,8 +294,8 @@ public class BattleTests
 	[Fact]
 	public void C9_ANewKindOfEnemyPausesTheGameWithItsCard()
 	{
-		EnterBattle(2, 2);
-		Battle.BirthAEnemyWithType(CDEnemyUnit.ENEMY_UNIT_TYPE_2_LEVEL_1);
+		EnterBattle(3, 2);	// real stage 8: its first wave brings the first Heffalumps
+		for (int i = 0; i < 40 && Play.Find("EnemyDescWindow(Clone)") == null; i++) FastForward(1);
 		Play.Fast(40);
 		Assert.True(GameEngine.GetInstance().IsGamePause());
 		Assert.Equal("New Enemy", Play.Label("EnemyDescWindow(Clone)/titleLabel"));
@@ -317,42 +312,44 @@ public class BattleTests
 	[Fact]
 	public void C10_TheBattleReadOutsFollowTheGame()
 	{
-		EnterBattle(2, 2);
-		Assert.Equal("N:2-2", Play.Label("StageLabel"));
+		EnterBattle(15, 3);
+		Assert.Equal("N:15-3", Play.Label("StageLabel"));
 		string t1 = Play.Label("timeLabel");
 		Play.Do("frames 3");
 		string t2 = Play.Label("timeLabel");
 		Assert.Matches(@"^\d\d:\d\d:\d\d\d$", t2);
 		Assert.NotEqual(t1, t2);
 
+		FastForward(12);	// the first wave is announced at 10 s
+		Assert.Equal("Wave:1/4", Play.Label("WaveLabel"));
+
+		// The base's bar shrinks with its HP as the enemies strike it.
 		Transform bar = Battle.playerBase.hpBarFg.transform;
 		Assert.Equal(88f, bar.localScale.x);
-		Battle.playerBase.ApplyAttackWithoutDefense(250);
-		Play.Fast(1);
-		Assert.Equal(44f, bar.localScale.x);
-
-		FastForward(12);	// the first wave is announced at 10 s
-		Assert.Equal("Wave:1/3", Play.Label("WaveLabel"));
+		EnemiesStrike(() => Battle.playerBase.CurrentHP < Battle.playerBase.HP);
+		Func<int> hpLen = () => Battle.playerBase.CurrentHP * 88 / Battle.playerBase.HP;
+		// The bar is drawn each frame, and a strike may come after it in the frame.
+		for (int i = 0; i < 10 && (int)bar.localScale.x != hpLen(); i++) Play.Fast(1);
+		Assert.InRange(bar.localScale.x, 1f, 87f);
+		Assert.Equal(hpLen(), (int)bar.localScale.x);
 		Play.NoErrors();
 	}
 
 	// ---- rules: victory and failure ----
 
-	[Theory]
-	[InlineData(0, 5)]
-	[InlineData(100, 4)]
-	[InlineData(200, 3)]
-	[InlineData(300, 2)]
-	[InlineData(400, 1)]
-	public void StarsFollowTheBaseHPLeftAndTheRewardTheStarsGained(int damage, int stars)
+	/// The enemies reach the base before the battle is won (C7 wins with the base whole, for 5 stars).
+	[Fact]
+	public void StarsFollowTheBaseHPLeftAndTheRewardTheStarsGained()
 	{
-		EnterBattle(2, 2);
-		StageManager.SetStageStars(5, 1, StageManager.STAGE_NORMAL);	// one star from an earlier win
+		// One star from an earlier win.
+		EnterBattle(2, 2, () => StageManager.SetStageStars(5, 1, StageManager.STAGE_NORMAL));
 		int diamonds = UserManager.GetInstance().Diamonds;
-		Battle.playerBase.ApplyAttackWithoutDefense(damage);
-		FastForward(55);
-		KillAllUntilVictory();
+		EnemiesStrike(() => Battle.playerBase.CurrentHP < Battle.playerBase.HP);
+		Play.PlayBattle();
 
+		// A quarter of the base's HP for each star below 5.
+		int left = Battle.playerBase.CurrentHP * 4 / Battle.playerBase.HP, stars = left + 1;
+		Assert.InRange(left, 0, 3);
 		Assert.Equal(stars, StageManager.StageStars(5, StageManager.STAGE_NORMAL));
 		// max(15, (stars gained) x 230 / 5)
 		int reward = Math.Max(15, (stars - 1) * 230 / 5);
@@ -364,8 +361,7 @@ public class BattleTests
 	public void ClearingSubStage3MovesToTheNextStageAndUnlocksItsHardMode()
 	{
 		EnterBattle(2, 3);
-		FastForward(55);
-		KillAllUntilVictory();
+		Play.PlayBattle();
 
 		Assert.Equal(3, UserManager.GetInstance().Stage);
 		Assert.Equal(1, UserManager.GetInstance().SubStage);

@@ -1,6 +1,5 @@
 // Issue 14: the map dragged by its sections and nodes (A3), its farthest stages (A3, A5), `show` of a scrolled
 // map, the player's marker after victories, and the difficulty fallback of the stage panel (A6).
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,21 +7,14 @@ public class MapTests
 {
 	static float MapY { get { return MapPanel.GetInstance().transform.localPosition.y; } }
 
-	/// Plays the stage panel's chosen stage to its victory (the clock a second a frame, what comes killed as a
-	/// spell kills, a new enemy's card closed) and taps the victory window's Next.
+	/// Plays the stage panel's chosen stage to its victory (Play.PlayBattle) and taps the victory window's
+	/// Next once its stars have shown.
 	static void Win()
 	{
+		UnityEngine.Random.InitState(1);	// the board and the battle's chances, so that runs repeat
 		Play.Do("click PlayGameButton");
 		Play.Fast(30);	// the stage's target banner
-		for (int k = 0; k < 600 && Play.Find("StageVictoryWindow(Clone)") == null; k++)
-		{
-			if (Play.Find("EnemyDescWindow(Clone)") != null) Play.Do("click EnemyDescWindow(Clone)/CloseButton");
-			GameEngine.GetInstance()._gameStartTime = GameEngine.GetInstance()._gameStartTime.AddSeconds(-1);
-			foreach (GameObject g in Scene.ActiveObjects().Where(g => g.GetComponent(typeof(CDEnemyUnit)) != null).ToList())
-				((CDEnemyUnit)g.GetComponent(typeof(CDEnemyUnit))).ApplyKillEnemy();
-			Play.Fast(1);
-		}
-		Play.Fast(1);	// the window's Start hides Next until its stars have shown
+		Play.PlayBattle();
 		for (int i = 0; i < 200 && Play.Find("NextButton") == null; i++) Play.Fast(1);
 		Play.Do("click NextButton");
 		Play.Fast(20);
@@ -79,18 +71,18 @@ public class MapTests
 	[Fact]
 	public void A3_TheMarkerFollowsThePlayerFromVictoryToVictory()
 	{
-		Play.ToMap(() => { for (int r = 1; r <= 15; r++) StageManager.SetStageLocked(r, false, StageManager.STAGE_NORMAL); });
-		Play.Do("click Stage5", "click btnButton3");
+		Play.ToMap(() => { for (int r = 1; r <= 9; r++) StageManager.SetStageLocked(r, false, StageManager.STAGE_NORMAL); });
+		Play.Do("click Stage3", "click btnButton3");
 		Win();
-		Assert.Equal(-402f, MapY);
+		Assert.Equal(-268f, MapY);
 		Assert.False(MainView.GetInstance().IsStageViewShow());
 
-		Play.Do("click Stage6", "click btnButton1");
+		Play.Do("click Stage4", "click btnButton1");
 		Win();
 		Assert.Equal(2, UserManager.GetInstance().SubStage);
 		Assert.True(MainView.GetInstance().IsStageViewShow());
 		Assert.Equal(new Vector3(0, 0, 0), Play.Find("StagePanel").transform.localPosition);
-		Assert.Equal("Stage 6", Play.Label("titleLabel"));
+		Assert.Equal("Stage 4", Play.Label("titleLabel"));
 		Play.NoErrors();
 	}
 

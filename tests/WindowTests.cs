@@ -7,25 +7,6 @@ public class WindowTests
 {
 	static int Diamonds { get { return UserManager.GetInstance().Diamonds; } }
 
-	/// Wins the battle as the battle tests do: the waves come a second a frame and each enemy is struck down
-	/// as a spell does, until the victory window opens; after its stars, Next goes back to the map.
-	static void WinTheBattle()
-	{
-		for (int i = 0; i < 900 && Play.Find("StageVictoryWindow(Clone)") == null; i++)
-		{
-			GameEngine.GetInstance()._gameStartTime = GameEngine.GetInstance()._gameStartTime.AddSeconds(-1);
-			foreach (GameObject g in Scene.ActiveObjects())
-			{
-				CDEnemyUnit e = g.GetComponent(typeof(CDEnemyUnit)) as CDEnemyUnit;
-				if (e != null) e.ApplyKillEnemy();
-			}
-			Play.Fast(1);
-		}
-		Play.Fast(90);
-		Play.Click("NextButton");
-		Play.Fast(40);
-	}
-
 	[Fact]
 	public void D3_TheBadgesAreCountedOnArrivalAndAfterAnUpgradeAtTheNewCost()
 	{
@@ -66,9 +47,14 @@ public class WindowTests
 		Assert.Null(Play.Find("NewHeroWindow(Clone)"));
 		Assert.Null(Play.Find("NewLevelWindow(Clone)"));
 
-		// Winning 2-2 (real stage 5) gives the exp over 250 and frees the Ice Mage.
+		// Winning 2-2 (real stage 5) by playing gives the exp over 250 and frees the Ice Mage; after the
+		// victory window's stars, Next goes back to the map.
+		Random.InitState(1);	// the board and the battle's chances, so that runs repeat
 		Play.Do("click Stage2", "click btnButton2", "click PlayGameButton");
-		WinTheBattle();
+		Play.PlayBattle();
+		Play.Fast(90);
+		Play.Click("NextButton");
+		Play.Fast(40);
 		Assert.Equal(1, UIManager.GetInstance().CurrentView());
 		Assert.Equal("Lv.2", Play.Label("_levelLabel"));
 		Assert.Equal("Congratulations\nYou have upgrade to level 2!", Play.Label("NewLevelWindow(Clone)/_greetingLabel"));
