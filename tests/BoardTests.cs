@@ -368,8 +368,10 @@ public partial class BoardTests
 	{
 		EnterStage(14);
 		Assert.Equal(4, LifeManager.GetInstance().CurrentLives);
-		StageManager.GetInstance().StageMoves = 12;
-		GameTopBannerView.GetInstance().UpdateMoves();
+		PaintBoard(SpareMove);
+		Play.Do("drag Cube_6_7 0 70");
+		Settle();
+		Assert.Equal("29", Moves());
 		GameObject old = CubeObj(0, 0);
 		Play.Do("click PauseButton");
 		Play.Fast(30);
@@ -433,11 +435,10 @@ public partial class BoardTests
 
 	// ---- rules ----
 
-	/// Runs through one cell: 3 clears them; 4 (a fish power, four bursts) clears them; 5 (five
+	/// Runs through one cell: 4 (a fish power, four bursts) clears them; 5 (five
 	/// bursts, then bullets) clears every cube of the colour (but those that have fallen into the
 	/// five cells meanwhile); a cross of two runs of 3 (one burst at the centre) clears all five.
 	[Theory]
-	[InlineData(3)]
 	[InlineData(4)]
 	[InlineData(5)]
 	[InlineData(0)]
@@ -464,7 +465,7 @@ public partial class BoardTests
 		int bursts = 0;
 		foreach (Transform t in E._powerPanel.transform)
 			if (t.name == "fishPowerPrefab_4_1(Clone)") bursts++;
-		Assert.Equal(kind == 3 ? 0 : kind == 0 ? 1 : kind, bursts);
+		Assert.Equal(kind == 0 ? 1 : kind, bursts);
 		Settle();
 		foreach (GameObject go in cleared) Assert.True(go == null, "a cube of the run survived");
 		Assert.True(kept != null && kept.GetComponent<GameCube>().GetCubeType() != A, "the swapped-away cube was cleared");

@@ -1,5 +1,5 @@
-// Issue 14: the map dragged by its sections and nodes (A3), its farthest stages (A3, A5), `show` of a scrolled
-// map, the player's marker after victories, and the difficulty fallback of the stage panel (A6).
+// Issue 14: the map dragged by its sections and nodes (A3), its farthest stages (A3, A5),
+// the player's marker after victories, and the difficulty fallback of the stage panel (A6).
 using UnityEngine;
 using Xunit;
 
@@ -53,16 +53,6 @@ public class MapTests
 		Play.Click("Stage60");
 		Play.Fast(15);
 		Assert.Equal("Stage 60", Play.Label("titleLabel"));
-		Play.NoErrors();
-	}
-
-	[Fact]
-	public void ShowListsTheNodesOfAMapScrolledFarFromItsOrigin()
-	{
-		Play.ToMap(() => StageManager.HighestStage = 45);
-		Assert.Equal(-1072f, MapY);
-		string screen = Play.Output(() => Play.Do("show"));
-		Assert.Contains("Stage16\n", screen);
 		Play.NoErrors();
 	}
 

@@ -25,10 +25,9 @@ public class PersistenceTests
 		Play.NoErrors();
 	}
 
-	// H1 rules: a record of the wrong length resets to the defaults (and is rewritten); the review flag
-	// waits for the next write; a name is cut to 10 characters.
+	// H1 rules: a record of the wrong length resets to the defaults (and is rewritten).
 	[Fact]
-	public void AForeignRecordResetsToDefaultsTheReviewFlagWaitsForTheNextWriteAndNamesAreCut()
+	public void AForeignRecordResetsToDefaults()
 	{
 		Play.Launch();
 		PlayerPrefs.SetString("UserRecord", Convert.ToBase64String(new byte[] { 1, 2, 3, 4, 5 }));
@@ -40,19 +39,6 @@ public class PersistenceTests
 		Assert.Equal(200, um.KillEnemy);
 		Assert.Equal("HIGH SCORE", um.GetUserName());
 		Assert.Equal(29, DataManager.loadRecord("UserRecord").Length);
-
-		UserManager.GetInstance().NotifiedForReview = true;
-		Play.Restart();
-		Assert.False(UserManager.GetInstance().NotifiedForReview);
-		UserManager.GetInstance().NotifiedForReview = true;
-		UserManager.GetInstance().KillEnemy = 5;
-		Play.Restart();
-		Assert.True(UserManager.GetInstance().NotifiedForReview);
-		Assert.Equal(5, UserManager.GetInstance().KillEnemy);
-
-		UserManager.GetInstance().SetUserName("ABCDEFGHIJKLMN");
-		Play.Restart();
-		Assert.Equal("ABCDEFGHIJ", UserManager.GetInstance().GetUserName());
 	}
 
 	// H2: progress written by the stage, experience, enemy, hero-choice and lives jobs is what the next

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using Parse;
 using UnityEngine;
@@ -185,9 +186,12 @@ public class SocialTests
 
 	// ---- F4. Friends' board and score sync through Parse ----
 
+	/// The score table's name, read from ParseConnection's own (private) constant.
+	static readonly string ScoreTable = (string)typeof(ParseConnection).GetField("PARSE_SCORE_TABLE_NAME", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
 	internal static void SaveFriendRow(string id, string name, int level1)
 	{
-		ParseObject row = new ParseObject("ClansDefenseScores");
+		ParseObject row = new ParseObject(ScoreTable);
 		row["facebookId"] = id;
 		row["fName"] = name;
 		row["level1"] = level1;
@@ -212,7 +216,7 @@ public class SocialTests
 			Play.Fast(1);
 
 			// My row was created on the server with my name and scores.
-			ParseObject mine = ParseObject.GetQuery("ClansDefenseScores").WhereEqualTo("facebookId", "1001").FirstAsync().Result;
+			ParseObject mine = ParseObject.GetQuery(ScoreTable).WhereEqualTo("facebookId", "1001").FirstAsync().Result;
 			Assert.Equal(PlayerPrefs.GetString("ParseObjectIdRecord", ""), mine.ObjectId);
 			Assert.Equal("Alice", mine.Get<string>("fName"));
 			Assert.Equal(60, mine.Get<int>("level1"));
@@ -235,7 +239,7 @@ public class SocialTests
 			rows = Rows("FriendsBoard/grid", "Name-Label", "Score-Label");
 			Assert.Equal(new[] { "Carol", "95%" }, rows[0]);
 			Assert.Equal(new[] { "Alice", "90%" }, rows[1]);
-			Assert.Equal(60, ParseObject.GetQuery("ClansDefenseScores").WhereEqualTo("facebookId", "1001").FirstAsync().Result.Get<int>("level1"));
+			Assert.Equal(60, ParseObject.GetQuery(ScoreTable).WhereEqualTo("facebookId", "1001").FirstAsync().Result.Get<int>("level1"));
 			Play.NoErrors();
 		});
 		ParseStore.Clear();

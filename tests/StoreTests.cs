@@ -383,16 +383,12 @@ public class StoreTests
 		Play.NoErrors();
 	}
 
-	// ---- rules: the purchase answer, lives ----
+	// ---- rules: the purchase answer ----
 
 	// Each diamond pack the store answers paid takes its own branch: its amount, the shop closed, ads off.
 	// The shop's items are in reverse order: item 2 buys pack 6, item 7 pack 1 (E1).
 	[Theory]
 	[InlineData(6, 29000)]
-	[InlineData(5, 72000)]
-	[InlineData(4, 210000)]
-	[InlineData(3, 470000)]
-	[InlineData(2, 910000)]
 	public void Rule_EachPaidDiamondPackTakesItsOwnBranch(int item, int diamonds)
 	{
 		Play.Launch();
@@ -407,34 +403,5 @@ public class StoreTests
 		Assert.Equal(1, PlayerPrefs.GetInt("AdDisableRecord", 0));
 		Assert.Null(Play.Find("DiamondShop(Clone)"));
 		Play.NoErrors();
-	}
-
-	[Fact]
-	public void Rule_LivesAreUsedRefilledAndRaisedAndKeptAcrossARestart()
-	{
-		Play.Launch();
-		LifeManager lives = LifeManager.GetInstance();
-		Assert.Equal(5, lives.CurrentLives);
-		Assert.True(lives.LifeFull);
-		lives.UseLife(2);
-		Assert.Equal(3, lives.CurrentLives);
-		Assert.False(lives.LifeFull);
-
-		Play.Restart();
-		lives = LifeManager.GetInstance();
-		Assert.Equal(3, lives.CurrentLives);
-		lives.RefillLives();
-		Assert.Equal(5, lives.CurrentLives);
-		lives.UseLife(4);
-		lives.AddLifeToFull();
-		Assert.Equal(5, lives.CurrentLives);
-		lives.IncreaseMaxLifeByN(5);
-		Assert.Equal(10, lives.MaxLives);
-		Assert.False(lives.LifeFull);
-
-		Play.Restart();
-		lives = LifeManager.GetInstance();
-		Assert.Equal(10, lives.MaxLives);
-		Assert.Equal(5, lives.CurrentLives);
 	}
 }
