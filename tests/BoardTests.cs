@@ -244,6 +244,18 @@ public partial class BoardTests
 		Play.NoErrors();
 	}
 
+	[Fact]
+	public void B4_TheMonsterCountReadsNoneClearedOnTheFilledBoardAndOneAfterAMatchClearsOne()
+	{
+		UnityEngine.Random.InitState(6);		// the board, so that the swap below clears a monster
+		EnterStage(7);		// stage 3-1: the monster stage (mode 7), four monsters in the top row
+		Assert.Equal("0/4", Play.Label("TopBanner/_targetLabel"));
+		Play.Do("drag Cube_6_3 -80 0");		// a run of three in row 6 under the monster at (7,1)
+		Settle();
+		Assert.Equal("1/4", Play.Label("TopBanner/_targetLabel"));
+		Play.NoErrors();
+	}
+
 	// ---- B5. Reshuffle when no move is possible ----
 
 	[Fact]
