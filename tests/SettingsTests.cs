@@ -116,6 +116,20 @@ public class SettingsTests
 		Play.NoErrors();
 	}
 
+	// The settings window's close button closes it, and the map's button opens it again.
+	[Fact]
+	public void TheSettingsWindowClosesByItsButton()
+	{
+		Play.ToMap();
+		Play.Click("SettingsButton");
+		Play.Fast(15);
+		Play.Do("click SettingWindow(Clone)/CloseButton");
+		Assert.Null(Play.Find("SettingWindow(Clone)"));
+		Play.Click("SettingsButton");
+		Assert.NotNull(Play.Find("SettingWindow(Clone)"));
+		Play.NoErrors();
+	}
+
 	static float Scale(string name) { return Play.Find(name).transform.localScale.x; }
 
 	// G3, with the locked-enemy tap ignored.
