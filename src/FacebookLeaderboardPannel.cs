@@ -149,7 +149,8 @@ public class FacebookLeaderboardPannel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// One row per cached score line, best first: the friend's name and the score.
+	/// One row per cached score line, your own merged in from the local scores, best first: the
+	/// friend's name and the score.
 	/// Nothing is listed while logged out.
 	/// </summary>
 	public void ConstructScoresLeaderBoard(int stage){
@@ -164,6 +165,7 @@ public class FacebookLeaderboardPannel : MonoBehaviour {
 
 		ParseConnection pc = ParseConnection.GetInstance();
 		if(FB.IsLoggedIn){
+			pc.UpdateMyScoresToLocal();
 			pc.SortByStageScore(stage);
 			int rows = pc.GetFacebookFriendsScoreCount();
 			for(int i = 0; i < rows; i++){

@@ -32,8 +32,10 @@ public class FriendBoardTests
 		SocialTests.AsFacebookUser("1001:Alice", Friends, () =>
 		{
 			LogInAndLoadTheBoard();
-			// A new launch within ten minutes reads no scores from the server: the stage panel shows the kept board.
+			// A new launch within ten minutes reads no scores from the server: the stage panel shows the kept board,
+			// with the player's own best score.
 			FB.Logout();
+			StageManager.SetStageScore(1, 90);
 			Play.Restart();
 			Play.Click("PlayAsFacebookButton");
 			Play.Click("PlayAsFacebookButton");
@@ -41,7 +43,7 @@ public class FriendBoardTests
 			Play.Fast(20);
 			string[] names = Play.Find("FriendsBoard/grid").transform.Cast<Transform>()
 				.Select(row => ((UILabel)row.Find("Name-Label").GetComponent(typeof(UILabel))).text).ToArray();
-			Assert.Equal(new[] { "Carol", "Bob" }, names.Take(2));
+			Assert.Equal(new[] { "Carol", "Alice", "Bob" }, names.Take(3));
 			Play.NoErrors();
 		});
 		ParseStore.Clear();
