@@ -26,6 +26,9 @@ public partial class GameEngine : MonoBehaviour {
 
 	public void GameDestroy(){
 		_gamePlaying = false;
+		// A stage left during its board's end (the battle ended it first) ends that too.
+		_pendingGameLose = _pendingGameVictory = _splashTime = false;
+		MessageWindow.GetInstance ().CloseOutMovesWindow ();
 
 		HideGameBackgroundParticle ();
 		

@@ -85,9 +85,12 @@ public class GameView : MonoBehaviour
 	
 	// The board reached its goal (after the bonus moves): the stage is won as the battle's victory
 	// wins it (the next stage unlocked, the stars kept), the board closes and the stage-pass panel
-	// comes in.
+	// comes in. A battle already won (no enemy left, none to come) has ended the stage: nothing more
+	// is done.
 	public void StageVictory()
 	{
+		if(BattleStageManager.GetInstance().NoMoreEnemy() && BattleEngine.GetInstance().GetFirstEnemy() == null)
+			return;
 		GameEngine.GetInstance().GamePause();
 		UserManager user = UserManager.GetInstance();
 		StageManager.HighestStage = user.RealStage;
@@ -101,9 +104,14 @@ public class GameView : MonoBehaviour
 		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_BATTLE_STAGE_VICTORY, 100, 4);
 	}
 	
-	// The board ran out of moves: the out-of-moves window offers to play on.
+	// The board ran out of moves: the out-of-moves window offers to play on, and the battle waits for
+	// the answer. While the game is paused (the battle won, the base fallen, a new enemy's card) nothing
+	// is done; once play goes on, no moves left are seen again.
 	public void StageLose()
 	{
+		if(GameEngine.GetInstance().IsGamePause())
+			return;
+		GameEngine.GetInstance().GamePause();
 		MessageWindow.GetInstance().ShowOutMovesWindow();
 	}
 }

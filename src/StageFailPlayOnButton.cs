@@ -30,5 +30,6 @@ public class StageFailPlayOnButton : MonoBehaviour {
 		UserManager.GetInstance().UseDiamonds(10);
 		GameEngine.GetInstance().CheckViewWindowMoving();
 		GameEngine.GetInstance().NotifyGamePlayOn();
+		GameEngine.GetInstance().GameResume();
 	}
 }

@@ -309,6 +309,33 @@ public class BattleTests
 		Play.NoErrors();
 	}
 
+	/// Real stage 13 is won by its goal on the board too: here the goal is reached and the bonus moves
+	/// are under way when the battle is won. The battle's victory window is the one end (no stage-pass
+	/// panel, the battle's stars kept), and Next leaves the board's end behind.
+	[Fact]
+	public void C11_ABattleWonDuringTheBoardsBonusMovesIsTheStagesOneEnd()
+	{
+		EnterBattle(5, 1);
+		for (int i = 0; i < 80; i++)
+		{
+			if (Play.Find("EnemyDescWindow(Clone)") != null) Play.Do("click EnemyDescWindow(Clone)/CloseButton");
+			FastForward(1);
+		}
+		for (int k = 0; k < 60 && Play.Find("StageVictoryWindow(Clone)") == null; k++)
+		{
+			Play.PlayBattle(1);
+			if (StageManager.GetInstance().StageMoves == 0) Play.Fast(30);
+		}
+		Assert.True(GameEngine.GetInstance().GamePendingEnd(), "the board's goal was not reached first");
+		NextAfterTheStars();
+		Play.Fast(60);
+		Assert.Equal(1, UIManager.GetInstance().CurrentView());
+		Assert.Equal(new Vector3(1136, -1136, 0), StagePassPanel.GetInstance().transform.localPosition);
+		Assert.Equal(5, StageManager.StageStars(13, StageManager.STAGE_NORMAL));
+		Assert.Null(Play.Find("OutMovesWindow(Clone)"));
+		Play.NoErrors();
+	}
+
 	[Fact]
 	public void C10_TheBattleReadOutsFollowTheGame()
 	{

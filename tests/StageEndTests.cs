@@ -185,7 +185,7 @@ public partial class BoardTests
 	// ---- items 4 and 5: no moves left, the out-of-moves window, play on ----
 
 	/// A mud stage's 30 moves run out (its goal percent never rises): swaps are refused, the rows jump,
-	/// the out-of-moves window opens; play on gives five moves for ten diamonds, and with fewer than ten
+	/// the out-of-moves window opens and holds the battle; play on gives five moves for ten diamonds, and with fewer than ten
 	/// opens the diamond shop and spends nothing.
 	[Fact]
 	public void B10_TheLastMoveSpentOpensTheOutOfMovesWindowWherePlayOnBuysFiveMoves()
@@ -203,11 +203,17 @@ public partial class BoardTests
 		Assert.Null(Play.Find("OutMovesWindow(Clone)"));		// the rows jump first
 		Play.Fast(70);
 		Assert.NotNull(Play.Find("OutMovesWindow(Clone)"));
+		// The battle waits for the answer: a minute on its clock brings no wave until play goes on.
+		string wave = Play.Label("WaveLabel");
+		E._gameStartTime = E._gameStartTime.AddSeconds(-60);
+		Play.Fast(5);
+		Assert.Equal(wave, Play.Label("WaveLabel"));
 		Play.Do("click PlayOnButton");
 		Assert.Equal(5, UserManager.GetInstance().Diamonds);
 		Assert.Equal("5", Moves());
 		Play.Fast(1);
 		Assert.Null(Play.Find("OutMovesWindow(Clone)"));
+		Assert.NotEqual(wave, Play.Label("WaveLabel"));
 
 		for (int i = 4; i >= 0; i--)
 		{
