@@ -887,7 +887,7 @@ public partial class GameEngine : MonoBehaviour
 		   }
 		 
 		   ResetBackgroundBlockFlags();
-		   // The board has settled: the goals counted on it (the monsters ...) are shown as they stand.
+		   // The board has settled: the goals counted on it (the monsters left) are shown as they stand.
 		   GameTopBannerView.GetInstance().UpdateTargetObj();
 		   
   		   // A new clear starts another cascade, so the view move, slide and pending fruit checks
