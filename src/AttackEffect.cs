@@ -84,9 +84,9 @@ public class AttackEffect : MonoBehaviour
             case 3:
 	            effect = Instantiate(attackEffectMetalPrefab) as GameObject;
                 break;
-            // Type 4 has no prefab here, and the wood prefab is never used, so type 4 shows
-            // nothing.
+            // Type 4 uses the wood prefab.
             case 4:
+	            effect = Instantiate(attackEffectWoodPrefab) as GameObject;
                 break;
             case 5:
 	            effect = Instantiate(attackEffectStonePrefab) as GameObject;
