@@ -97,7 +97,8 @@ public class BattleStageManager
 	/// </summary>
 	public void CheckNextWaveEnemy (float seconds)
 	{
-		if (nextWaveIndex <= totalWaveNum && seconds >= waveStartTime [nextWaveIndex-1]) {
+		if (nextWaveIndex <= totalWaveNum && seconds >= waveStartTime [nextWaveIndex-1]
+			&& (nextWaveIndex == 1 || nextEnemyIndex > waveEnemyNumber [nextWaveIndex - 2])) {
 			
 			BattleEngine.GetInstance ().ShowBattleMessage ("Wave " + nextWaveIndex + " is coming!");
 			nextWaveIndex++;

@@ -362,6 +362,25 @@ public class BattleTests
 		Play.NoErrors();
 	}
 
+	/// After a minute in the pause menu (the battle's clock is the wall clock) every wave is due at once,
+	/// and each wave's enemies are still born, one a frame, before the next wave comes.
+	[Fact]
+	public void EnemiesOfWavesDueAtOnceAreAllBorn()
+	{
+		EnterBattle(1, 3);
+		Play.Do("click PauseButton");
+		GameEngine.GetInstance()._gameStartTime = GameEngine.GetInstance()._gameStartTime.AddSeconds(-60);
+		Play.Do("click ResumeButton");
+		for (int i = 0; i < 200 && !BattleStageManager.GetInstance().NoMoreEnemy(); i++)
+		{
+			if (Play.Find("EnemyDescWindow(Clone)") != null) Play.Do("click EnemyDescWindow(Clone)/CloseButton");
+			Play.Fast(1);
+		}
+		int[] born = (int[])typeof(BattleStageManager).GetField("waveEnemyNumber", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(BattleStageManager.GetInstance());
+		Assert.Equal(born.Sum(), All<CDEnemyUnit>().Length);
+		Play.NoErrors();
+	}
+
 	// ---- rules: victory and failure ----
 
 	/// The enemies reach the base before the battle is won (C7 wins with the base whole, for 5 stars).
