@@ -165,6 +165,9 @@ public class ExpManager
     public void ResetRecords()
     {
         //重置经验记录
+        this._exp = 0;
+        this._level = 1;
+        this._userInterfaceLevel = 1;
         PlayerPrefs.SetInt(EXP_RECORD, 0);
         
         //重置提示等级
