@@ -164,7 +164,7 @@ public partial class GameEngine : MonoBehaviour {
                 _data[i, j] = temp;
 
                 // swith up
-                if (i < row - 1)
+                if (i < row - 1 && i + 1 < _currentWindowStartRow + 8)
                 {
                     _data[i, j] = _data[i + 1, j];
                     if ( !StageManager.GetInstance().BackgroundBlockChain(i+1,j) 
