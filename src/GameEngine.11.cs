@@ -296,10 +296,12 @@ public partial class GameEngine : MonoBehaviour {
         {
 
             StageManager.GetInstance().SetBackgroundGold(xCo, yCo);
-            UISprite uiSprite = _backgroundBlock[xCo, yCo].GetComponent(typeof(UISprite)) as UISprite;
-            uiSprite.spriteName = "cubeBackground1";
-            uiSprite.alpha = 1f;
-            uiSprite.MarkAsChanged();
+            if (_backgroundBlock[xCo, yCo] != null) {
+                UISprite uiSprite = _backgroundBlock[xCo, yCo].GetComponent(typeof(UISprite)) as UISprite;
+                uiSprite.spriteName = "cubeBackground1";
+                uiSprite.alpha = 1f;
+                uiSprite.MarkAsChanged();
+            }
 
             MusicManager.GetInstance().PlaySE(2, 100, 3);
         } else if (StageManager.GetInstance().BackgroundBlockWall2(xCo, yCo))
