@@ -273,6 +273,7 @@ public partial class GameEngine : MonoBehaviour
                     NotifySplashAt(g.GetCOX(), g.GetCOY()); // background only
 
                 g.DestroyMeByPower();
+                backgroundBlockDestroyFlag[xCo, yCo] = true;
 
                 // Stamp the time of the last booster clear. The break below makes sure at most one
                 // cube per cell is destroyed.
