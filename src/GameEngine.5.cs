@@ -745,7 +745,7 @@ public partial class GameEngine : MonoBehaviour
 			DestroyCubeEx(xCo, yCo, cubeScripte, listIndex ++);
 			
 			tmpCCInitCO = xCo - 1;
-			while(tmpCCInitCO >= 0)
+			while(tmpCCInitCO >= _currentWindowStartRow)
 			{
 				if(IsCubeOfTypeExDestroying(tmpCCInitCO, yCo, tmpRes))
 				{
