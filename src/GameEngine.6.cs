@@ -1055,7 +1055,7 @@ public partial class GameEngine : MonoBehaviour
         // Only cells that hold a shadow sprite are tinted.
         if (_backgroundShadowBlock[xCo, yCo] != null)
         {
-            _backgroundShadowBlock[xCo, yCo].color = new Color(0, 0.5f, 0.1f, 0.75f);
+            _backgroundShadowBlock[xCo, yCo].color = _enable ? new Color(0, 0.5f, 0.1f, 0.75f) : Color.clear;
         }
     }
 
