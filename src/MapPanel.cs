@@ -89,7 +89,7 @@ public class MapPanel : MonoBehaviour
 
     public void UpdateStageVisibility()
     {
-        for (int i = 0; i < STAGE_NUM; i++)
+        for (int i = 0; i < stageNum; i++)
         {
             // Stage y plus panel y is the stage's offset from the view centre, since GoStage moves
             // the panel to -y.
@@ -128,7 +128,7 @@ public class MapPanel : MonoBehaviour
     /// </summary>
     public Vector3 GetStagePosition(int targetStage)
     {
-        if (targetStage < 1 || targetStage > STAGE_NUM)
+        if (targetStage < 1 || targetStage > stageNum)
         {
             Debug.Log("MapPanel   GetStagePosition  000");
             return new Vector3(0, 0, 0);
@@ -192,7 +192,7 @@ public class MapPanel : MonoBehaviour
 
     public void UpdateStageStatus(int stage)
     {
-        if (stage < 1 || stage > STAGE_NUM)
+        if (stage < 1 || stage > stageNum)
         {
             return;
         }
