@@ -267,6 +267,9 @@ public class MessageWindow : MonoBehaviour
             if (_bannerIndex > BANNER_FRAME_MAX) {
                 _showBanner = false;		
                 CloseStageTargetBanner();
+                if (_timedFlag) {
+                    CloseTrainingBanner();
+                }
             }
         }
         // The splash-time banner uses a fixed limit of 27 frames, about 0.45 s at 60 fps, counted
@@ -850,6 +853,7 @@ public class MessageWindow : MonoBehaviour
         messageLabel.text = text;
         
         _trainingWindow.transform.localPosition = new Vector3(targetX, targetY, MESSAGE_WINDOW_Z_ORDER_TRAINING);
+        OnTrainingInComplete2();
     }
     
     /// <summary>
@@ -875,6 +879,7 @@ public class MessageWindow : MonoBehaviour
         messageLabel.text = text;
         
         _trainingWindow.transform.localPosition = new Vector3(targetX, targetY, MESSAGE_WINDOW_Z_ORDER_TRAINING);
+        OnTrainingInComplete2();
     }
         
     /// <summary>
@@ -893,8 +898,8 @@ public class MessageWindow : MonoBehaviour
     }
     
     /// <summary>
-    /// Reuses the stage target banner countdown, so when the count runs out Update calls
-    /// CloseStageTargetBanner, not CloseTrainingBanner.
+    /// Reuses the stage target banner countdown. When the count runs out Update calls
+    /// CloseStageTargetBanner and, for a timed banner, CloseTrainingBanner.
     /// </summary>
     void OnTrainingInComplete2() {
         if (_timedFlag) {

@@ -278,6 +278,9 @@ public class BattleTests
 		Assert.Null(Play.Find("ReviveWindow(Clone)"));
 		Assert.Equal("You Failed! Don't worry! You will not lose you life in the first one hour!", Play.Label("TrainingBanner(Clone)/message"));
 		Assert.True(LifeManager.GetInstance().IsFirstFailedTrained());
+		// The hint is timed: its countdown closes it.
+		Play.Fast(MessageWindow.BANNER_FRAME_MAX + 1);
+		Assert.Null(Play.Find("TrainingBanner(Clone)"));
 
 		int reports = Umeng.GA.Calls.Count(c => c == "FailLevel Level 45");
 		Play.Do("click StageFailedWindow(Clone)/" + button);
