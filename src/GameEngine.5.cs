@@ -258,9 +258,9 @@ public partial class GameEngine : MonoBehaviour
 			_powerPanel.transform.localPosition = new Vector3(leftRightGap/2.0f - ((float)leftGap) * tileWidth, 0.0f, -6.0f);
 			_gameParticleObjs.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 		}		
-		if(StageManager.GetInstance().StageMode == 3 || StageManager.GetInstance().StageMode == 4)
+		if(StageManager.GetInstance().StageMode == StageManager.STAGE_MODE_GATHER || StageManager.GetInstance().StageMode == StageManager.STAGE_MODE_DIAMOND)
 			GenerateGatherType();
-		if(StageManager.GetInstance().StageMode == 4 || StageManager.GetInstance().IsGatherDiamond())
+		if(StageManager.GetInstance().StageMode == StageManager.STAGE_MODE_DIAMOND || StageManager.GetInstance().IsGatherDiamond())
 		{
 			GenerateDiamondPos();
 		}
@@ -422,7 +422,7 @@ public partial class GameEngine : MonoBehaviour
 		// StageManager.DiamondNum reaches the target.
 		if(!InState(1) && xCo == StageManager.GetInstance().GetToppestRow() && !StageManager.GetInstance().IsDiamondForbiddenBirthInColum(yCo) )
 		{
-			if(StageManager.GetInstance().StageMode == 4 || StageManager.GetInstance().IsGatherDiamond())
+			if(StageManager.GetInstance().StageMode == StageManager.STAGE_MODE_DIAMOND || StageManager.GetInstance().IsGatherDiamond())
 			if( _currentDiamondNum + StageManager.GetInstance().DiamondNum < StageManager.GetInstance().TargetDiamondNum)
 			{
 				// The first diamond is always placed. The second has a 1 in 20 chance per spawn,
