@@ -214,7 +214,7 @@ public partial class GameEngine : MonoBehaviour
 		
 		// State 1 marks the initial fill, during which GenerateRandomType avoids ready-made runs
 		// of three and places no diamonds.
-		ToState(1);
+		ToState(GAME_STATE_INIT);
 
 		
 		// The start time is kept when a level is restarted while still playing.
@@ -386,7 +386,7 @@ public partial class GameEngine : MonoBehaviour
 	{
 		// Random.Range with ints excludes the upper bound, so this yields 1.._cubeTypeCount.
 		int cubeType = UnityEngine.Random.Range(1, _cubeTypeCount + 1);
-		if(InState(1))
+		if(InState(GAME_STATE_INIT))
 		{
 			int tmpTypeOne = -1;
 			int tmpTypeTwo = -1;
@@ -420,7 +420,7 @@ public partial class GameEngine : MonoBehaviour
 		// Diamonds are only spawned after the initial fill, only in the top row, and only in
 		// columns where they may be born. They stop once the count here plus
 		// StageManager.DiamondNum reaches the target.
-		if(!InState(1) && xCo == StageManager.GetInstance().GetToppestRow() && !StageManager.GetInstance().IsDiamondForbiddenBirthInColum(yCo) )
+		if(!InState(GAME_STATE_INIT) && xCo == StageManager.GetInstance().GetToppestRow() && !StageManager.GetInstance().IsDiamondForbiddenBirthInColum(yCo) )
 		{
 			if(StageManager.GetInstance().StageMode == StageManager.STAGE_MODE_DIAMOND || StageManager.GetInstance().IsGatherDiamond())
 			if( _currentDiamondNum + StageManager.GetInstance().DiamondNum < StageManager.GetInstance().TargetDiamondNum)
