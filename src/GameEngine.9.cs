@@ -345,7 +345,7 @@ public partial class GameEngine : MonoBehaviour
 					  && !StageManager.GetInstance().BackgroundBlockWall(xCo-1,yCo-1)
 					  && !IsCubeBug(xCo-1,yCo-1)
 					  && !StageManager.GetInstance().BackgroundBlockTrappedInMudFruit(xCo-1,yCo-1)
-					  && !InState(1)
+					  && !InState(GAME_STATE_INIT)
 					  && IsValidXY(xCo-1,yCo-1))
 					{
 					   // A diagonal slide reassigns the cube to the lower neighbour and returns,
@@ -368,7 +368,7 @@ public partial class GameEngine : MonoBehaviour
 				//那就可以立即的滑倒左边格子中
 				if( DoNotHaveCubesAbove(xCo-1,yCo-1)  
 				  && !HaveCubeWithTarget(xCo-1,yCo-1)
-				  && !InState(1)
+				  && !InState(GAME_STATE_INIT)
 				  && IsValidXY(xCo-1,yCo-1)
 					)
 				{
@@ -393,7 +393,7 @@ public partial class GameEngine : MonoBehaviour
 					   && !StageManager.GetInstance().BackgroundBlockWall(xCo-1,yCo+1)
 					   && !StageManager.GetInstance().BackgroundBlockTrappedInMudFruit(xCo-1,yCo+1)
 					   && !IsCubeBug(xCo-1,yCo+1)
-					   && !InState(1)
+					   && !InState(GAME_STATE_INIT)
 					   && IsValidXY(xCo-1,yCo+1)
 					   )
 					{
@@ -415,7 +415,7 @@ public partial class GameEngine : MonoBehaviour
 				//那就可以立即的滑倒右边格子中
 				if( DoNotHaveCubesAbove(xCo-1,yCo+1)
 				  && !HaveCubeWithTarget(xCo-1,yCo+1)
-				  && !InState(1)
+				  && !InState(GAME_STATE_INIT)
 				  && IsValidXY(xCo-1,yCo+1)
 					)
 				{
@@ -449,7 +449,7 @@ public partial class GameEngine : MonoBehaviour
 					   && !StageManager.GetInstance().BackgroundBlockWall(xCo-1,yCo+1)
 					   && !StageManager.GetInstance().BackgroundBlockTrappedInMudFruit(xCo-1,yCo+1)
 					   && !IsCubeBug(xCo-1,yCo+1)
-					   && !InState(1)
+					   && !InState(GAME_STATE_INIT)
 					   && IsValidXY(xCo-1,yCo+1))
 					{
 					   GameCube script =  cube.GetComponent(typeof(GameCube)) as GameCube;
@@ -470,7 +470,7 @@ public partial class GameEngine : MonoBehaviour
 				//那就可以立即的滑倒右边格子中
 				if( DoNotHaveCubesAbove(xCo-1,yCo+1)
 				  && !HaveCubeWithTarget(xCo-1,yCo+1)
-				  && !InState(1)
+				  && !InState(GAME_STATE_INIT)
 				  && IsValidXY(xCo-1,yCo+1)
 					)
 				{
@@ -496,7 +496,7 @@ public partial class GameEngine : MonoBehaviour
 					   && !StageManager.GetInstance().BackgroundBlockWall(xCo-1,yCo-1)
 					   && !StageManager.GetInstance().BackgroundBlockTrappedInMudFruit(xCo-1,yCo-1)
 					   && !IsCubeBug(xCo-1,yCo-1)
-					   && !InState(1)
+					   && !InState(GAME_STATE_INIT)
 					   && IsValidXY(xCo-1,yCo-1)
 					   )
 					{
@@ -518,7 +518,7 @@ public partial class GameEngine : MonoBehaviour
 				//那就可以立即的滑倒左边格子中
 				if( DoNotHaveCubesAbove(xCo-1,yCo-1)
 				  && !HaveCubeWithTarget(xCo-1,yCo-1)
-				  && !InState(1)
+				  && !InState(GAME_STATE_INIT)
 				  && IsValidXY(xCo-1,yCo-1)
 					)
 				{
@@ -863,7 +863,7 @@ public partial class GameEngine : MonoBehaviour
 		
 		//防止在进行power cube移动中进行投放
 		//解决在冰冻的情况下，宝石不往下掉的问题
-		if(!InState(1))
+		if(!InState(GAME_STATE_INIT))
 		{
 		   CheckEmptyCubeAll();
 		}
