@@ -503,7 +503,7 @@ public partial class GameEngine : MonoBehaviour
 		
 		// Level fill: in state 1, each frame places a whole row, walking cells left to right, and
 		// moves to state 2 after the last row. A game destroyed mid-fill (GameDestroy) fills no more.
-		if(InState(1) && _gamePlaying)
+		if(InState(GAME_STATE_INIT) && _gamePlaying)
 		{
 			if(_gameInitFrameIndex % 1 == 0)
 			{
