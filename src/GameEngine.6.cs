@@ -584,8 +584,8 @@ public partial class GameEngine : MonoBehaviour
     {
         // Trapped credits apply only in stage modes 6 and 8 and the two gather-rescue modes. In
         // any other mode this does nothing.
-        if (StageManager.GetInstance().StageMode != 6 &&
-            StageManager.GetInstance().StageMode != 8 &&
+        if (StageManager.GetInstance().StageMode != StageManager.STAGE_MODE_RESCUE &&
+            StageManager.GetInstance().StageMode != StageManager.STAGE_MODE_RESCUE_FROM_MUD &&
             !StageManager.GetInstance().IsGatherRescue() && !StageManager.GetInstance().IsGatherRescueInMud())
         {
             return;
@@ -607,8 +607,8 @@ public partial class GameEngine : MonoBehaviour
     private void SetCubeCredits()
     {
         // Same mode gate as UpdateCubeCredits.
-        if (StageManager.GetInstance().StageMode != 6 &&
-            StageManager.GetInstance().StageMode != 8 &&
+        if (StageManager.GetInstance().StageMode != StageManager.STAGE_MODE_RESCUE &&
+            StageManager.GetInstance().StageMode != StageManager.STAGE_MODE_RESCUE_FROM_MUD &&
             !StageManager.GetInstance().IsGatherRescue() && !StageManager.GetInstance().IsGatherRescueInMud())
         {
             return;
