@@ -208,7 +208,7 @@ public partial class GameEngine : MonoBehaviour {
 
     private void UpdateFruitNumDragged(int count)
     {
-        if (StageManager.GetInstance().StageMode != 9)
+        if (StageManager.GetInstance().StageMode != StageManager.STAGE_MODE_COLOR_SQE)
         {
             return;
         }
@@ -223,7 +223,7 @@ public partial class GameEngine : MonoBehaviour {
 
     private void ShowFruitNumDragged(float x11, float y11)
     {
-        if (StageManager.GetInstance().StageMode != 9)
+        if (StageManager.GetInstance().StageMode != StageManager.STAGE_MODE_COLOR_SQE)
         {
             return;
         }
