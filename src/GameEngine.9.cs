@@ -96,7 +96,7 @@ public partial class GameEngine : MonoBehaviour
 		
 		// The sun check runs in every stage, but trapped fruits move only in stage mode 6 or
 		// gather-rescue stages.
-		if(StageManager.GetInstance().StageMode != 6 && !StageManager.GetInstance().IsGatherRescue())
+		if(StageManager.GetInstance().StageMode != StageManager.STAGE_MODE_RESCUE && !StageManager.GetInstance().IsGatherRescue())
 		{
 			return;
 		}
