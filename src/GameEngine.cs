@@ -522,7 +522,7 @@ public partial class GameEngine : MonoBehaviour
 						// In diamond modes the top row cell at _nextDiamondPos is forced to a
 						// diamond, and the diamond count rises only when the type was not one
 						// already.
-						if(StageManager.GetInstance().StageMode == 4 || StageManager.GetInstance().IsGatherDiamond())
+						if(StageManager.GetInstance().StageMode == StageManager.STAGE_MODE_DIAMOND || StageManager.GetInstance().IsGatherDiamond())
 						{
 							if(_gameInitIndexX == StageManager.GetInstance().GetToppestRow()
 								&& _gameInitIndexY== _nextDiamondPos
