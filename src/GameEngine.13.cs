@@ -206,7 +206,7 @@ public partial class GameEngine : MonoBehaviour {
                 if (cubeScript.GetCOY() == yCo 
                     && cubeScript.GetCOX() > xCo)                    
                 {
-                    if (cubeScript.Trapped && cubeScript.TrappedType == 2)
+                    if (cubeScript.Trapped && cubeScript.TrappedType == CUBE_TRAPPED_NONBREAKABLESMALL)
                     {
                         continue;
                     }
@@ -565,7 +565,7 @@ public partial class GameEngine : MonoBehaviour {
             return false;
         }
 
-        if (cubeScript.Trapped && cubeScript.TrappedType == 2)
+        if (cubeScript.Trapped && cubeScript.TrappedType == CUBE_TRAPPED_NONBREAKABLESMALL)
         {
             return false;
         }
@@ -836,7 +836,7 @@ public partial class GameEngine : MonoBehaviour {
                 // Only cubes that really sit in this column above xCo are moved.
                 if (cubeScript.GetCOY() == yCo && cubeScript.GetCOX() >xCo && cubeScript.GetCOX()<row)
                 {
-                    if (cubeScript.Trapped && cubeScript.TrappedType == 2)
+                    if (cubeScript.Trapped && cubeScript.TrappedType == CUBE_TRAPPED_NONBREAKABLESMALL)
                     {
                         continue;
                     }
