@@ -267,7 +267,7 @@ public partial class GameEngine : MonoBehaviour {
 		if(yCo<0 || yCo>=colum) return false;
 		if (cubesTypeReflection [xCo, yCo] <= 0)
 			return false;
-		if (cubesScriptReflection [xCo, yCo].Trapped && cubesScriptReflection [xCo, yCo].TrappedType == 2)
+		if (cubesScriptReflection [xCo, yCo].Trapped && cubesScriptReflection [xCo, yCo].TrappedType == CUBE_TRAPPED_NONBREAKABLESMALL)
 			return true;
 		return false;
 	}
