@@ -683,7 +683,7 @@ public partial class GameEngine : MonoBehaviour {
         int newCoY = script2.GetCOY();
 
         // A fruit with TrappedType 2 never swaps.
-        if (script2.TrappedType == 2)
+        if (script2.TrappedType == CUBE_TRAPPED_NONBREAKABLESMALL)
             return;
 
         // Each cube takes the other's old coordinates; both moves use StartMoveSlow, and
