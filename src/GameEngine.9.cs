@@ -1068,7 +1068,7 @@ public partial class GameEngine : MonoBehaviour
 		
 		GameCube TempCubeScript = _cubeData[xCo,yCo].GetComponent(typeof(GameCube)) as GameCube;
 		//fruit在trap中的特殊判定
-		if(TempCubeScript.Trapped&&TempCubeScript.TrappedType==2)
+		if(TempCubeScript.Trapped&&TempCubeScript.TrappedType==CUBE_TRAPPED_NONBREAKABLESMALL)
 		{
 			return returnFlag;
 		}
