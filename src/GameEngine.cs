@@ -629,14 +629,14 @@ public partial class GameEngine : MonoBehaviour
 							{
 								_trappedFruit1 = oneCube;
 								_trappedFruit1Type = cubeType;
-								gameCube.TrappedType = 2;
+								gameCube.TrappedType = CUBE_TRAPPED_NONBREAKABLESMALL;
 								gameCube.TargetTrappedCredit = StageManager.GetInstance().GetRescueCredit(1);
 							}
 							else
 							{
 								_trappedFruit2 = oneCube;
 								_trappedFruit2Type = cubeType;
-								gameCube.TrappedType = 2;
+								gameCube.TrappedType = CUBE_TRAPPED_NONBREAKABLESMALL;
 								gameCube.TargetTrappedCredit = StageManager.GetInstance().GetRescueCredit(2);
 							}
 							gameCube.TrappedCredit = 0;
