@@ -167,8 +167,8 @@ public partial class GameEngine : MonoBehaviour {
 			                                 targetWall.transform.localPosition.y,
 			                                 targetWall.transform.localPosition.z);
 			
-			// The mud sprite stays on the board and its NGUI depth is set to 10.
-			targetWall.depth = 10;
+			// The mud sprite stays on the board at NGUI depth GAME_BACKGROUND_SPLASH_GAP (10).
+			targetWall.depth = GAME_BACKGROUND_SPLASH_GAP;
 			
 			GameObject effect2 = GameObject.Instantiate( DestroyWallEffectPrefab ) as GameObject;
 			effect2.transform.parent = _gamePanel.transform;
@@ -194,7 +194,7 @@ public partial class GameEngine : MonoBehaviour {
 			                                 targetWall.transform.localPosition.y,
 			                                 targetWall.transform.localPosition.z);
 			
-			targetWall.depth = 10;
+			targetWall.depth = GAME_BACKGROUND_SPLASH_GAP;
 			
 			GameObject effect2 = GameObject.Instantiate( DestroyWallEffectPrefab ) as GameObject;
 			effect2.transform.parent = _gamePanel.transform;
@@ -220,7 +220,7 @@ public partial class GameEngine : MonoBehaviour {
 			                                 targetWall.transform.localPosition.y,
 			                                 targetWall.transform.localPosition.z);
 			
-			targetWall.depth = 10;
+			targetWall.depth = GAME_BACKGROUND_SPLASH_GAP;
 			
 			GameObject effect2 = GameObject.Instantiate( DestroyWallEffectPrefab ) as GameObject;
 			effect2.transform.parent = _gamePanel.transform;
