@@ -843,7 +843,7 @@ public partial class GameEngine : MonoBehaviour
 	{
 		// Converts the scroll row into a board row counted from 8; r must end up inside 0 to
 		// row-1.
-		r = (int)(8 - r);
+		r = 8 - r;
 		for(int j=0;j<colum;j++)
 		{
 			if(_cubeData[r,j] == null)
