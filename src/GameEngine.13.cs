@@ -535,9 +535,7 @@ public partial class GameEngine : MonoBehaviour {
             return null;
         }
 
-        GameCube cubeScript = _cubeData[xCo, yCo].GetComponent(typeof(GameCube)) as GameCube;
-
-        return cubeScript;
+        return _cubeData[xCo, yCo].GetComponent(typeof(GameCube)) as GameCube;
     }
 
     /// <summary>
