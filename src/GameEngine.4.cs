@@ -346,8 +346,7 @@ public partial class GameEngine : MonoBehaviour
 			cubePowerObj=null;
 			// A new random direction is picked for the next level-1 bomb, and MoveCubePowerTo uses
 			// it to rotate the next bomb sprite.
-			int ii=UnityEngine.Random.Range(0,2);
-			_cubePower1Direction=ii;
+			_cubePower1Direction=UnityEngine.Random.Range(0,2);
 
 			MusicManager.GetInstance().PlaySE(11,100,2);
 
