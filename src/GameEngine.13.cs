@@ -1016,7 +1016,7 @@ public partial class GameEngine : MonoBehaviour {
                 UnityEngine.Debug.Log("FallOneLevel   HaveCubeWithTarget=" + HaveCubeWithTarget(row - 1 - count, yCo));
             }
 
-            GameCube ccc;
+            GameCube newCubeScript;
             if (GetInstance().CanTouchToppestRow(yCo))
             { 
                 // A single cube is spawned at the highest free cell. With row = 9 and count = 0
@@ -1041,11 +1041,11 @@ public partial class GameEngine : MonoBehaviour {
                         cubeInstance.transform.localPosition = new Vector3((yCo + 1) * tileWidth - tileWidth / 2, row * tileHeight + tileHeight / 2 + 100f, 0);
                     }
 
-                    ccc = cubeInstance.GetComponent(typeof(GameCube)) as GameCube;
-                    ccc.SetGameCoordinate(row - 1 - count, yCo);
-                    ccc.StartMove(1f);
+                    newCubeScript = cubeInstance.GetComponent(typeof(GameCube)) as GameCube;
+                    newCubeScript.SetGameCoordinate(row - 1 - count, yCo);
+                    newCubeScript.StartMove(1f);
 
-                    ccc.SetCubeType(cubeType, false);
+                    newCubeScript.SetCubeType(cubeType, false);
 
                     //Cube具备下落的能力
                     AddFalling(cubeInstance);
