@@ -85,12 +85,12 @@ public partial class GameEngine : MonoBehaviour {
         if (speciallog)
         {
             string logstring;
-            bool nn;
+            bool noCubesAbove;
             
             logstring = "FallNLevel   DoNotHaveCubesAbove(xCo,yCo)=";
 
-            nn = DoNotHaveCubesAbove(xCo, yCo);
-            logstring = logstring + nn.ToString();
+            noCubesAbove = DoNotHaveCubesAbove(xCo, yCo);
+            logstring = logstring + noCubesAbove.ToString();
             Debug.Log(logstring);
         }
 
