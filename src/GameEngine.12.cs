@@ -145,8 +145,8 @@ public partial class GameEngine : MonoBehaviour {
 			// is destroyed.
 			GameObject.Destroy(targetWall.gameObject);
 			
-			UISprite m_obj = (effect.GetComponent(typeof(UISprite))) as UISprite;
-			m_obj.spriteName = "splitMushroom";
+			UISprite effectSprite = (effect.GetComponent(typeof(UISprite))) as UISprite;
+			effectSprite.spriteName = "splitMushroom";
 			MusicManager.GetInstance().PlaySE(1, GAME_BACKGROUND_SPLASH_GAP, 1);
 			
 			// A fully cleared mushroom leaves a blank cell and reports a destroyed wall. The mud
@@ -175,8 +175,8 @@ public partial class GameEngine : MonoBehaviour {
 			effect2.transform.position = new Vector3 (targetWall.transform.position.x + MyUIRoot.GetInstance().PixelDist * tileWidth/2, targetWall.transform.position.y + MyUIRoot.GetInstance().PixelDist * tileHeight/2, targetWall.transform.position.z - 0.01f);
 			effect2.transform.localScale = new Vector3(GetInstance().tileWidth, GetInstance().tileHeight, 1.0f);
 			
-			UISprite m_obj = (effect2.GetComponent(typeof(UISprite))) as UISprite;
-			m_obj.spriteName = "splitMushroom";
+			UISprite effectSprite = (effect2.GetComponent(typeof(UISprite))) as UISprite;
+			effectSprite.spriteName = "splitMushroom";
 			MusicManager.GetInstance().PlaySE(1, GAME_BACKGROUND_SPLASH_GAP, 1);
 			
 			this.NotifyMushroomDestroyed(xCo, yCo, xCo, yCo);
@@ -201,8 +201,8 @@ public partial class GameEngine : MonoBehaviour {
 			effect2.transform.position = new Vector3 (targetWall.transform.position.x + MyUIRoot.GetInstance().PixelDist * tileWidth/2, targetWall.transform.position.y + MyUIRoot.GetInstance().PixelDist * tileHeight/2, targetWall.transform.position.z - 0.01f);
 			effect2.transform.localScale = new Vector3(GetInstance().tileWidth, GetInstance().tileHeight, 1.0f);
 			
-			UISprite m_obj = (effect2.GetComponent(typeof(UISprite))) as UISprite;
-			m_obj.spriteName = "splitMushroom";
+			UISprite effectSprite = (effect2.GetComponent(typeof(UISprite))) as UISprite;
+			effectSprite.spriteName = "splitMushroom";
 			MusicManager.GetInstance().PlaySE(1, GAME_BACKGROUND_SPLASH_GAP, 1);
 			
 			this.NotifyMushroomDestroyed(xCo, yCo, xCo, yCo);
@@ -227,8 +227,8 @@ public partial class GameEngine : MonoBehaviour {
 			effect2.transform.position = new Vector3 (targetWall.transform.position.x + MyUIRoot.GetInstance().PixelDist * tileWidth/2, targetWall.transform.position.y + MyUIRoot.GetInstance().PixelDist * tileHeight/2, targetWall.transform.position.z - 0.01f);
 			effect2.transform.localScale = new Vector3(GetInstance().tileWidth, GetInstance().tileHeight, 1.0f);
 			
-			UISprite m_obj = (effect2.GetComponent(typeof(UISprite))) as UISprite;
-			m_obj.spriteName = "splitMushroom";
+			UISprite effectSprite = (effect2.GetComponent(typeof(UISprite))) as UISprite;
+			effectSprite.spriteName = "splitMushroom";
 			MusicManager.GetInstance().PlaySE(1, GAME_BACKGROUND_SPLASH_GAP, 1);
 			
 			this.NotifyMushroomDestroyed(xCo, yCo, xCo, yCo);
