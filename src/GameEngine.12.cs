@@ -413,7 +413,7 @@ public partial class GameEngine : MonoBehaviour {
 			}
 			
 			
-			bool _swFlag = false;
+			bool blockerFound = false;
 			
 			// Walks upward from the row above xCo, one row per step, in the same column.
 			for (int ii = xCo + 1; ii < row; ii++)
@@ -434,7 +434,7 @@ public partial class GameEngine : MonoBehaviour {
 				// the cell by falling.
 				if (StageManager.GetInstance().BackgroundBlockWall(ii, yCo) || StageManager.GetInstance().BackgroundBlockTrappedInMudFruit(ii, yCo)  || IsCubeBug(ii, yCo) || StageManager.GetInstance().BackgroundBlockMushroomAll(ii, yCo))
 				{
-					_swFlag = true;
+					blockerFound = true;
 					break;
 				}
 				
@@ -453,7 +453,7 @@ public partial class GameEngine : MonoBehaviour {
 				}
 			}
 			
-			if (_swFlag == false)
+			if (blockerFound == false)
 			{
 				return true;
 			}
