@@ -367,7 +367,7 @@ public partial class GameEngine : MonoBehaviour {
 		bool selectablileChanged = false;
 		bool cubeAppeared = false;
 		switch(StageManager.GetInstance ().StageMode){
-		    case 2:
+		    case StageManager.STAGE_MODE_MUD_CLEAR:
 			    for (int i = row - 1; i >= 0; i--) {
 				    for (int j = 0; j < colum; j++) {
 					    if (StageManager.GetInstance ().BackgroundMud (i, j) || 
@@ -387,7 +387,7 @@ public partial class GameEngine : MonoBehaviour {
 			    }
                 break;
 
-            case 7:
+            case StageManager.STAGE_MODE_ENEMY:
                 for (int i = row - 1; i >= 0; i--) {
 					for (int j = 0; j < colum; j++) {
 						if(CubeEnemy1(i,j) || CubeEnemy2(i,j) || CubeEnemy3(i,j)){
@@ -403,7 +403,7 @@ public partial class GameEngine : MonoBehaviour {
 				}
                 break;
 
-            case 5:
+            case StageManager.STAGE_MODE_MUSHROOM:
                 for (int i = row - 1; i >= 0; i--) {
                     for (int j = 0; j < colum; j++) {
                         if (StageManager.GetInstance().BackgroundBlockMushroomAll(i, j)) {
