@@ -161,7 +161,7 @@ public partial class GameEngine : MonoBehaviour {
         // Only _data is cleared here. The cube is then dropped from allCubes before
         // NotifyDestroyCubes and FallOneLevel run.
         _data[xCo, yCo] = 0;
-        GameCube GameCube = cube.GetComponent(typeof(GameCube)) as GameCube;
+        GameCube cubeScript = cube.GetComponent(typeof(GameCube)) as GameCube;
 
         
         
@@ -177,7 +177,7 @@ public partial class GameEngine : MonoBehaviour {
         }
 
         // Bug, pig and flower cubes leave the background untouched, with no mud wear and no gold.
-        if (GameCube.IsBugCube() || GameCube.IsPigCube() || GameCube.IsFlowerCube()) {
+        if (cubeScript.IsBugCube() || cubeScript.IsPigCube() || cubeScript.IsFlowerCube()) {
         }
         else if (StageManager.GetInstance().BackgroundMud(lastX, lastY))
         {
@@ -344,7 +344,7 @@ public partial class GameEngine : MonoBehaviour {
     
     public void IncreaseFruitsOutputWithTargetByTarget(int xCo, int yCo)
     {
-        GameCube GameCube;
+        GameCube cubeScript;
 
         if (!_userCubesReflection)
         {
@@ -356,17 +356,17 @@ public partial class GameEngine : MonoBehaviour {
                     continue;
 
                 }
-                GameCube = cube.GetComponent(typeof(GameCube)) as GameCube;
+                cubeScript = cube.GetComponent(typeof(GameCube)) as GameCube;
                 // backgroundBlockDestroyFlag allows one boost per cell until the flag is cleared,
                 // so repeated hits on the same cell add nothing more.
-                if (GameCube.GetPrevX() == xCo && GameCube.GetPrevY() == yCo && !backgroundBlockDestroyFlag[xCo, yCo])
+                if (cubeScript.GetPrevX() == xCo && cubeScript.GetPrevY() == yCo && !backgroundBlockDestroyFlag[xCo, yCo])
                 {
 
                     // Adds 1 to OutputNum, or 2 when _output2Flag is set.
-                    GameCube.OutputNum++;
+                    cubeScript.OutputNum++;
                     if (_output2Flag)
                     {
-                        GameCube.OutputNum++;
+                        cubeScript.OutputNum++;
                     }
                     backgroundBlockDestroyFlag[xCo, yCo] = true;
                     return;
@@ -391,13 +391,13 @@ public partial class GameEngine : MonoBehaviour {
                 // finds a cube that has since fallen within that column.
                 if (cubesTypeReflection[i, yCo] > 0 && cubesScriptReflection[i, yCo] != null)
                 {
-                    GameCube = cubesScriptReflection[i, yCo];
-                    if (GameCube.GetPrevX() == xCo && GameCube.GetPrevY() == yCo && !backgroundBlockDestroyFlag[xCo, yCo])
+                    cubeScript = cubesScriptReflection[i, yCo];
+                    if (cubeScript.GetPrevX() == xCo && cubeScript.GetPrevY() == yCo && !backgroundBlockDestroyFlag[xCo, yCo])
                     {
-                        GameCube.OutputNum++;
+                        cubeScript.OutputNum++;
                         if (_output2Flag)
                         {
-                            GameCube.OutputNum++;
+                            cubeScript.OutputNum++;
                         }
                         backgroundBlockDestroyFlag[xCo, yCo] = true;
                         return ;
@@ -415,18 +415,18 @@ public partial class GameEngine : MonoBehaviour {
     /// </summary>
     public void IncreaseFruitsOutputWithTarget(int xCo, int yCo)
     {
-        GameCube GameCube;
+        GameCube cubeScript;
         if (!_userCubesReflection)
         {
             foreach (GameObject cube in allCubes)
             {
-                GameCube = cube.GetComponent(typeof(GameCube)) as GameCube;
-                if (GameCube.GetPrevX() == xCo && GameCube.GetPrevY() == yCo)
+                cubeScript = cube.GetComponent(typeof(GameCube)) as GameCube;
+                if (cubeScript.GetPrevX() == xCo && cubeScript.GetPrevY() == yCo)
                 {
-                    GameCube.OutputNum++;
+                    cubeScript.OutputNum++;
                     if (_output2Flag)
                     {
-                        GameCube.OutputNum++;
+                        cubeScript.OutputNum++;
                     }
                     return ;
                 }
@@ -449,13 +449,13 @@ public partial class GameEngine : MonoBehaviour {
             {
                 if (cubesTypeReflection[i, yCo] > 0 && cubesScriptReflection[i, yCo] != null)
                 {
-                    GameCube = cubesScriptReflection[i, yCo];
-                    if (GameCube.GetPrevX() == xCo && GameCube.GetPrevY() == yCo)
+                    cubeScript = cubesScriptReflection[i, yCo];
+                    if (cubeScript.GetPrevX() == xCo && cubeScript.GetPrevY() == yCo)
                     {
-                        GameCube.OutputNum++;
+                        cubeScript.OutputNum++;
                         if (_output2Flag)
                         {
-                            GameCube.OutputNum++;
+                            cubeScript.OutputNum++;
                         }
                         return ;
                     }
@@ -517,11 +517,11 @@ public partial class GameEngine : MonoBehaviour {
 
         if (cubesTypeReflection[xCo, yCo] > 0 && cubesScriptReflection[xCo, yCo] != null)
         {
-            GameCube GameCube = cubesScriptReflection[xCo, yCo];
+            GameCube cubeScript = cubesScriptReflection[xCo, yCo];
             // Only these four cube types react, and they are destroyed by power.
-            if (GameCube.GetCubeType() == 53 || GameCube.GetCubeType() == 54 || GameCube.GetCubeType() == 55 || GameCube.GetCubeType() == 56)
+            if (cubeScript.GetCubeType() == 53 || cubeScript.GetCubeType() == 54 || cubeScript.GetCubeType() == 55 || cubeScript.GetCubeType() == 56)
             {
-                GameCube.DestroyMeByPower();
+                cubeScript.DestroyMeByPower();
                 return;
             }
         }
@@ -530,7 +530,7 @@ public partial class GameEngine : MonoBehaviour {
 
     private void GrowFlowerWithTarget(int xCo, int yCo)
     {
-        GameCube GameCube;
+        GameCube cubeScript;
 
         // Without reflection the cube is matched by its previous cell. With reflection it is
         // matched by the cube now in (xCo, yCo).
@@ -539,13 +539,13 @@ public partial class GameEngine : MonoBehaviour {
 
             foreach (GameObject cube in allCubes)
             {
-                GameCube = cube.GetComponent(typeof(GameCube)) as GameCube;
-                if (GameCube.GetPrevX() == xCo && GameCube.GetPrevY() == yCo)
+                cubeScript = cube.GetComponent(typeof(GameCube)) as GameCube;
+                if (cubeScript.GetPrevX() == xCo && cubeScript.GetPrevY() == yCo)
                 {
 
-                    if (GameCube.GetCubeType() == 46 || GameCube.GetCubeType() == 47 || GameCube.GetCubeType() == 48)
+                    if (cubeScript.GetCubeType() == 46 || cubeScript.GetCubeType() == 47 || cubeScript.GetCubeType() == 48)
                     {
-                        GameCube.DestroyMeByPower();
+                        cubeScript.DestroyMeByPower();
                         return;
                     }
                 }
@@ -565,10 +565,10 @@ public partial class GameEngine : MonoBehaviour {
 
             if (cubesTypeReflection[xCo, yCo] > 0 && cubesScriptReflection[xCo, yCo] != null)
             {
-                GameCube = cubesScriptReflection[xCo, yCo];
-                if (GameCube.GetCubeType() == 46 || GameCube.GetCubeType() == 47 || GameCube.GetCubeType() == 48)
+                cubeScript = cubesScriptReflection[xCo, yCo];
+                if (cubeScript.GetCubeType() == 46 || cubeScript.GetCubeType() == 47 || cubeScript.GetCubeType() == 48)
                 {
-                    GameCube.DestroyMeByPower();
+                    cubeScript.DestroyMeByPower();
                 }
             }
         }
@@ -577,20 +577,20 @@ public partial class GameEngine : MonoBehaviour {
 
     private void DestroyBugWithTarget(int xCo, int yCo)
     {
-        GameCube GameCube;
+        GameCube cubeScript;
 
         if (!_userCubesReflection)
         {
 
             foreach (GameObject cube in allCubes)
             {
-                GameCube = cube.GetComponent(typeof(GameCube)) as GameCube;
-                if (GameCube.GetPrevX() == xCo && GameCube.GetPrevY() == yCo)
+                cubeScript = cube.GetComponent(typeof(GameCube)) as GameCube;
+                if (cubeScript.GetPrevX() == xCo && cubeScript.GetPrevY() == yCo)
                 {
 
-                    if (GameCube.GetCubeType() == 26)
+                    if (cubeScript.GetCubeType() == 26)
                     {
-                        GameCube.DestroyMe(0);
+                        cubeScript.DestroyMe(0);
 
                         return;
                     }
@@ -612,15 +612,15 @@ public partial class GameEngine : MonoBehaviour {
             // Only this path also removes type 57. The list search handles type 26 alone.
             if (cubesTypeReflection[xCo, yCo] > 0 && cubesScriptReflection[xCo, yCo] != null)
             {
-                GameCube = cubesScriptReflection[xCo, yCo];
-                if (GameCube.GetCubeType() == 26)
+                cubeScript = cubesScriptReflection[xCo, yCo];
+                if (cubeScript.GetCubeType() == 26)
                 {
-                    GameCube.DestroyMe(0);
+                    cubeScript.DestroyMe(0);
 
                 }
-                if (GameCube.GetCubeType() == 57)
+                if (cubeScript.GetCubeType() == 57)
                 {
-                    GameCube.DestroyMe(0);
+                    cubeScript.DestroyMe(0);
 
                 }
             }
@@ -638,41 +638,41 @@ public partial class GameEngine : MonoBehaviour {
             return;
         }
 
-        GameCube GameCube;
+        GameCube cubeScript;
         if (!_userCubesReflection)
         {
 
             foreach (GameObject cube in allCubes)
             {
-                GameCube = cube.GetComponent(typeof(GameCube)) as GameCube;
-                if (GameCube.GetPrevX() == xCo && GameCube.GetPrevY() == yCo)
+                cubeScript = cube.GetComponent(typeof(GameCube)) as GameCube;
+                if (cubeScript.GetPrevX() == xCo && cubeScript.GetPrevY() == yCo)
                 {
 
                     // Each call moves an enemy one step along 13 -> 14 -> CUBE_DAMAGE -> removed.
                     // The flag keeps a cell to one step until it is reset.
-                    if (GameCube.GetCubeType() == CUBE_DAMAGE)
+                    if (cubeScript.GetCubeType() == CUBE_DAMAGE)
                     {
                         // The background is blanked at the cube's current cell (GetCOX/GetCOY),
                         // which can differ from the hit cell once the cube has fallen.
-                        StageManager.GetInstance().SetBackgroundBlank(GameCube.GetCOX(), GameCube.GetCOY());
-                        GameCube.DestroyMe(0);
+                        StageManager.GetInstance().SetBackgroundBlank(cubeScript.GetCOX(), cubeScript.GetCOY());
+                        cubeScript.DestroyMe(0);
 
                         backgroundBlockDestroyFlag[xCo, yCo] = true;
                         return;
                     }
-                    else if (GameCube.GetCubeType() == 14)
+                    else if (cubeScript.GetCubeType() == 14)
                     {
-                        GameCube.ChangeCubeType(CUBE_DAMAGE);
+                        cubeScript.ChangeCubeType(CUBE_DAMAGE);
                         // _data must mirror the new type, or board queries that read _data still
                         // see the old one.
-                        _data[GameCube.GetCOX(), GameCube.GetCOY()] = CUBE_DAMAGE;
+                        _data[cubeScript.GetCOX(), cubeScript.GetCOY()] = CUBE_DAMAGE;
                         backgroundBlockDestroyFlag[xCo, yCo] = true;
                         return;
                     }
-                    else if (GameCube.GetCubeType() == 13)
+                    else if (cubeScript.GetCubeType() == 13)
                     {
-                        GameCube.ChangeCubeType(14);
-                        _data[GameCube.GetCOX(), GameCube.GetCOY()] = 14;
+                        cubeScript.ChangeCubeType(14);
+                        _data[cubeScript.GetCOX(), cubeScript.GetCOY()] = 14;
                         backgroundBlockDestroyFlag[xCo, yCo] = true;
                         return;
                     }
@@ -693,27 +693,27 @@ public partial class GameEngine : MonoBehaviour {
 
             if (cubesTypeReflection[xCo, yCo] > 0 && cubesScriptReflection[xCo, yCo] != null)
             {
-                GameCube = cubesScriptReflection[xCo, yCo];
+                cubeScript = cubesScriptReflection[xCo, yCo];
 
-                if (GameCube.GetCubeType() == CUBE_DAMAGE)
+                if (cubeScript.GetCubeType() == CUBE_DAMAGE)
                 {
-                    StageManager.GetInstance().SetBackgroundBlank(GameCube.GetCOX(), GameCube.GetCOY());
-                    GameCube.DestroyMe(0);
+                    StageManager.GetInstance().SetBackgroundBlank(cubeScript.GetCOX(), cubeScript.GetCOY());
+                    cubeScript.DestroyMe(0);
 
                     backgroundBlockDestroyFlag[xCo, yCo] = true;
                     return;
                 }
-                else if (GameCube.GetCubeType() == 14)
+                else if (cubeScript.GetCubeType() == 14)
                 {
-                    GameCube.ChangeCubeType(CUBE_DAMAGE);
-                    _data[GameCube.GetCOX(), GameCube.GetCOY()] = CUBE_DAMAGE;
+                    cubeScript.ChangeCubeType(CUBE_DAMAGE);
+                    _data[cubeScript.GetCOX(), cubeScript.GetCOY()] = CUBE_DAMAGE;
                     backgroundBlockDestroyFlag[xCo, yCo] = true;
                     return;
                 }
-                else if (GameCube.GetCubeType() == 13)
+                else if (cubeScript.GetCubeType() == 13)
                 {
-                    GameCube.ChangeCubeType(14);
-                    _data[GameCube.GetCOX(), GameCube.GetCOY()] = 14;
+                    cubeScript.ChangeCubeType(14);
+                    _data[cubeScript.GetCOX(), cubeScript.GetCOY()] = 14;
                     backgroundBlockDestroyFlag[xCo, yCo] = true;
                     return;
                 }
