@@ -426,7 +426,7 @@ public class BattleEngine : MonoBehaviour {
 	public CDMovableUnit GetArmyUnitInRadis(float cX, float cY, out float dis) {
 		bool inR = false;
 		dis = 101;
-		CDMovableUnit fmU = null;
+		CDMovableUnit nearest = null;
 		foreach(GameObject os in allArmies) {
 			CDMovableUnit u = os.GetComponent(typeof(CDMovableUnit)) as CDMovableUnit;
 			if (u.IsDied()) continue; // Skip the died one.
@@ -438,18 +438,18 @@ public class BattleEngine : MonoBehaviour {
 				// tie.
 				if (dis > d) {
 					dis = d;
-					fmU = u;
+					nearest = u;
 				}
 			}
 		}
-		return fmU;
+		return nearest;
 	}
 	
 	// Check if a position of X, Y is in any army's radis. Return the most closest unit. This function is used for enemy to confirm attack.
 	public CDMovableUnit GetArmyNoAttackUnitInRadis(float cX, float cY, out float dis) {
 		bool inR = false;
 		dis = 101;
-		CDMovableUnit fmU = null;
+		CDMovableUnit nearest = null;
 		foreach(GameObject os in allArmies) {
 			CDMovableUnit u = os.GetComponent(typeof(CDMovableUnit)) as CDMovableUnit;
 			// Units that already have attackers are skipped, which spreads enemies across free
@@ -462,18 +462,18 @@ public class BattleEngine : MonoBehaviour {
 				inR = true;
 				if (dis > d) {
 					dis = d;
-					fmU = u;
+					nearest = u;
 				}
 			}
 		}
-		return fmU;
+		return nearest;
 	}
 	
 	// Check if a position of X, Y is in any enemy's radis. Return the most closest enemy. This function is used for player's army attack.
 	public CDMovableUnit GetEnemyUnitInRadis(float cX, float cY, out float dis) {
 		bool inR = false;
 		dis = 101;
-		CDMovableUnit fmU = null;
+		CDMovableUnit nearest = null;
 		foreach(GameObject os in allEnemies) {
 			CDMovableUnit u = os.GetComponent(typeof(CDMovableUnit)) as CDMovableUnit;
 			if (u.IsDied()) continue; // Skip the died one.
@@ -483,18 +483,18 @@ public class BattleEngine : MonoBehaviour {
 				inR = true;
 				if (dis > d) {
 					dis = d;
-					fmU = u;
+					nearest = u;
 				}
 			}
 		}
-		return fmU;
+		return nearest;
 	}
 
 	// Check if a position of X, Y is in any enemy's radis. Return the most closest enemy. This function is used for player's army attack.
 	public CDMovableUnit GetEnemyNoAttackUnitInRadis(float cX, float cY, out float dis) {
 		bool inR = false;
 		dis = 101;
-		CDMovableUnit fmU = null;
+		CDMovableUnit nearest = null;
 		foreach(GameObject os in allEnemies) {
 			CDMovableUnit u = os.GetComponent(typeof(CDMovableUnit)) as CDMovableUnit;
 			if (u.GetAttackeeCount() > 0) continue; // Skip the attacking one.
@@ -505,18 +505,18 @@ public class BattleEngine : MonoBehaviour {
 				inR = true;
 				if (dis > d) {
 					dis = d;
-					fmU = u;
+					nearest = u;
 				}
 			}
 		}
-		return fmU;
+		return nearest;
 	}
 	
 	// Check if a position of X, Y is in any enemy's radis. Return the most closest enemy. This function is used for player's army attack.
 	public CDMovableUnit GetEnemyNoAttackNoWatchedUnitInRadis(float cX, float cY, out float dis) {
 		bool inR = false;
 		dis = 101;
-		CDMovableUnit fmU = null;
+		CDMovableUnit nearest = null;
 		foreach(GameObject os in allEnemies) {
 			CDMovableUnit u = os.GetComponent(typeof(CDMovableUnit)) as CDMovableUnit;
 			if (u.GetAttackeeCount() > 0) continue; // Skip the attacking one.
@@ -530,28 +530,28 @@ public class BattleEngine : MonoBehaviour {
 				inR = true;
 				if (dis > d) {
 					dis = d;
-					fmU = u;
+					nearest = u;
 				}
 			}
 		}
-		return fmU;
+		return nearest;
 	}
 	
 	// Return the living enemy with the smallest X position.
 	public CDMovableUnit GetFirstEnemy() {
 		bool inR = false;
-		CDMovableUnit fmU = null;
+		CDMovableUnit first = null;
 		foreach(GameObject os in allEnemies) {
 			CDMovableUnit u = os.GetComponent(typeof(CDMovableUnit)) as CDMovableUnit;
 			if (u.IsDied()) continue; // Skip the died one.
 
 			// On equal X the earlier enemy in the list is kept. The result is null when every
 			// enemy is dead or the list is empty.
-			if (fmU == null || u.transform.localPosition.x < fmU.transform.localPosition.x) {
-				fmU = u;
+			if (first == null || u.transform.localPosition.x < first.transform.localPosition.x) {
+				first = u;
 			}
 		}
-		return fmU;
+		return first;
 	}
 	
 	// Check if there is no enemy and no enemy will come.
@@ -887,14 +887,14 @@ public class BattleEngine : MonoBehaviour {
 		GameEngine.GetInstance().GameResume(); // Game begin.
 	}
 
-	public void SetBattleBgBySpriteName(string x, int atlasIndex) {
+	public void SetBattleBgBySpriteName(string spriteName, int atlasIndex) {
 		// Init the battleBg.
 		if (atlasIndex == 1) {
 			_battleBgSprite.atlas = battleMapAtlas1;
 		} else {
 			_battleBgSprite.atlas = battleMapAtlas2;
 		}
-		_battleBgSprite.spriteName = x;		
+		_battleBgSprite.spriteName = spriteName;		
 	}
 
 	public string GetBattleMapSpriteName() {
