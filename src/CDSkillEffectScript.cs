@@ -109,7 +109,7 @@ public class CDSkillEffectData {
 	
 	public float GetEffectScale(int effectId) {
 		SetData(effectId);
-		return (float)_data[4];
+		return _data[4];
 	}
 	
 	public int GetLastFrames(int effectId) {
