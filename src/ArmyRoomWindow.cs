@@ -82,13 +82,13 @@ public class ArmyRoomWindow : MonoBehaviour {
 	
 	}
 	/// <summary>
-	/// hIndex is the 1-based army index. The focus sprite is reparented onto the clicked icon and
+	/// armyIndex is the 1-based army index. The focus sprite is reparented onto the clicked icon and
 	/// centred on it.
 	/// </summary>
-	public void NotifyArmyIconClicked(int hIndex, GameObject heroObj)
+	public void NotifyArmyIconClicked(int armyIndex, GameObject iconObj)
 	{
-		_selectedArmyIndex = hIndex;
-		_heroIconFocusSprite.transform.parent = heroObj.transform;
+		_selectedArmyIndex = armyIndex;
+		_heroIconFocusSprite.transform.parent = iconObj.transform;
 		_heroIconFocusSprite.transform.localPosition = new Vector3(0, 0, 0);
 		UpdateDataStatus();
 	}
