@@ -142,7 +142,7 @@ public class ArmyRoomWindow : MonoBehaviour {
 		_armyNameLabel.text = CDArmyUpgradeManager.GetInstance().GetArmyName(_selectedArmyIndex);
 		
 		// Level is shown against a fixed cap of 60, e.g. "12/60".
-		_armyLevelLabel.text = CDArmyUpgradeManager.GetInstance().GetArmyLevel(_selectedArmyIndex) + "/" + 60;
+		_armyLevelLabel.text = CDArmyUpgradeManager.GetInstance().GetArmyLevel(_selectedArmyIndex) + "/" + CDArmyUpgradeManager.MAX_ARMY_LEVEL;
 
 		// Two enum values can share one sprite, so the sprite number does not identify the type.
 		switch(_enemyScript.AttackType)
