@@ -354,7 +354,7 @@ public class BattleEngine : MonoBehaviour {
 		CDPlayerArmyUnit army = armyObj.GetComponent(typeof(CDPlayerArmyUnit)) as CDPlayerArmyUnit;
 		// Type 13 is the zombie army type. BirthArmyWithType also accepts up to 13 but plays no
 		// sound for it.
-		army.SetArmyType(13);
+		army.SetArmyType(CDArmyUpgradeManager.SKELETON_ARMY_TYPE);
 		army.SetAnchors(anchors);
 		army.SetOffsetRadis(0, 0);
 
