@@ -74,9 +74,9 @@ public class ArmyUnitClickScript : MonoBehaviour {
 		}
 	}
 	
-	public void SetEnabled(bool e)
+	public void SetEnabled(bool isEnabled)
 	{
-		if(e)
+		if(isEnabled)
 		{
 			_lockSprite.alpha = 0;
 			_cdSprite.alpha = CD_COVER_ALPHA;
