@@ -46,9 +46,9 @@ public class ArrowSniff : MonoBehaviour {
 		iTween.ColorTo(gameObject,iTween.Hash("color",new Color(1f,1f,1f,0.6f),"time",tweenTime,"onComplete","FadeInFinish","onCompleteTarget",gameObject));
 	}
 	
-	public void Sniff(bool f){
-		sniff = f;
-		if(f){
+	public void Sniff(bool on){
+		sniff = on;
+		if(on){
 		}
 		else{
 			// Turning the pulse off parks alpha at 0.6.
