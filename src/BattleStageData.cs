@@ -60,9 +60,9 @@ public class BattleStageData
 	/// <summary>
 	/// Selects the real stage (1 to 180) and rewinds to its first wave.
 	/// </summary>
-	public void SetStageData(int s)
+	public void SetStageData(int targetStage)
 	{
-		stage = s;
+		stage = targetStage;
 		totalWaveNum = MIN_WAVE_NUM + (stage - 1) / WAVE_PLUS_STAGES;
 		waveIndex = 0;
 		nextWaveStartTime = FIRST_WAVE_START_TIME;
