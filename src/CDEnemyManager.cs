@@ -37,14 +37,14 @@ public class CDEnemyManager{
 	public bool IsEnemyUnlock(int enemyId){
 		// Each group of 20 type ids maps to one index: types 0 to 19 map to 1, and types 40 to 59
 		// map to 3.
-		int enemyIndex = enemyId / 20 + 1;
+		int enemyIndex = enemyId / CDEnemyUnit.ENEMY_TYPE_GAP + 1;
 		int flag = PlayerPrefs.GetInt(ENEMY_UNLOCK_RECORD + enemyIndex, default(int));
 
 		return flag == 1;
 	}
 
 	public void UnlockEnemy(int enemyId){
-		int enemyIndex = enemyId / 20 + 1;
+		int enemyIndex = enemyId / CDEnemyUnit.ENEMY_TYPE_GAP + 1;
 		// Index 1 never shows the new-enemy window. Any other index shows it only on first unlock,
 		// and the game is paused while it is open.
 		if(!IsEnemyUnlock(enemyId) && enemyIndex > 1){
@@ -58,7 +58,7 @@ public class CDEnemyManager{
 
 	public void ResetEnemyUnlocks(){
 		// 24 matches the number of named indices in GetEnemyNameByIndex.
-		for(int i = 1; i <= 24; i++){
+		for(int i = 1; i <= CDEnemyUnit.ENEMY_TOTAL_TYPE; i++){
 			PlayerPrefs.SetInt(ENEMY_UNLOCK_RECORD + i, 0);
 		}
 		PlayerPrefs.Save();
@@ -123,7 +123,7 @@ public class CDEnemyManager{
 
 	public string GetEnemyNameByType(int i){
 		//计算小怪类型因子
-		int enemyIndex = i / 20 + 1;
+		int enemyIndex = i / CDEnemyUnit.ENEMY_TYPE_GAP + 1;
 		return GetEnemyNameByIndex(enemyIndex);
 	}
 
