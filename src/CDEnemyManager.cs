@@ -129,9 +129,7 @@ public class CDEnemyManager{
 
 	public int GetTotalKilledEnemy()
     {
-        int num = PlayerPrefs.GetInt(KILL_ENEMY_NUM_RECORD, default(int));
-
-        return num;
+        return PlayerPrefs.GetInt(KILL_ENEMY_NUM_RECORD, default(int));
     }
 
 	public void KilledOneEnemy(int hp){
