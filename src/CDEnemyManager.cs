@@ -64,9 +64,9 @@ public class CDEnemyManager{
 		PlayerPrefs.Save();
 	}
 
-    public string GetEnemyNameByIndex(int ind)
+    public string GetEnemyNameByIndex(int index)
     {
-        switch (ind)
+        switch (index)
         {
             case 1:
                 return "Lizard";
@@ -121,9 +121,9 @@ public class CDEnemyManager{
         }
     }
 
-	public string GetEnemyNameByType(int i){
+	public string GetEnemyNameByType(int enemyType){
 		//计算小怪类型因子
-		int enemyIndex = i / CDEnemyUnit.ENEMY_TYPE_GAP + 1;
+		int enemyIndex = enemyType / CDEnemyUnit.ENEMY_TYPE_GAP + 1;
 		return GetEnemyNameByIndex(enemyIndex);
 	}
 
