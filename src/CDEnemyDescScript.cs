@@ -52,14 +52,14 @@ public class CDEnemyDescScript : MonoBehaviour {
 	/// Must be called before Start, which loads the parameters once; call ReinitData to apply a
 	/// type change afterwards.
 	/// </summary>
-	public void SetEnemyType(int e){
+	public void SetEnemyType(int type){
 		enemyFlag = true;
-		enemyType = e;
+		enemyType = type;
 	}
 
-	public void SetArmyType(int e){
+	public void SetArmyType(int type){
 		enemyFlag = false;
-		enemyType = e;
+		enemyType = type;
 	}
 
 	public CDUnit.AttackType AttackType{
