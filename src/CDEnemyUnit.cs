@@ -446,10 +446,10 @@ public class CDEnemyUnit : CDMovableUnit
 		// z = localY/10 − 20 sorts depth by screen height. A unit at y = 100 gets z = −10, drawn
 		// nearer than one at y = 200 (z = 0). The same formula is reused for the sprite during
 		// movement, and the two must stay matching.
-		hpBarBg.transform.localPosition = new Vector3(-hpBarLen / 2, sprite.transform.localScale.y, this.transform.localPosition.y / 10 + -20);
+		hpBarBg.transform.localPosition = new Vector3(-hpBarLen / 2, sprite.transform.localScale.y, this.transform.localPosition.y / 10 + BattleStageManager.SPRITE_DEPTH_PLUS_AMOUNT);
 		hpBarBg.transform.localScale = new Vector3(hpBarLen, 4, 1);
 		
-		hpBarFg.transform.localPosition = new Vector3(-hpBarLen / 2 + 1, sprite.transform.localScale.y + 1, this.transform.localPosition.y / 10 + -20);
+		hpBarFg.transform.localPosition = new Vector3(-hpBarLen / 2 + 1, sprite.transform.localScale.y + 1, this.transform.localPosition.y / 10 + BattleStageManager.SPRITE_DEPTH_PLUS_AMOUNT);
 		hpBarFg.transform.localScale = new Vector3(hpBarLen - 2, 2, 1);
 		
 		hpBarFg.color = new Color(1, 0, 0, 1);
@@ -491,8 +491,8 @@ public class CDEnemyUnit : CDMovableUnit
 			return;
 		}
 		
-		hpBarBg.transform.localPosition = new Vector3(hpBarBg.transform.localPosition.x, hpBarBg.transform.localPosition.y, this.transform.localPosition.y / 10 + -20);
-		hpBarFg.transform.localPosition = new Vector3(hpBarFg.transform.localPosition.x, hpBarFg.transform.localPosition.y, this.transform.localPosition.y / 10 + -20);
+		hpBarBg.transform.localPosition = new Vector3(hpBarBg.transform.localPosition.x, hpBarBg.transform.localPosition.y, this.transform.localPosition.y / 10 + BattleStageManager.SPRITE_DEPTH_PLUS_AMOUNT);
+		hpBarFg.transform.localPosition = new Vector3(hpBarFg.transform.localPosition.x, hpBarFg.transform.localPosition.y, this.transform.localPosition.y / 10 + BattleStageManager.SPRITE_DEPTH_PLUS_AMOUNT);
 		// Integer math, with multiply before divide to keep precision. For example, 60 × 38 / 80 =
 		// 28 px of the inner width.
 		int curLen = currentHp * (hpBarLen - 2) / hp;
@@ -780,11 +780,11 @@ public class CDEnemyUnit : CDMovableUnit
 
 					if (headDirection == CDUnit.HEAD_DIRECTION_LEFT)
 					{
-						sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, sprite.transform.localPosition.y, this.transform.localPosition.y / 10 + -20);
+						sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, sprite.transform.localPosition.y, this.transform.localPosition.y / 10 + BattleStageManager.SPRITE_DEPTH_PLUS_AMOUNT);
 					}
 					else
 					{
-						sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, sprite.transform.localPosition.y, this.transform.localPosition.y / 10 + -20);
+						sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, sprite.transform.localPosition.y, this.transform.localPosition.y / 10 + BattleStageManager.SPRITE_DEPTH_PLUS_AMOUNT);
 					}
 				}
 				else
@@ -1084,11 +1084,11 @@ public class CDEnemyUnit : CDMovableUnit
 
 			if (headDirection == CDUnit.HEAD_DIRECTION_LEFT)
 			{
-				sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, sprite.transform.localPosition.y, this.transform.localPosition.y / 10 + -20);
+				sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, sprite.transform.localPosition.y, this.transform.localPosition.y / 10 + BattleStageManager.SPRITE_DEPTH_PLUS_AMOUNT);
 			}
 			else
 			{
-				sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, sprite.transform.localPosition.y, this.transform.localPosition.y / 10 + -20);
+				sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, sprite.transform.localPosition.y, this.transform.localPosition.y / 10 + BattleStageManager.SPRITE_DEPTH_PLUS_AMOUNT);
 			}
 			break;
 			
@@ -1217,11 +1217,11 @@ public class CDEnemyUnit : CDMovableUnit
 
 			if (headDirection == CDUnit.HEAD_DIRECTION_LEFT)
 			{
-				sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, sprite.transform.localPosition.y, this.transform.localPosition.y / 10 + -20);
+				sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, sprite.transform.localPosition.y, this.transform.localPosition.y / 10 + BattleStageManager.SPRITE_DEPTH_PLUS_AMOUNT);
 			}
 			else
 			{
-				sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, sprite.transform.localPosition.y, this.transform.localPosition.y / 10 + -20);
+				sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, sprite.transform.localPosition.y, this.transform.localPosition.y / 10 + BattleStageManager.SPRITE_DEPTH_PLUS_AMOUNT);
 			}
 			break;
 		}
