@@ -447,7 +447,7 @@ public class CDEnemyUnit : CDMovableUnit
 		// nearer than one at y = 200 (z = 0). The same formula is reused for the sprite during
 		// movement, and the two must stay matching.
 		hpBarBg.transform.localPosition = new Vector3(-hpBarLen / 2, sprite.transform.localScale.y, this.transform.localPosition.y / 10 + BattleStageManager.SPRITE_DEPTH_PLUS_AMOUNT);
-		hpBarBg.transform.localScale = new Vector3(hpBarLen, 4, 1);
+		hpBarBg.transform.localScale = new Vector3(hpBarLen, CDUnit.HP_BAR_BASE_HEIGHT, 1);
 		
 		hpBarFg.transform.localPosition = new Vector3(-hpBarLen / 2 + 1, sprite.transform.localScale.y + 1, this.transform.localPosition.y / 10 + BattleStageManager.SPRITE_DEPTH_PLUS_AMOUNT);
 		hpBarFg.transform.localScale = new Vector3(hpBarLen - 2, 2, 1);
