@@ -169,7 +169,7 @@ public class CDPlayerArmyUnit : CDMovableUnit
 		hpBarBg.transform.localPosition = new Vector3(-hpBarLen/2,sprite.transform.localScale.y
 			,transform.localPosition.y/10+HP_BAR_BG_Z);
 		
-		hpBarBg.transform.localScale = new Vector3(hpBarLen,4,1);
+		hpBarBg.transform.localScale = new Vector3(hpBarLen,CDUnit.HP_BAR_BASE_HEIGHT,1);
 		
 		// The foreground is inset by 1 on each side, which is why its full length is hpBarLen-2.
 		hpBarFg.transform.localPosition = new Vector3(-hpBarLen/2+1,sprite.transform.localScale.y+1
