@@ -2232,9 +2232,9 @@ public class CDEnemyUnit : CDMovableUnit
 	/// <summary>
 	/// Must be called before Start, because Start reads enemyType for all stats.
 	/// </summary>
-	public void SetEnemyType(int et)
+	public void SetEnemyType(int type)
 	{
-		enemyType = et;
+		enemyType = type;
 	}
 
 	// 用int数组直接赋值
@@ -2253,10 +2253,10 @@ public class CDEnemyUnit : CDMovableUnit
 		totalAnchorNum = anchors.Length / 2;
 	}
 	
-	public void SetOffsetRadis(int xO, int yO)
+	public void SetOffsetRadis(int xOffset, int yOffset)
 	{
-		xOffsetFromAnchor = xO;
-		yOffsetFromAnchor = yO;
+		xOffsetFromAnchor = xOffset;
+		yOffsetFromAnchor = yOffset;
 	}
 	
 	public bool CanAttackBase()
