@@ -1029,9 +1029,9 @@ public class CDPlayerArmyUnit : CDMovableUnit
 		
 		armyType = _armyType;
 	}
-	public void SetArmyType(int et)
+	public void SetArmyType(int type)
 	{
-		armyType = et;
+		armyType = type;
 	}
 	/// <summary>
 	/// The first two entries of ans are skipped. The rest are read as x,y pairs, so an input of 8
@@ -1048,10 +1048,10 @@ public class CDPlayerArmyUnit : CDMovableUnit
 		nextAnchorIndex = 1;
 		totalAnchorNum = anchors.Length/2;
 	}
-	public void SetOffsetRadis(int xO,int yO)
+	public void SetOffsetRadis(int xOffset,int yOffset)
 	{
-		xOffsetFromAnchor = xO;
-		yOffsetFromAnchor = yO;
+		xOffsetFromAnchor = xOffset;
+		yOffsetFromAnchor = yOffset;
 	}
 	
 	 /// <summary>
