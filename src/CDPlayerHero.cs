@@ -845,9 +845,9 @@ public class CDPlayerHero : CDMovableUnit
 		this.bulletYFactor = bulletYo;
 	}
 
-	public void SetHeroType(int et)
+	public void SetHeroType(int type)
     {
-        this.heroType = et;
+        this.heroType = type;
     }
 
 	/// <summary>
@@ -865,10 +865,10 @@ public class CDPlayerHero : CDMovableUnit
 		totalAnchorNum = anchors.Length / 2;
 	}
 
-    public void SetOffsetRadis(int xO, int yO)
+    public void SetOffsetRadis(int xOffset, int yOffset)
     {
-        xOffsetFromAnchor = xO;
-        yOffsetFromAnchor = yO;
+        xOffsetFromAnchor = xOffset;
+        yOffsetFromAnchor = yOffset;
     }
 
 	/// <summary>
