@@ -221,12 +221,12 @@ public class CDPlayerHeroBullet : MonoBehaviour {
 		targetPosition = v;
 	}
 	
-	public void SetHeroId(int i) {
-		heroId = i;	
+	public void SetHeroId(int id) {
+		heroId = id;	
 	}
 
-	public void SetSpeed(int i) {
-		speed = i;	
+	public void SetSpeed(int value) {
+		speed = value;	
 	}
 	
 	public void SetYFactor (float f) {
