@@ -31,7 +31,7 @@ public class CDPlayerHeroBullet : MonoBehaviour {
 		// The same random shift is added to both start and target so the path keeps its shape but
 		// spreads several hero 7 bullets apart; targetPosition must be set before Start runs for
 		// this to apply.
-		if (7 == heroId) {
+		if (CDPlayerHero.HERO_UNIT_HERO_7 == heroId) {
 			int xStep = UnityEngine.Random.Range(-20, 20);
 			int yStep = UnityEngine.Random.Range(-20, 20);
 			transform.localPosition = new Vector3(transform.localPosition.x + xStep, transform.localPosition.y + yStep, transform.localPosition.z);
@@ -87,7 +87,7 @@ public class CDPlayerHeroBullet : MonoBehaviour {
 		
 		// Hero 8 damages the first enemy it touches along the way instead of waiting to reach its
 		// target.
-		if (8 == heroId) {
+		if (CDPlayerHero.HERO_UNIT_HERO_8 == heroId) {
 			CDMovableUnit u = BattleEngine.GetInstance().GetHero8CrashEnemy(transform.localPosition);
 			if (u != null) {
 				int a = UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_8), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_8));
