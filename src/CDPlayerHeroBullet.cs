@@ -7,7 +7,7 @@ public class CDPlayerHeroBullet : MonoBehaviour {
 	int totalFrameCount = 2;
 	float speed = 800;
 	float OFFSET_Y_FACTOR = 0.03f;
-	int headDirection = 2;
+	int headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
 	
 	UISprite sprite;
 	CDMovableUnit targetUnit;
@@ -66,14 +66,14 @@ public class CDPlayerHeroBullet : MonoBehaviour {
 
 		// headDirection 2 means the sprite faces right, 1 means mirrored left; each flip happens
 		// once per crossing, so repeated frames on the same side do not spin it back.
-		if ( (target.x < transform.localPosition.x) && headDirection == 2 ) {
+		if ( (target.x < transform.localPosition.x) && headDirection == CDUnit.HEAD_DIRECTION_RIGHT ) {
 			sprite.transform.Rotate(new Vector3(0, 1, 0), 180);
-			headDirection = 1;
+			headDirection = CDUnit.HEAD_DIRECTION_LEFT;
 		}
 		
-		if ( (target.x > transform.localPosition.x) && headDirection == 1 ) {
+		if ( (target.x > transform.localPosition.x) && headDirection == CDUnit.HEAD_DIRECTION_LEFT ) {
 			sprite.transform.Rotate(new Vector3(0, 1, 0), -180);
-			headDirection = 2;
+			headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
 		}
 		
 		Vector3 direction = target - transform.localPosition;
