@@ -95,7 +95,7 @@ public class CDPlayerHeroBullet : MonoBehaviour {
 				Debug.Log("Enemy  attacked by hero 8 with a=" + a);
 				Destroy(gameObject);
 				
-				u.AttackWithEffect(2);
+				u.AttackWithEffect(CDMovableUnit.ATTACK_EFFECT_BOMB_1);
 						
 				return;
 			}
@@ -119,33 +119,33 @@ public class CDPlayerHeroBullet : MonoBehaviour {
 				switch (heroId) {
 					case CDPlayerHero.HERO_UNIT_HERO_1:
 						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_1), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_1)));
-						targetUnit.AttackWithEffect(1);
+						targetUnit.AttackWithEffect(CDMovableUnit.ATTACK_EFFECT_FIRE);
 						MusicManager.GetInstance().PlaySE(122, 100, 4);
 						break;
 					case CDPlayerHero.HERO_UNIT_HERO_2:						
 						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_2), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_2)));
-						targetUnit.AttackWithEffect(2);
+						targetUnit.AttackWithEffect(CDMovableUnit.ATTACK_EFFECT_BOMB_1);
 						MusicManager.GetInstance().PlaySE(124, 100, 4);
 						break;
 					case CDPlayerHero.HERO_UNIT_HERO_3:
 						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_3), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_3)));
 						// The slow percent arrives as a whole number and is turned into a
 						// fraction, e.g. 30 becomes 0.3.
-						targetUnit.AttackWithStateEffect(5, CDPlayerHeroManager.GetInstance().GetHero3SlowLastTime(), CDPlayerHeroManager.GetInstance().GetHero3SlowPercent() * 1.0f / 100.0f);
+						targetUnit.AttackWithStateEffect(CDMovableUnit.ATTACK_EFFECT_ICE_SLOW, CDPlayerHeroManager.GetInstance().GetHero3SlowLastTime(), CDPlayerHeroManager.GetInstance().GetHero3SlowPercent() * 1.0f / 100.0f);
 						MusicManager.GetInstance().PlaySE(126, 100, 4);
 						break;
 					case CDPlayerHero.HERO_UNIT_HERO_4:
 						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_4), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_4)));
-						targetUnit.AttackWithStateEffect(4, CDPlayerHeroManager.GetInstance().GetHero4FreezeLastTime(), 0.4f);
+						targetUnit.AttackWithStateEffect(CDMovableUnit.ATTACK_EFFECT_ICE_FREEZE, CDPlayerHeroManager.GetInstance().GetHero4FreezeLastTime(), 0.4f);
 						MusicManager.GetInstance().PlaySE(128, 100, 4);
 						break;
 					case CDPlayerHero.HERO_UNIT_HERO_5:
 						targetUnit.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_5), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_5)));
-						targetUnit.AttackWithStateEffect(3, CDPlayerHeroManager.GetInstance().GetHero5WindingLastTime(), 0.4f);
+						targetUnit.AttackWithStateEffect(CDMovableUnit.ATTACK_EFFECT_TREE, CDPlayerHeroManager.GetInstance().GetHero5WindingLastTime(), 0.4f);
 						MusicManager.GetInstance().PlaySE(130, 100, 4);
 						break;
 					case CDPlayerHero.HERO_UNIT_HERO_6:
-						targetUnit.ApplyStateEffect(6, CDPlayerHeroManager.GetInstance().GetHero6HealLastTime(), UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_6), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_6)));
+						targetUnit.ApplyStateEffect(CDMovableUnit.ATTACK_EFFECT_HEAL, CDPlayerHeroManager.GetInstance().GetHero6HealLastTime(), UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_6), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_6)));
 						MusicManager.GetInstance().PlaySE(132, 100, 4);
 						break;
 					case CDPlayerHero.HERO_UNIT_HERO_9:
@@ -164,7 +164,7 @@ public class CDPlayerHeroBullet : MonoBehaviour {
 						MusicManager.GetInstance().PlaySE(142, 100, 4);
 						break;
 					case CDPlayerHero.HERO_UNIT_HERO_12:
-						targetUnit.ApplyStateEffect(8, CDPlayerHeroManager.GetInstance().GetHero12ViolentLastTime(), 2.0f);
+						targetUnit.ApplyStateEffect(CDMovableUnit.ATTACK_EFFECT_CRAZY, CDPlayerHeroManager.GetInstance().GetHero12ViolentLastTime(), 2.0f);
 						MusicManager.GetInstance().PlaySE(144, 100, 4);
 						break;
 				}
