@@ -107,7 +107,7 @@ public class CDPlayerHero : CDMovableUnit
     private int bulletSpeed = 800;
     private float bulletYFactor = 0.03f;
     private string spriteNamePrefix = "HeroRed1";
-    private int headDirection = 2;
+    private int headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
 
     /// <summary>
     /// The order in Start matters. EnterState runs while sprite is still null, so only the base
@@ -222,17 +222,17 @@ public class CDPlayerHero : CDMovableUnit
                     // headDirection 2 means facing right and 1 means facing left. Facing is
                     // changed by rotating the sprite 180° about Y, and the attack and fall offsets
                     // are then mirrored to match.
-                    if (targetPos.x < this.transform.localPosition.x && headDirection == 2)
+                    if (targetPos.x < this.transform.localPosition.x && headDirection == CDUnit.HEAD_DIRECTION_RIGHT)
                     {
                         sprite.transform.Rotate(new Vector3(0, 1, 0), 180);
-                        headDirection = 1;
+                        headDirection = CDUnit.HEAD_DIRECTION_LEFT;
                         AjustPosAccordingDirection();
                     }
 
-                    if (targetPos.x > this.transform.localPosition.x && headDirection == 1)
+                    if (targetPos.x > this.transform.localPosition.x && headDirection == CDUnit.HEAD_DIRECTION_LEFT)
                     {
                         sprite.transform.Rotate(new Vector3(0, 1, 0), -180);
-                        headDirection = 2;
+                        headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
                         AjustPosAccordingDirection();
                     }
 
@@ -246,10 +246,10 @@ public class CDPlayerHero : CDMovableUnit
                         if (nextAnchorIndex > totalAnchorNum)
                         {
                             this.EnterState(ACTION_STATE_IDLE);
-                            if (headDirection == 1)
+                            if (headDirection == CDUnit.HEAD_DIRECTION_LEFT)
                             {
                                 sprite.transform.Rotate(new Vector3(0, 1, 0), -180);
-                                headDirection = 2;
+                                headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
                                 AjustPosAccordingDirection();
                             }
                             this.sprite.spriteName = spriteNamePrefix + "_idle";
@@ -259,7 +259,7 @@ public class CDPlayerHero : CDMovableUnit
                     direction = direction * this.speed * Time.deltaTime;
 
                     this.transform.localPosition += direction;
-                    if (headDirection == 1)
+                    if (headDirection == CDUnit.HEAD_DIRECTION_LEFT)
                     {
                         sprite.transform.localPosition = new Vector3(sprite.transform.localPosition.x, sprite.transform.localPosition.y, this.transform.localPosition.y / 10f - 20f);
                     }
@@ -277,26 +277,26 @@ public class CDPlayerHero : CDMovableUnit
                 firstEnemy = BattleEngine.GetInstance().GetFirstEnemy();
                 if (firstEnemy != null)
                 {
-                    if (firstEnemy.transform.localPosition.x < this.transform.localPosition.x && headDirection == 2)
+                    if (firstEnemy.transform.localPosition.x < this.transform.localPosition.x && headDirection == CDUnit.HEAD_DIRECTION_RIGHT)
                     {
                         sprite.transform.Rotate(new Vector3(0, 1, 0), 180);
-                        headDirection = 1;
+                        headDirection = CDUnit.HEAD_DIRECTION_LEFT;
                         AjustPosAccordingDirection();
                     }
 
-                    if (firstEnemy.transform.localPosition.x > this.transform.localPosition.x && headDirection == 1)
+                    if (firstEnemy.transform.localPosition.x > this.transform.localPosition.x && headDirection == CDUnit.HEAD_DIRECTION_LEFT)
                     {
                         sprite.transform.Rotate(new Vector3(0, 1, 0), -180);
-                        headDirection = 2;
+                        headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
                         AjustPosAccordingDirection();
                     }
                 }
 
                 //Action を回す！！！特殊な調整。
-                if (heroType == HERO_UNIT_HERO_8 && headDirection == 1)
+                if (heroType == HERO_UNIT_HERO_8 && headDirection == CDUnit.HEAD_DIRECTION_LEFT)
                 {
                     sprite.transform.Rotate(new Vector3(0, 1, 0), -180);
-                    headDirection = 2;
+                    headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
                     AjustPosAccordingDirection();
                 }
 
@@ -323,25 +323,25 @@ public class CDPlayerHero : CDMovableUnit
                 firstEnemy = BattleEngine.GetInstance().GetFirstEnemy();
                 if (firstEnemy != null)
                 {
-                    if (firstEnemy.transform.localPosition.x < this.transform.localPosition.x && headDirection == 2)
+                    if (firstEnemy.transform.localPosition.x < this.transform.localPosition.x && headDirection == CDUnit.HEAD_DIRECTION_RIGHT)
                     {
                         sprite.transform.Rotate(new Vector3(0, 1, 0), 180);
-                        headDirection = 1;
+                        headDirection = CDUnit.HEAD_DIRECTION_LEFT;
                         AjustPosAccordingDirection();
                     }
 
-                    if (firstEnemy.transform.localPosition.x > this.transform.localPosition.x && headDirection == 1)
+                    if (firstEnemy.transform.localPosition.x > this.transform.localPosition.x && headDirection == CDUnit.HEAD_DIRECTION_LEFT)
                     {
                         sprite.transform.Rotate(new Vector3(0, 1, 0), -180);
-                        headDirection = 2;
+                        headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
                         AjustPosAccordingDirection();
                     }
                 }
                 //Action を回す！！！特殊な調整。
-                if (heroType == HERO_UNIT_HERO_8 && headDirection == 1)
+                if (heroType == HERO_UNIT_HERO_8 && headDirection == CDUnit.HEAD_DIRECTION_LEFT)
                 {
                     sprite.transform.Rotate(new Vector3(0, 1, 0), -180);
-                    headDirection = 2;
+                    headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
                     AjustPosAccordingDirection();
                 }
 
@@ -377,25 +377,25 @@ public class CDPlayerHero : CDMovableUnit
                 firstEnemy = BattleEngine.GetInstance().GetFirstEnemy();
                 if (firstEnemy != null)
                 {
-                    if (firstEnemy.transform.localPosition.x < this.transform.localPosition.x && headDirection == 2)
+                    if (firstEnemy.transform.localPosition.x < this.transform.localPosition.x && headDirection == CDUnit.HEAD_DIRECTION_RIGHT)
                     {
                         sprite.transform.Rotate(new Vector3(0, 1, 0), 180);
-                        headDirection = 1;
+                        headDirection = CDUnit.HEAD_DIRECTION_LEFT;
                         AjustPosAccordingDirection();
                     }
 
-                    if (firstEnemy.transform.localPosition.x > this.transform.localPosition.x && headDirection == 1)
+                    if (firstEnemy.transform.localPosition.x > this.transform.localPosition.x && headDirection == CDUnit.HEAD_DIRECTION_LEFT)
                     {
                         sprite.transform.Rotate(new Vector3(0, 1, 0), -180);
-                        headDirection = 2;
+                        headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
                         AjustPosAccordingDirection();
                     }
                 }
 
-                if(heroType == HERO_UNIT_HERO_8 && headDirection == 1)
+                if(heroType == HERO_UNIT_HERO_8 && headDirection == CDUnit.HEAD_DIRECTION_LEFT)
                 {
                     sprite.transform.Rotate(new Vector3(0, 1, 0), -180);
-                    headDirection = 2;
+                    headDirection = CDUnit.HEAD_DIRECTION_RIGHT;
                     AjustPosAccordingDirection();
                 }
 
@@ -495,7 +495,7 @@ public class CDPlayerHero : CDMovableUnit
 			case ACTION_STATE_ATTACK_FLYING:
 			case ACTION_STATE_ATTACK_IDLE:
 			{
-				if(headDirection == 2){
+				if(headDirection == CDUnit.HEAD_DIRECTION_RIGHT){
 					sprite.transform.localPosition = new Vector3(this.attackSpriteFixX, this.attackSpriteFixY, sprite.transform.localPosition.z);
 				}else{
 					sprite.transform.localPosition = new Vector3(-this.attackSpriteFixX, this.attackSpriteFixY, sprite.transform.localPosition.z);
@@ -505,7 +505,7 @@ public class CDPlayerHero : CDMovableUnit
 			case ACTION_STATE_FIRE_FALLING:
 			case ACTION_STATE_FIRE_DYING:
 			{
-				if(headDirection == 2){
+				if(headDirection == CDUnit.HEAD_DIRECTION_RIGHT){
 					sprite.transform.localPosition = new Vector3(this.fallSpriteFixX, this.fallSpriteFixY, sprite.transform.localPosition.z);
 				}else{
 					sprite.transform.localPosition = new Vector3(-this.fallSpriteFixX, this.fallSpriteFixY, sprite.transform.localPosition.z);
@@ -539,7 +539,7 @@ public class CDPlayerHero : CDMovableUnit
 			case ACTION_STATE_ATTACK_FLYING:
 			case ACTION_STATE_ATTACK_IDLE:
 			{
-				if(headDirection == 2){
+				if(headDirection == CDUnit.HEAD_DIRECTION_RIGHT){
 					sprite.transform.localPosition = new Vector3(this.attackSpriteFixX, this.attackSpriteFixY, sprite.transform.localPosition.z);
 				}else{
 					sprite.transform.localPosition = new Vector3(-this.attackSpriteFixX, this.attackSpriteFixY, sprite.transform.localPosition.z);
@@ -549,7 +549,7 @@ public class CDPlayerHero : CDMovableUnit
 			case ACTION_STATE_FIRE_FALLING:
 			case ACTION_STATE_FIRE_DYING:
 			{
-				if(headDirection == 2){
+				if(headDirection == CDUnit.HEAD_DIRECTION_RIGHT){
 					sprite.transform.localPosition = new Vector3(this.fallSpriteFixX, this.fallSpriteFixY, sprite.transform.localPosition.z);
 				}else{
 					sprite.transform.localPosition = new Vector3(-this.fallSpriteFixX, this.fallSpriteFixY, sprite.transform.localPosition.z);
@@ -1013,7 +1013,7 @@ public class CDPlayerHero : CDMovableUnit
 	/// </summary>
 	public int GetBulletX()
 	{
-		if(this.headDirection == 2){
+		if(this.headDirection == CDUnit.HEAD_DIRECTION_RIGHT){
 			return this.bulletOffsetX;
 		}else{
 			return -this.bulletOffsetX;
