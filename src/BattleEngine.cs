@@ -870,7 +870,7 @@ public class BattleEngine : MonoBehaviour {
 				// pos. Each enemy inside gets a random amount between hero 7's min and max attack.
 				if (Mathf.Abs(pos.x - u.transform.localPosition.x) <= 128) {
 					if (Mathf.Abs(pos.y - u.transform.localPosition.y) <= 60) {
-						u.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(7), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(7)));
+						u.ApplyHeroAttack(UnityEngine.Random.Range(CDPlayerHeroManager.GetInstance().GetAttackAmountMin(CDPlayerHero.HERO_UNIT_HERO_7), CDPlayerHeroManager.GetInstance().GetAttackAmountMax(CDPlayerHero.HERO_UNIT_HERO_7)));
 					}
 				}
 			}
