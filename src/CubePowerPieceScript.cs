@@ -29,9 +29,9 @@ public class CubePowerPieceScript : MonoBehaviour
 		engine.PowerBirth();
 	}
 	
-	public void SetDirection(int d)
+	public void SetDirection(int direction)
 	{
-		_direction = d;
+		_direction = direction;
 	}
 
 	// Update is called once per frame
