@@ -32,7 +32,7 @@ public class EncyclopediaTapsButton : MonoBehaviour {
 	/// The selected tab is drawn at full brightness and 1.2x scale; the others are greyed to 0.8 at
 	/// scale 1.
 	/// </summary>
-	public void SetSelected(bool s)
+	public void SetSelected(bool selected)
 	{
 		// SetSelected can run before this tab's Start, from the window's own Start, so the sprite
 		// is looked up here if still missing.
@@ -40,7 +40,7 @@ public class EncyclopediaTapsButton : MonoBehaviour {
 		{
 			_sprite = this.transform.FindChild("bg").GetComponent(typeof(UISprite)) as UISprite;
 		}
-		if(s == true)
+		if(selected == true)
 		{
 			_sprite.color= new Color(1, 1, 1, 1);
 			this.transform.localScale = new Vector3(FOCUS_SCALE, FOCUS_SCALE, FOCUS_SCALE);
