@@ -189,22 +189,22 @@ public class EnemyDescWindow : MonoBehaviour {
 	/// <summary>
 	/// Must be called before Start for the enemy data to be shown.
 	/// </summary>
-	public void SetEnemyIndex(int i){
+	public void SetEnemyIndex(int index){
 		enemyFlag = true;
-		enemyScript.SetEnemyType (i);
-		_enemyIndex = i;
+		enemyScript.SetEnemyType (index);
+		_enemyIndex = index;
 	}
 	
 	/// <summary>
 	/// Must be called before Start for the army data to be shown.
 	/// </summary>
-	public void SetArmyIndex(int i){
+	public void SetArmyIndex(int index){
 		enemyFlag = false;
-		enemyScript.SetArmyType (i);
-		_enemyIndex = i;
+		enemyScript.SetArmyType (index);
+		_enemyIndex = index;
 	}
 	
-	public void SetTitle(string t){
-		titleLabel.text = t;
+	public void SetTitle(string title){
+		titleLabel.text = title;
 	}
 }
