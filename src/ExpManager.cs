@@ -135,9 +135,9 @@ public class ExpManager
     }
 
     //经验增减变化
-    public void AddExp(int e)
+    public void AddExp(int amount)
     {
-        this._exp += e;
+        this._exp += amount;
 
         //重新计算当前级别
         this._level = (int)Mathf.Floor(Mathf.Sqrt(this._exp / EXP_LEVEL_FACTOR)) + 1;
