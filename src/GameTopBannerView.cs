@@ -166,11 +166,11 @@ public class GameTopBannerView : MonoBehaviour
 	}
 	
 	// The gather slot's sprite grows and shrinks back.
-	public void ShowGatherEffect(int i)
+	public void ShowGatherEffect(int gatherIndex)
 	{
 		UISprite[] sprites = new UISprite[]{ _gatherSprite1, _gatherSprite2, _gatherSprite3, _gatherSprite4 };
-		sprites[i - 1].transform.localScale = _gatherSpriteScale * 1.3f;
-		iTween.ScaleTo(sprites[i - 1].gameObject, iTween.Hash("scale", _gatherSpriteScale, "time", EFFECT_TIME));
+		sprites[gatherIndex - 1].transform.localScale = _gatherSpriteScale * 1.3f;
+		iTween.ScaleTo(sprites[gatherIndex - 1].gameObject, iTween.Hash("scale", _gatherSpriteScale, "time", EFFECT_TIME));
 	}
 	
 	// The boss flashes red.
