@@ -71,14 +71,14 @@ public class GameView : MonoBehaviour
 		}
 	}
 	
-	public void AddScore(int s)
+	public void AddScore(int points)
 	{
-		UpdateScoreTo(_score + s);
+		UpdateScoreTo(_score + points);
 	}
 	
-	public void UpdateScoreTo(int s)
+	public void UpdateScoreTo(int score)
 	{
-		Score = s;
+		Score = score;
 		GameTopBannerView.GetInstance().UpdateStars(0);
 		GameTopBannerView.GetInstance().UpdateTargetObj();
 	}
