@@ -230,7 +230,7 @@ public AudioClip seHero12Attack2;
 		}
 		else
 		{
-		    volume = (int)(1 * 30);
+		    volume = 1 * 30;
 		}
 		
 		switch (id)
@@ -292,7 +292,7 @@ public AudioClip seHero12Attack2;
 		
 		
 		// The volume argument is ignored; every effect plays at 36.
-		volume = (int)(1 * 36);
+		volume = 1 * 36;
         switch (source)
         {
             case 1:
