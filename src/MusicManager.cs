@@ -202,8 +202,8 @@ public AudioClip seHero12Attack2;
 		// Must run before any other script calls GetInstance.
 		_instance = this;
         Debug.Log("MusicManager start background music");
-		// 3 is BGM_CLIP_MAINMENU; the volume passed here is overridden in PlayBGM.
-		GetInstance().PlayBGM(3,100);
+		// The volume passed here is overridden in PlayBGM.
+		GetInstance().PlayBGM(BGM_CLIP_MAINMENU,100);
 		
 	}
 	
