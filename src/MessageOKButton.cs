@@ -9,7 +9,7 @@ public class MessageOKButton : MonoBehaviour {
 		switch (MessageWindow.GetInstance().Type)
 		{
 		case 1:
-			UIManager.GetInstance().ShowView(2);
+			UIManager.GetInstance().ShowView(UIViewIndex.GAME_STAGE);
 			break;			
 			
 		case 2:
