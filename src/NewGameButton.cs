@@ -17,6 +17,6 @@ public class NewGameButton : MonoBehaviour {
   /// </summary>
   void OnClick() {
 		UIManager.GetInstance().NewGameFlag = true;
-		UIManager.GetInstance().ShowView(2);
+		UIManager.GetInstance().ShowView(UIViewIndex.GAME_STAGE);
   }
 }
