@@ -33,6 +33,6 @@ public class PauseRestartButton : MonoBehaviour
 
         StageDescPanel.GetInstance().PanelPreload();
 
-        UIManager.GetInstance().ShowView(2);
+        UIManager.GetInstance().ShowView(UIViewIndex.GAME_STAGE);
     }
 }
