@@ -22,7 +22,7 @@ public class PlayButtonClickScript : MonoBehaviour {
 			// on stage 1.
 			UserManager.GetInstance().Stage = 1;
 			StageManager.GetInstance().DisableFirstLaunch();
-			UIManager.GetInstance().ShowView(2);
+			UIManager.GetInstance().ShowView(UIViewIndex.GAME_STAGE);
 		}else {
 			UIManager.GetInstance().ShowView(1);
 		}
