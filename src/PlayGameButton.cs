@@ -47,7 +47,7 @@ public class PlayGameButton : MonoBehaviour {
 
     // Three substages per stage: stage 2, substage 1 gives index (2-1)*3+1 = 4.
     StageManager.GetInstance().ReInitStageData((UserManager.GetInstance().Stage - 1) * 3 + UserManager.GetInstance().SubStage);
-    UIManager.GetInstance().ShowView(2);
+    UIManager.GetInstance().ShowView(UIViewIndex.GAME_STAGE);
     BattleStageManager.GetInstance().InitStageData(UserManager.GetInstance().RealStage);
   }
 }
