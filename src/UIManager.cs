@@ -112,7 +112,7 @@ public class UIManager : MonoBehaviour
 				MessageWindow.GetInstance().ShowNewHeroWindow(newHero);
 			}
 			break;
-		case 2:
+		case UIViewIndex.GAME_STAGE:
 			// The stage starts here. The player's stage is loaded first, for the board and for
 			// the battle, since most openers of view 2 load neither (PlayGameButton loads the
 			// battle only after this call).
