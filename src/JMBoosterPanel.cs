@@ -60,7 +60,7 @@ public class JMBoosterPanel : MonoBehaviour
 	/// </summary>
 	public void UpdateAllBoosterStatus()
 	{
-		if (UserManager.GetInstance().RealStage >= 3)
+		if (UserManager.GetInstance().RealStage >= BOOSTER_1_UNLOCK_LEVEL)
 		{
 			this.boost1LockFlag = false;
 		}
@@ -68,7 +68,7 @@ public class JMBoosterPanel : MonoBehaviour
 		{
 			this.boost1LockFlag = true;
 		}
-		if (UserManager.GetInstance().RealStage >= 4)
+		if (UserManager.GetInstance().RealStage >= BOOSTER_2_UNLOCK_LEVEL)
 		{
 			this.boost2LockFlag = false;
 		}
@@ -76,7 +76,7 @@ public class JMBoosterPanel : MonoBehaviour
 		{
 			this.boost2LockFlag = true;
 		}
-		if (UserManager.GetInstance().RealStage >= 16)
+		if (UserManager.GetInstance().RealStage >= BOOSTER_3_UNLOCK_LEVEL)
 		{
 			this.boost3LockFlag = false;
 		}
@@ -84,7 +84,7 @@ public class JMBoosterPanel : MonoBehaviour
 		{
 			this.boost3LockFlag = true;
 		}
-		if (UserManager.GetInstance().RealStage >= 500)
+		if (UserManager.GetInstance().RealStage >= BOOSTER_4_UNLOCK_LEVEL)
 		{
 			this.boost4LockFlag = false;
 		}
