@@ -18,7 +18,7 @@ public class OutMoveWindow : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Checked every frame, so the window follows a mode change while it is open.
-		if(StageManager.GetInstance().StageMode == 3){
+		if(StageManager.GetInstance().StageMode == StageManager.STAGE_MODE_GATHER){
 			_bossLifeLabel.alpha = 0;
 			_bossSprite.alpha = 0;
 			gatherObj.gameObject.active = true;
