@@ -58,8 +58,8 @@ public class StagePassPanel : MonoBehaviour {
 		_highScoreLabel.text = StageManager.StageScore(UserManager.GetInstance().Stage).ToString()+"%";
 		_newRecordSprite.alpha = 0;
 		_stageScoreLabel.text = GameView.GetInstance().Score.ToString()+"%";
-		// In mode 13 next is available at once because no coin rewards are spawned there.
-		if(StageManager.GetInstance().StageMode == 13){
+		// In the boss mode next is available at once because no coin rewards are spawned there.
+		if(StageManager.GetInstance().StageMode == StageManager.STAGE_MODE_BOSS){
 			_nextStageButton.gameObject.active = true;
 		}else{
 			_nextStageButton.gameObject.active = false;
@@ -106,7 +106,7 @@ public class StagePassPanel : MonoBehaviour {
 		case 1:
 			_star1.spriteName = "star";
 			_star1.color = new Color(1.0f,1.0f,1.0f,1.0f);
-			if(StageManager.GetInstance().StageMode != 13 && prevStars<1){
+			if(StageManager.GetInstance().StageMode != StageManager.STAGE_MODE_BOSS && prevStars<1){
 				// Star rewards spawn 5, 10 and 20 coin effects, each one frame later than the
 				// last.
 				for(int i=0;i<5;i++){
@@ -136,7 +136,7 @@ public class StagePassPanel : MonoBehaviour {
 		case 2:
 			_star2.spriteName = "star";
 			_star2.color = new Color(1.0f,1.0f,1.0f,1.0f);
-			if(StageManager.GetInstance().StageMode != 13 && prevStars<2){
+			if(StageManager.GetInstance().StageMode != StageManager.STAGE_MODE_BOSS && prevStars<2){
 				for(int i=0;i<10;i++){
 					GameObject coinsObj = (GameObject)Instantiate(_coinsRewardPrefab);
 					coinsObj.transform.parent = transform;
@@ -162,7 +162,7 @@ public class StagePassPanel : MonoBehaviour {
 		case 3:
 			_star3.spriteName = "star";
 			_star3.color = new Color(1.0f,1.0f,1.0f,1.0f);
-			if(StageManager.GetInstance().StageMode != 13 && prevStars<3){
+			if(StageManager.GetInstance().StageMode != StageManager.STAGE_MODE_BOSS && prevStars<3){
 				for(int i=0;i<20;i++){
 					GameObject coinsObj = (GameObject)Instantiate(_coinsRewardPrefab);
 					coinsObj.transform.parent = transform;
