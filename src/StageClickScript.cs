@@ -35,7 +35,7 @@ public class StageClickScript : MonoBehaviour {
 		
 		// Each map stage covers three sub-stages, so stage 3 checks sub-stage (3-1)*3+1 = 7 at
 		// tier 1 for its lock state.
-		_locked = StageManager.StageLocked((_stage - 1) * 3 + 1, 1);
+		_locked = StageManager.StageLocked((_stage - 1) * 3 + 1, StageManager.STAGE_NORMAL);
 		
 		if(_locked) {
 			_sprite.spriteName = "StageOff";
@@ -47,9 +47,9 @@ public class StageClickScript : MonoBehaviour {
 			
 			// Stars are read from the last sub-stage, stage*3 (stage 3 reads 9), once per tier 1
 			// to 3.
-			star1 = StageManager.StageStars(_stage * 3, 1);
-			star2 = StageManager.StageStars(_stage * 3, 2);
-			star3 = StageManager.StageStars(_stage * 3, 3);
+			star1 = StageManager.StageStars(_stage * 3, StageManager.STAGE_NORMAL);
+			star2 = StageManager.StageStars(_stage * 3, StageManager.STAGE_HARD);
+			star3 = StageManager.StageStars(_stage * 3, StageManager.STAGE_HELL);
 			
 			_sprite.alpha = 1f;
 			
@@ -65,7 +65,7 @@ public class StageClickScript : MonoBehaviour {
 	}
 	
 	public void UpdateStatus(){
-		bool tmpLock = StageManager.StageLocked((_stage - 1) * 3 + 1, 1);
+		bool tmpLock = StageManager.StageLocked((_stage - 1) * 3 + 1, StageManager.STAGE_NORMAL);
 		// The lock state is queried first, but nothing changes while the object is inactive.
 		if(!this.gameObject.active) return;
 		_locked = tmpLock;
@@ -77,9 +77,9 @@ public class StageClickScript : MonoBehaviour {
 		} else{
 			_label.alpha = 1f;
 			
-			star1 = StageManager.StageStars(_stage * 3, 1);
-			star2 = StageManager.StageStars(_stage * 3, 2);
-			star3 = StageManager.StageStars(_stage * 3, 3);
+			star1 = StageManager.StageStars(_stage * 3, StageManager.STAGE_NORMAL);
+			star2 = StageManager.StageStars(_stage * 3, StageManager.STAGE_HARD);
+			star3 = StageManager.StageStars(_stage * 3, StageManager.STAGE_HELL);
 			_sprite.alpha = 1f;
 			
 			if(star3 >= 1) _sprite.spriteName = "StageStar3";
