@@ -26,11 +26,11 @@ public class StageHardBTNClickScript : MonoBehaviour {
 		MusicManager.GetInstance().PlayButtonClickSound();
 		
 		//level buttons select setting.
-		if(buttonIndex == 2 && StageManager.StageStars(UserManager.GetInstance().Stage * 3, 1) <= 0){
+		if(buttonIndex == 2 && StageManager.StageStars(UserManager.GetInstance().Stage * 3, StageManager.STAGE_NORMAL) <= 0){
 			MessageWindow.GetInstance().ShowWarning("Finish normal level " + UserManager.GetInstance().Stage + "-3 to unlock HARD mode!");
 			return;
 		}
-		else if(buttonIndex == 3 && StageManager.StageStars(UserManager.GetInstance().Stage * 3, 2) <= 0){
+		else if(buttonIndex == 3 && StageManager.StageStars(UserManager.GetInstance().Stage * 3, StageManager.STAGE_HARD) <= 0){
 			MessageWindow.GetInstance().ShowWarning("Finish hard level " + UserManager.GetInstance().Stage + "-3 to unlock HELL mode!");
 			return;
 		}
