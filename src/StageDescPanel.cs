@@ -74,12 +74,12 @@ public class StageDescPanel : MonoBehaviour {
 		// Sub-stage ids are (Stage-1)*3+k, e.g. stage 2 covers 4, 5 and 6. If the first sub-stage
 		// is locked in mode 3 the picker falls back to mode 2, and if it is locked in mode 2 it
 		// falls back to mode 1.
-		if(UserManager.GetInstance().StageMode == 3 && StageManager.StageLocked((UserManager.GetInstance().Stage-1)*3+1,UserManager.GetInstance().StageMode)){
+		if(UserManager.GetInstance().StageMode == StageManager.STAGE_HELL && StageManager.StageLocked((UserManager.GetInstance().Stage-1)*3+1,UserManager.GetInstance().StageMode)){
 			NotifyStageHardLevelButtonClicked(2);
 		}
 		// Runs after the mode 3 check, so a fall from 3 to 2 can fall again to 1 within one
 		// reload.
-		if(UserManager.GetInstance().StageMode == 2 && StageManager.StageLocked((UserManager.GetInstance().Stage-1)*3+1,UserManager.GetInstance().StageMode)){
+		if(UserManager.GetInstance().StageMode == StageManager.STAGE_HARD && StageManager.StageLocked((UserManager.GetInstance().Stage-1)*3+1,UserManager.GetInstance().StageMode)){
 			NotifyStageHardLevelButtonClicked(1);
 		}
 		
@@ -222,19 +222,19 @@ public class StageDescPanel : MonoBehaviour {
 		hardButton1.SetSelected(true);
 		hardButton2.SetSelected(false);
 		hardButton3.SetSelected(false);
-		UserManager.GetInstance().StageMode = 1;
+		UserManager.GetInstance().StageMode = StageManager.STAGE_NORMAL;
 		break;
 		case 2:
 		hardButton1.SetSelected(false);
 		hardButton2.SetSelected(true);
 		hardButton3.SetSelected(false);
-		UserManager.GetInstance().StageMode = 2;
+		UserManager.GetInstance().StageMode = StageManager.STAGE_HARD;
 		break;
 		case 3:
 		hardButton1.SetSelected(false);
 		hardButton2.SetSelected(false);
 		hardButton3.SetSelected(true);
-		UserManager.GetInstance().StageMode = 3;
+		UserManager.GetInstance().StageMode = StageManager.STAGE_HELL;
 		break;
 		}
 	}
