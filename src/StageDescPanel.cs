@@ -155,32 +155,32 @@ public class StageDescPanel : MonoBehaviour {
 	/// Writes all six slot hero ids and returns how many of them are negative.
 	/// </summary>
 	public int GetSelectedHeroIds(out int h1,out int h2,out int h3,out int h4,out int h5,out int h6){
-		int nSelected = 0;
+		int nUnselected = 0;
 		h1 = heroItem1.GetSelectedHeroId();
 		if(h1<0){
-			nSelected++;
+			nUnselected++;
 		}
 		h2 = heroItem2.GetSelectedHeroId();
 		if(h2<0){
-			nSelected++;
+			nUnselected++;
 		}
 		h3 = heroItem3.GetSelectedHeroId();
 		if(h3<0){
-			nSelected++;
+			nUnselected++;
 		}
 		h4 = heroItem4.GetSelectedHeroId();
 		if(h4<0){
-			nSelected++;
+			nUnselected++;
 		}
 		h5 = heroItem5.GetSelectedHeroId();
 		if(h5<0){
-			nSelected++;
+			nUnselected++;
 		}
 		h6 = heroItem6.GetSelectedHeroId();
 		if(h6<0){
-			nSelected++;
+			nUnselected++;
 		}
-		return nSelected;
+		return nUnselected;
 	}
 	
 	/// <summary>
