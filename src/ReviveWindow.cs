@@ -31,7 +31,7 @@ public class ReviveWindow : MonoBehaviour
 			reminder = 0;
 			MessageWindow.GetInstance().CloseReviveWindow();
 			MessageWindow.GetInstance().StageFailed(false);
-			MusicManager.GetInstance().PlaySE(114, 100, 4);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_BATTLE_STAGE_FAILED, 100, 4);
 		}
 		
 		timeLabel.text = reminder.ToString();
