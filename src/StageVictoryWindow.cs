@@ -172,7 +172,7 @@ public class StageVictoryWindow : MonoBehaviour {
 	/// Called by iTween by name at the end of each star tween, so one sound plays per star.
 	/// </summary>
 	void StarScaleTweenCompleteHandle(){
-		MusicManager.GetInstance().PlaySE(116, 100, 5);	
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_BATTLE_GAME_STAR, 100, 5);	
 	}
 	
 	public bool CanCloseWindow(){
