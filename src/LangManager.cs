@@ -282,8 +282,7 @@ public class LangManager
 	void readAchievementStr(string filename)
 	{		   
 		string str;
-		Object tfo = Resources.Load(filename); 
-		TextAsset textAsset = tfo as TextAsset;
+		TextAsset textAsset = Resources.Load(filename) as TextAsset;
 		str = textAsset.text;		
 		
 		if(str != null)
@@ -296,8 +295,7 @@ public class LangManager
 	void readHeroStr(string filename)
 	{		   
 		string str;
-		Object tfo = Resources.Load(filename); 
-		TextAsset textAsset = tfo as TextAsset;
+		TextAsset textAsset = Resources.Load(filename) as TextAsset;
 		str = textAsset.text;		
 		
 		if(str != null)
@@ -309,8 +307,7 @@ public class LangManager
 	void readLevelStr(string filename)
 	{		   
 		string str;
-		Object tfo = Resources.Load(filename); 
-		TextAsset textAsset = tfo as TextAsset;
+		TextAsset textAsset = Resources.Load(filename) as TextAsset;
 		str = textAsset.text;		
 		
 		if(str != null)
@@ -322,8 +319,7 @@ public class LangManager
 	void readStr(string filename)
 	{		   
 		string str;
-		Object tfo = Resources.Load(filename); 
-		TextAsset textAsset = tfo as TextAsset;
+		TextAsset textAsset = Resources.Load(filename) as TextAsset;
 		str = textAsset.text;		
 		
 		if(str != null)
