@@ -1,4 +1,4 @@
-// Issue 12: the booster bar, the hammer and the boss's attack on the board (B7, B8), and the boosters bought on
+// The booster bar, the hammer and the boss's attack on the board (B7, B8), and the boosters bought on
 // the stage panel and in the stage (E5, E6), all from taps.
 using System.Collections.Generic;
 using UnityEngine;

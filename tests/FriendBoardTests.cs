@@ -1,4 +1,4 @@
-// Issue 14: the friends' board kept for the next launch (F4), and failed profile-picture downloads (F5).
+// The friends' board kept for the next launch (F4), and failed profile-picture downloads (F5).
 using System.Diagnostics;
 using System.Linq;
 using Parse;

@@ -1,4 +1,4 @@
-// Issue 14: the map dragged by its sections and nodes (A3), its farthest stages (A3, A5),
+// The map dragged by its sections and nodes (A3), its farthest stages (A3, A5),
 // the player's marker after victories, and the difficulty fallback of the stage panel (A6).
 using UnityEngine;
 using Xunit;

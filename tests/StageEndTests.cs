@@ -1,4 +1,4 @@
-// Issue 11: the board's score, resources and goals, and the end of a stage (win, loss, play on, the
+// The board's score, resources and goals, and the end of a stage (win, loss, play on, the
 // stage-pass panel), reached by playing moves on painted boards (BoardTests' helpers).
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Windows the program opens itself (issue 13): the upgrade badges (D3), the level-up and new-hero windows
+// Windows the program opens itself: the upgrade badges (D3), the level-up and new-hero windows
 // back on the map (D4, D5) and the training window of a stage left early (A9, G4), reached through taps.
 using UnityEngine;
 using Xunit;
