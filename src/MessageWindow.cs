@@ -1452,8 +1452,7 @@ public class MessageWindow : MonoBehaviour
         // shown, so later failures skip it.
         if (LifeManager.GetInstance().IsFirstFailling() 
         && !LifeManager.GetInstance().IsFirstFailedTrained()) {
-            // timed = true, so the hint closes itself once the banner countdown runs out (if the
-            // settle callback runs).
+            // timed = true, so the hint closes itself once the banner countdown runs out.
             this.ShowTrainingBannerEx("You Failed! Don't worry! You will not lose you life in the first one hour!", 
                 true, 
                 0, 
