@@ -13,7 +13,7 @@ public partial class GameEngine : MonoBehaviour
 	public const int CUBE_TRAPPED_NONBREAKABLESMALL = 2;
 	//mud sprite depth, sound volume and score unit of the board
 	public const int GAME_BACKGROUND_SPLASH_GAP = 10;
-	//the first fill of the board (ToState(1) in GameStart); ToState(2) follows it
+	//the first fill of the board (set by GameStart); ToState(2) follows it
 	public const int GAME_STATE_INIT = 1;
 	public const string PURCHASE_TOTAL_AMT_RECORD = "PurchaseTotalAmtRecord";
 	public const string PURCHASE_TOTAL_TIMES_RECORD = "PurchaseTotalTimesRecord";
