@@ -46,6 +46,7 @@ public class CDPlayerArmyUnit : CDMovableUnit
 	private int attackSpriteFixY;
 	private int fallSpriteFixX;
 	private int fallSpriteFixY;
+	private float healPart;
 	/// <summary>
 	/// While frenzied, ticks per frame shrink by crazyFactor and are truncated to int. For example,
 	/// 8 ticks with a factor of 1.5 gives 5.
@@ -199,7 +200,10 @@ public class CDPlayerArmyUnit : CDMovableUnit
 			EnterState(ACTION_STATE_DYING);
 			
 			BattleEngine.GetInstance().NotifyArmyDie(this);
-			attackTarget.NotifyAttackeeDie(this);	
+			if(attackTarget != null)
+			{
+				attackTarget.NotifyAttackeeDie(this);	
+			}
 			
 			foreach(CDMovableUnit attackee in attackeeList)
 			{
@@ -262,8 +266,11 @@ public class CDPlayerArmyUnit : CDMovableUnit
 				}
 			}
 			attacHealStateSprite.alpha = 0.5f;
-			// Heal is applied per second via deltaTime and capped at max hp.
-			currentHp+=(int)(healAmount * Time.deltaTime);
+			// Heal is applied per second via deltaTime and capped at max hp. The fraction of a
+			// point is kept for the next frame, so a share below one point a frame still adds up.
+			healPart+=healAmount * Time.deltaTime;
+			currentHp+=(int)healPart;
+			healPart-=(int)healPart;
 			if(currentHp>hp)
 				currentHp = hp;
 		}

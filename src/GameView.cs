@@ -95,10 +95,10 @@ public class GameView : MonoBehaviour
 		UserManager user = UserManager.GetInstance();
 		StageManager.HighestStage = user.RealStage;
 		StageManager.SetStageLocked(user.RealStage + 1, false, user.StageMode);
-		StageManager.SetStageStars(user.RealStage, GameTopBannerView.GetInstance().GetStageStars(), user.StageMode);
 		GameEngine.GetInstance().GameDestroy();
 		StagePassPanel panel = StagePassPanel.GetInstance();
 		panel.PanelPreload();
+		StageManager.SetStageStars(user.RealStage, GameTopBannerView.GetInstance().GetStageStars(), user.StageMode);
 		iTween.MoveTo(panel.gameObject, iTween.Hash("position", new Vector3(0.0f, 0.0f, 0.0f), "time", 0.3f, "islocal", true,
 			"onComplete", "PanelLoaded", "onCompleteTarget", panel.gameObject));
 		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_BATTLE_STAGE_VICTORY, 100, 4);

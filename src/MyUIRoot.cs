@@ -43,12 +43,11 @@ public class MyUIRoot : MonoBehaviour {
         _uiRoot = (UIRoot)GetComponent(typeof(UIRoot));
 
         _uiCamera = (Camera)_uiRoot.transform.FindChild("Camera").GetComponent(typeof(Camera));
-        // NDC spans 2 units, so this is world units per UI pixel.
-        pixelDist = 2.0f / _uiRoot.manualHeight;
-
         gameEngine = GameObject.Find("GameEngine").gameObject;
 
         SetAutoScreenParams();
+        // NDC spans 2 units, so this is world units per UI pixel.
+        pixelDist = 2.0f / _uiRoot.manualHeight;
 
         _ui3DRoot = (UIRoot)_ui3DCamera.transform.parent.GetComponent(typeof(UIRoot));
     }

@@ -53,6 +53,8 @@ public class StagePassPanel : MonoBehaviour {
 		_star1.color = new Color(0.40f,0.40f,0.40f,1.0f);
 		_star2.color = new Color(0.40f,0.40f,0.40f,1.0f);
 		_star3.color = new Color(0.40f,0.40f,0.40f,1.0f);
+		// The stars of earlier plays, read before this play's stars are saved: only new ones pay.
+		prevStars = StageManager.StageStars(UserManager.GetInstance().RealStage, UserManager.GetInstance().StageMode);
 		StageManager.SetStageScore(UserManager.GetInstance().Stage,GameView.GetInstance().Score);
 		// Shows the stored best score, which SetStageScore has just been given.
 		_highScoreLabel.text = StageManager.StageScore(UserManager.GetInstance().Stage).ToString()+"%";
