@@ -182,6 +182,24 @@ public partial class BoardTests
 		Play.NoErrors();
 	}
 
+	/// A replay wins only the stars an earlier play has earned already: they pay no coins again.
+	[Fact]
+	public void B9_AReplayThatEarnsNoNewStarPaysNoCoins()
+	{
+		EnterOpenStage(14, () => StageManager.SetStageStars(14, 3, StageManager.STAGE_NORMAL));
+		for (int i = 0; i < 20 && !E.GamePendingEnd(); i++)
+		{
+			MatchThree(4);
+			Settle();
+		}
+		Transform panel = StagePassPanel.GetInstance().transform;
+		for (int i = 0; i < 900 && panel.localPosition != Vector3.zero; i++) Play.Fast(1);
+		Play.Fast(120);
+		Assert.Equal("star", Play.Sprite("StagePass/_star3"));
+		Assert.Equal("0", Play.Label("StagePass/_rewardLabel"));
+		Play.NoErrors();
+	}
+
 	// ---- items 4 and 5: no moves left, the out-of-moves window, play on ----
 
 	/// A mud stage's 30 moves run out (its goal percent never rises): swaps are refused, the rows jump,
