@@ -244,6 +244,25 @@ public partial class BoardTests
 		Play.NoErrors();
 	}
 
+	/// A run beside the last-level mushrooms of stage 2-2 splits them, each split drawn over its cell.
+	[Fact]
+	public void B4_AMatchBesideALastLevelMushroomSplitsItOverItsCell()
+	{
+		EnterStage(5);
+		Transform mushroom = Ground(0, 2).transform;
+		float px = mushroom.parent.lossyScale.x;		// a board pixel, in world units
+		Vector3 centre = mushroom.position + new Vector3(40f * px, 40f * px, 0f);
+		PaintBoard(With(new[] { 0, 1, 2, 1, 1, 2, 2, 2, 2 }, SpareMove));
+		Play.Do("drag Cube_2_2 -70 0");
+		Settle();
+		Assert.False(StageManager.GetInstance().BackgroundBlockMushroom(0, 2));
+		float off = float.MaxValue;		// the nearest split's distance from the cell's centre
+		foreach (GameObject g in Scene.ActiveObjects())
+			if (g.name == "WallEffect(Clone)") off = Math.Min(off, Math.Max(Math.Abs(g.transform.position.x - centre.x), Math.Abs(g.transform.position.y - centre.y)));
+		Assert.True(off < 8f * px, "the split is drawn off its cell");
+		Play.NoErrors();
+	}
+
 	[Fact]
 	public void B4_TheMonsterCountReadsNoneClearedOnTheFilledBoardAndOneAfterAMatchClearsOne()
 	{
