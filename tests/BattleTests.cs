@@ -384,6 +384,36 @@ public class BattleTests
 		Play.NoErrors();
 	}
 
+	/// Hero 6's heal gives a wounded army unit the heal's amount each second (30 frames), not a point a frame.
+	[Fact]
+	public void AHealedArmyUnitRegainsTheHeroesHealPerSecond()
+	{
+		// Real stage 13: hero 6 is free after stage 8, and the first slot of the stage panel shows it (the
+		// player's last choice there).
+		EnterBattle(5, 1, () => { StageManager.HighestStage = 12; PlayerPrefs.SetInt(StageDescHeroItem.LAST_HERO_CHOOSE_INDEX_RECORD + 1, 2); });
+		Play.Do("click ArmyUnit1");
+		CDPlayerArmyUnit unit = All<CDPlayerArmyUnit>().Single();
+		EnemiesStrike(() => unit.CurrentHP <= unit.HP / 2);
+		FieldInfo healFlag = typeof(CDMovableUnit).GetField("healFlag", BindingFlags.NonPublic | BindingFlags.Instance);
+		Func<bool> healing = () => (bool)healFlag.GetValue(unit);
+		UnityEngine.Random.InitState(1);	// the board's new fruits, so that the swaps repeat
+		for (int i = 0; i < 30 && !healing(); i++) Play.PlayBattle(1);
+		Assert.True(healing(), "hero 6 did not heal the unit");
+		int amount = (int)typeof(CDMovableUnit).GetField("healAmount", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(unit);
+
+		// The frames in which it heals below its max, leaving out those in which an enemy strikes it.
+		int gained = 0, frames = 0;
+		for (int i = 0; i < 300 && healing(); i++)
+		{
+			int before = unit.CurrentHP;
+			Play.Fast(1);
+			if (unit.CurrentHP >= before && unit.CurrentHP < unit.HP) { gained += unit.CurrentHP - before; frames++; }
+		}
+		Assert.True(frames >= 30, "healed below its max for " + frames + " frames");
+		Assert.InRange(gained * 30 / frames, amount - 3, amount + 1);
+		Play.NoErrors();
+	}
+
 	// ---- rules: victory and failure ----
 
 	/// The enemies reach the base before the battle is won (C7 wins with the base whole, for 5 stars).
